@@ -1,0 +1,113 @@
+using System;
+using System.Runtime.InteropServices;
+namespace BridgeBaronEngine
+{
+    /// <summary>
+    /// Owns a 268-byte native deal record that is built in place. The properties read and write
+    /// ints at fixed byte offsets, and those offsets must match the native sDealRecord layout.
+    /// </summary>
+    public class DealRecordWrapper : IDisposable
+    {
+        /// <summary>
+        /// Kept in managed memory only. It is not stored in the native record.
+        /// </summary>
+        private int _rawScore;
+
+        public unsafe sDealRecord* dr;
+
+        public unsafe int dealer
+        {
+            get
+            {
+                return *(int*)((byte*)dr + 8);
+            }
+            set
+            {
+                *(int*)((byte*)dr + 8) = value;
+            }
+        }
+
+        public int RawScore
+        {
+            get
+            {
+                return _rawScore;
+            }
+            set
+            {
+                _rawScore = value;
+            }
+        }
+
+        public unsafe int NumberOfTricks
+        {
+            get
+            {
+                return *(int*)((byte*)dr + 52);
+            }
+            set
+            {
+                *(int*)((byte*)dr + 52) = value;
+            }
+        }
+
+        public unsafe int NumberOfPlaysToTrick
+        {
+            get
+            {
+                return *(int*)((byte*)dr + 56);
+            }
+            set
+            {
+                *(int*)((byte*)dr + 56) = value;
+            }
+        }
+
+        public unsafe int LastCriticlTrick
+        {
+            get
+            {
+                return *(int*)((byte*)dr + 80);
+            }
+            set
+            {
+                *(int*)((byte*)dr + 80) = value;
+            }
+        }
+
+        public unsafe DealRecordWrapper() : base()
+        {
+            // Allocates the raw block, then constructs it in place. If the constructor throws, the
+            // raw block is freed and the exception rethrown. If allocation returns null, dr stays
+            // null.
+            sDealRecord* buffer = (sDealRecord*)NativeEngine.@new(268u);
+            try
+            {
+                dr = buffer != null ? NativeEngine.ConstructDealRecord(buffer) : null;
+            }
+            catch (Exception)
+            {
+                NativeEngine.delete(buffer);
+                throw;
+            }
+        }
+
+        private void ReleaseResources()
+        {
+        }
+
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        {
+            if (disposing)
+            {
+                ReleaseResources();
+            }
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+    }
+}

@@ -1,0 +1,169 @@
+namespace BridgeBaronEngine
+{
+    /// <summary>
+    /// Exposes one partnership's lead and signalling agreements by reading and writing a native
+    /// pair profile directly. Nothing is copied, so every change is seen at once by any other code
+    /// that holds the same profile.
+    /// </summary>
+    public class SignalingAgreements
+    {
+        /// <summary>
+        /// This is dereferenced on every access with no null check. A null or freed pointer makes
+        /// each getter and setter fault instead of returning a default.
+        /// </summary>
+        unsafe sPairProfile* pairProfile;
+        /// <summary>
+        /// The lead-convention flags are read and set only through Module1 calls, so this class
+        /// keeps no state of its own.
+        /// </summary>
+        public unsafe bool JournalistLeadsVsSuitAreOn {
+            get { return Module1.enq(pairProfile); }
+            // Assigning false does nothing here, so a convention that is on cannot be switched off
+            // through this property. Only true reaches the native profile.
+            set { if (value) Module1.enr(pairProfile); }
+        }
+        public unsafe bool RusinowLeadsAreOnVsSuit {
+            get { return Module1.enu(pairProfile); }
+            set { if (value) Module1.env(pairProfile); }
+        }
+        public unsafe bool ZeroOrTwoHigherLeadsVsSuitAreOn {
+            get { return Module1.enw(pairProfile); }
+            set { if (value) Module1.enw(pairProfile); }
+        }
+        public unsafe bool MudLeadsVsSuitAreOn {
+            get { return Module1.eny(pairProfile); }
+            set { if (value) Module1.enz(pairProfile); }
+        }
+        public unsafe bool ThirdFifthLeadsVsSuitAreOn {
+            get { return Module1.eoc(pairProfile); }
+            set { if (value) Module1.eod(pairProfile); }
+        }
+        public unsafe bool FourthBestLeadsVsSuitAreOn {
+            get { return Module1.eog(pairProfile); }
+            set { if (value) Module1.eoh(pairProfile); }
+        }
+        public unsafe bool JournalistLeadsAreOnVsNt {
+            get { return Module1.ens(pairProfile); }
+            // As with the other lead flags, only true is passed on, and false is ignored without
+            // any error.
+            set { if (value) Module1.ent(pairProfile); }
+        }
+        public unsafe bool ZeroOrTwoHigherLeadsAreOnVsNT {
+            get { return Module1.enx(pairProfile); }
+            set { if (value) Module1.enx(pairProfile); }
+        }
+        public unsafe bool MudLeadsAreOnVsNt {
+            get { return Module1.eoa(pairProfile); }
+            set { if (value) Module1.eob(pairProfile); }
+        }
+        public unsafe bool ThirdFifthLeadsAreOnVsNt {
+            get { return Module1.eoe(pairProfile); }
+            set { if (value) Module1.eof(pairProfile); }
+        }
+        public unsafe bool FourthBestLeadsAreOnVsNt {
+            get { return Module1.eoi(pairProfile); }
+            set { if (value) Module1.eoj(pairProfile); }
+        }
+        public unsafe bool LowestLeadsAreOnVsNt {
+            get { return Module1.eok(pairProfile); }
+            set { if (value) Module1.eol(pairProfile); }
+        }
+        /// <summary>
+        /// The integer agreements are written straight into the profile field. No range or
+        /// consistency check is done, so any int, including negatives, is stored as given.
+        /// </summary>
+        public unsafe int GeneralCase_WeakestSufficientHoldingHeadedByAceForEncouragingDiscard { 
+            get { return pairProfile->GeneralCase_WeakestSufficientHoldingHeadedByAceForEncouragingDiscard; }
+            set { pairProfile->GeneralCase_WeakestSufficientHoldingHeadedByAceForEncouragingDiscard = value; } 
+        }
+        public unsafe int GeneralCase_WeakestSufficientHoldingHeadedByKingForEncouragingDiscard { 
+            get { return pairProfile->GeneralCase_WeakestSufficientHoldingHeadedByKingForEncouragingDiscard; }
+            set { pairProfile->GeneralCase_WeakestSufficientHoldingHeadedByKingForEncouragingDiscard = value; } 
+        }
+        public unsafe int GeneralCase_WeakestSufficientHoldingHeadedByQueenForEncouragingDiscard { 
+            get { return pairProfile->GeneralCase_WeakestSufficientHoldingHeadedByQueenForEncouragingDiscard; }
+            set { pairProfile->GeneralCase_WeakestSufficientHoldingHeadedByQueenForEncouragingDiscard = value; }
+        }
+        /// <summary>
+        /// Setting one carding value does not change the related GeneralCase fields. Callers keep
+        /// the primary, carding and count settings in step themselves.
+        /// </summary>
+        public unsafe int GeneralCase_PrimaryPartnersLead { 
+            get { return pairProfile->GeneralCase_PrimaryPartnersLead; }
+            set { pairProfile->GeneralCase_PrimaryPartnersLead = value; }
+        }
+        public unsafe int GeneralCase_CardingPartnersLead { 
+            get { return pairProfile->GeneralCase_CardingPartnersLead; }
+            set { pairProfile->GeneralCase_CardingPartnersLead = value; }
+        }
+        public unsafe int GeneralCase_CardingCountPartnersLead { 
+            get { return pairProfile->GeneralCase_CardingCountPartnersLead; }
+            set { pairProfile->GeneralCase_CardingCountPartnersLead = value; }
+        }
+        public unsafe int GeneralCase_PrimaryDiscard { 
+            get { return pairProfile->GeneralCase_PrimaryDiscard; }
+            set { pairProfile->GeneralCase_PrimaryDiscard = value; }
+        }
+        public unsafe int GeneralCase_CardingCountDiscard { 
+            get { return pairProfile->GeneralCase_CardingCountDiscard; }
+            set { pairProfile->GeneralCase_CardingCountDiscard = value; }
+        }
+        public unsafe int GeneralCase_AgainstSuitSignalCountToOpponentLead { 
+            get { return pairProfile->GeneralCase_AgainstSuitSignalCountToOpponentLead; }
+            set { pairProfile->GeneralCase_AgainstSuitSignalCountToOpponentLead = value; }
+        }
+        public unsafe int GeneralCase_AgainstNTSignalCountToOpponentLead { 
+            get { return pairProfile->GeneralCase_AgainstNTSignalCountToOpponentLead; }
+            set { pairProfile->GeneralCase_AgainstNTSignalCountToOpponentLead = value; }
+        }
+        public unsafe int GeneralCase_SmithSignalByLeader { 
+            get { return pairProfile->GeneralCase_SmithSignalByLeader; }
+            set { pairProfile->GeneralCase_SmithSignalByLeader = value; }
+        }
+        public unsafe int GeneralCase_SmithSignalByLeadersPartner { 
+            get { return pairProfile->GeneralCase_SmithSignalByLeadersPartner; }
+            set { pairProfile->GeneralCase_SmithSignalByLeadersPartner = value; }
+        }
+        /// <summary>
+        /// The three trump-parity settings are separate fields: when ruffing, when leading, and in
+        /// response to an opponent's lead.
+        /// </summary>
+        public unsafe int GeneralCase_TrumpParityWhenRuffing { 
+            get { return pairProfile->GeneralCase_TrumpParityWhenRuffing; }
+            set { pairProfile->GeneralCase_TrumpParityWhenRuffing = value; }
+        }
+        public unsafe int GeneralCase_TrumpParityWhenLeading { 
+            get { return pairProfile->GeneralCase_TrumpParityWhenLeading; }
+            set { pairProfile->GeneralCase_TrumpParityWhenLeading = value; }
+        }
+        public unsafe int GeneralCase_TrumpParityToOpponentLead { 
+            get { return pairProfile->GeneralCase_TrumpParityToOpponentLead; }
+            set { pairProfile->GeneralCase_TrumpParityToOpponentLead = value; }
+        }
+        public unsafe int GeneralCase_SecondHandPlayFromTouchingHonors { 
+            get { return pairProfile->GeneralCase_SecondHandPlayFromTouchingHonors; }
+            set { pairProfile->GeneralCase_SecondHandPlayFromTouchingHonors = value; }
+        }
+        public unsafe int GeneralCase_SecondHandRequireHonorFromTouchingHonors { 
+            get { return pairProfile->GeneralCase_SecondHandRequireHonorFromTouchingHonors; }
+            set { pairProfile->GeneralCase_SecondHandRequireHonorFromTouchingHonors = value; }
+        }
+        /// <summary>
+        /// The value is stored as a rank limit. Its scale and meaning are decided wherever the
+        /// profile is read.
+        /// </summary>
+        public unsafe int GeneralCase_ThirdHandPdSpotAgainstNTDummyMaximumRankForCountSignal { 
+            get { return pairProfile->GeneralCase_ThirdHandPdSpotAgainstNTDummyMaximumRankForCountSignal; }
+            set { pairProfile->GeneralCase_ThirdHandPdSpotAgainstNTDummyMaximumRankForCountSignal = value; }
+        }
+        /// <summary>
+        /// This lives in the same pair profile as the signalling agreements, so it changes for
+        /// everything that shares this profile.
+        /// </summary>
+        public unsafe int GeneralCase_ComputerOpponent { 
+            get { return pairProfile->GeneralCase_ComputerOpponent; }
+            set { pairProfile->GeneralCase_ComputerOpponent = value; }
+        }
+
+    }
+}

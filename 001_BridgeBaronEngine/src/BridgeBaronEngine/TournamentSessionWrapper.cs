@@ -1,0 +1,166 @@
+using System;
+using System.Runtime.InteropServices;
+namespace BridgeBaronEngine
+{
+    /// <summary>
+    /// m_pBTS holds the live session. After PrepareToScoreCurrentBoard, reload_m_pBTS holds a
+    /// 148-byte snapshot of it, which PrepareToLoadBoard either restores or discards.
+    /// </summary>
+    public class TournamentSessionWrapper : IDisposable
+    {
+        private unsafe CTournamentSession* reload_m_pBTS;
+
+        public unsafe CTournamentSession* m_pBTS;
+
+        public unsafe int LastBoardPlayed => *(int*)((byte*)m_pBTS + 84);
+
+        public unsafe int BoardCount => *(int*)((byte*)m_pBTS + 36);
+
+        /// <summary>
+        /// Reports 0 tables until LastBoardPlayed (offset 84) is above 0. After that it reports the
+        /// count at offset 32.
+        /// </summary>
+        public unsafe int TablesCount
+        {
+            get
+            {
+                CTournamentSession* session = m_pBTS;
+                int result;
+                if (*(int*)((byte*)session + 84) > 0)
+                {
+                    result = *(int*)((byte*)session + 32);
+                }
+                else
+                {
+                    result = 0;
+                }
+                return result;
+            }
+        }
+
+        public unsafe int ScoreType => *(int*)((byte*)m_pBTS + 28);
+
+        private void ReleaseResources()
+        {
+        }
+
+        /// <summary>
+        /// Replaces any earlier snapshot with a fresh copy of the live session. Always returns
+        /// true.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool PrepareToScoreCurrentBoard()
+        {
+            CTournamentSession* practPtr;
+            // The old snapshot is freed first, so repeated calls keep at most one copy.
+            if (reload_m_pBTS != null)
+            {
+                practPtr = reload_m_pBTS;
+                NativeEngine.DestroyTournamentSession(practPtr);
+                NativeEngine.delete(practPtr);
+                reload_m_pBTS = null;
+            }
+            practPtr = (CTournamentSession*)NativeEngine.@new(148u);
+            CTournamentSession* result;
+            try
+            {
+                if (practPtr != null)
+                {
+                    result = NativeEngine.CopyTournamentSession(practPtr, m_pBTS);
+                }
+                else
+                {
+                    result = null;
+                }
+            }
+            catch (Exception)
+            {
+                // At this point reload_m_pBTS is already null, so a failed copy leaves no stale
+                // snapshot behind.
+                NativeEngine.delete(practPtr);
+
+                throw;
+            }
+            reload_m_pBTS = result;
+            return true;
+        }
+
+        /// <summary>
+        /// When nextboard is true, the snapshot is discarded and the live session kept. When it is
+        /// false, the live session is replaced by a copy of the snapshot, and then the snapshot is
+        /// discarded. If there is no snapshot and nextboard is false, nothing changes. Always
+        /// returns true.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool PrepareToLoadBoard([MarshalAs(UnmanagedType.U1)] bool nextboard)
+        {
+            CTournamentSession* practPtr;
+            if (nextboard)
+            {
+                CTournamentSession* pRealPlayList = reload_m_pBTS;
+                if (pRealPlayList != null)
+                {
+                    NativeEngine.DestroyTournamentSession(pRealPlayList);
+                    NativeEngine.delete(pRealPlayList);
+                }
+                reload_m_pBTS = null;
+            }
+            else if (reload_m_pBTS != null)
+            {
+                // The live session is freed before copying, and m_pBTS is cleared so it never
+                // points at freed memory while the copy runs.
+                CTournamentSession* loadedtsession = m_pBTS;
+                if (loadedtsession != null)
+                {
+                    NativeEngine.DestroyTournamentSession(loadedtsession);
+                    NativeEngine.delete(loadedtsession);
+                }
+                m_pBTS = null;
+                practPtr = (CTournamentSession*)NativeEngine.@new(148u);
+                CTournamentSession* result;
+                try
+                {
+                    if (practPtr != null)
+                    {
+                        result = NativeEngine.CopyTournamentSession(practPtr, reload_m_pBTS);
+                    }
+                    else
+                    {
+                        result = null;
+                    }
+                }
+                catch (Exception)
+                {
+                    NativeEngine.delete(practPtr);
+
+                    throw;
+                }
+                m_pBTS = result;
+                // Once restored, the snapshot is gone. A second restore call does nothing until
+                // PrepareToScoreCurrentBoard runs again.
+                CTournamentSession* pRealPlayList2 = reload_m_pBTS;
+                if (pRealPlayList2 != null)
+                {
+                    NativeEngine.DestroyTournamentSession(pRealPlayList2);
+                    NativeEngine.delete(pRealPlayList2);
+                }
+                reload_m_pBTS = null;
+            }
+            return true;
+        }
+
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        {
+            if (disposing)
+            {
+                ReleaseResources();
+            }
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+    }
+}
