@@ -10,6 +10,13 @@ namespace BridgeBaronEngine
     {
         private unsafe sCard* card;
 
+        internal unsafe wCard(int suit, int rank)
+        {
+            card = (sCard*)NativeEngine.@new(8u);
+            card->suit = suit;
+            card->rank = rank;
+        }
+
         public unsafe int CardSuit
         {
             get

@@ -1,0 +1,258 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+
+namespace BridgeBaronEngine {
+    public partial class EngineWrapper {
+        /// <summary>Result codes of initEngine.</summary>
+        public enum EngineInitStatus {
+            EngineInitStatusNoError = 0,
+            EngineInitStatusError = 1
+        }
+
+        /// <summary>Values of InternalState. Before the first deal the state is EndOfDeal.</summary>
+        public enum EngineState {
+            EngineStateEndOfDeal = 0,
+            EngineStateAuction = 1,
+            EngineStatePlay = 2
+        }
+
+        private readonly string[] conventionCards = new string[2];
+        private readonly string[] signalingAgreements = new string[2];
+
+        /// <summary>
+        /// Creates the table and every native object this wrapper owns. With duplicateReplay, a
+        /// duplicate board is replayed by the computer at the second table once the first ends.
+        /// </summary>
+        public unsafe EngineWrapper(bool duplicateReplay) {
+            m_pTS = NativeEngine.ConstructTableSupervisor(duplicateReplay);
+            m_pTC = (CThreadCommunicator*)NativeRuntime.@new((uint)sizeof(CThreadCommunicator));
+            tc = new ThreadCommunicator();
+            tc.tc = m_pTC;
+            _dr = new DealRecordWrapper();
+            currentdeal = NativeEngine.ConstructDealRecord((sDealRecord*)NativeRuntime.@new(268u));
+            command = (sCommand*)NativeRuntime.@new((uint)sizeof(sCommand));
+            result = (sResult*)NativeRuntime.@new((uint)sizeof(sResult));
+            playerType = (ln*)NativeRuntime.@new((uint)sizeof(ln));
+            playerType->data = NativeRuntime.@new(4u);
+            supervisedArray = (ln*)NativeRuntime.@new((uint)sizeof(ln));
+            supervisedArray->data = NativeRuntime.@new(4u);
+            dealSourceSpec = (sDealSourceSpecification*)NativeRuntime.@new((uint)sizeof(sDealSourceSpecification));
+            lastToPlayBid = 4;
+        }
+
+        private unsafe TableSupervisor Table {
+            get { return NativeRuntime.Unpin<TableSupervisor>(m_pTS->impl); }
+        }
+
+        /// <summary>Keeps the convention card and signalling agreements of a pair (0 NS, 1 EW).</summary>
+        public void setPairProfile(int pair, string conventionCardPath, string signalingAgreementPath, int profile, int pointCount, int overcallRisk, int preemptRisk, int openingRisk, bool transient) {
+            conventionCards[pair] = conventionCardPath;
+            signalingAgreements[pair] = signalingAgreementPath;
+        }
+
+        /// <summary>Starts the table for a game type with a human at each seat (N, E, S, W) set true.</summary>
+        public unsafe int initEngine(int gameType, bool humanNorth, bool humanEast, bool humanSouth, bool humanWest) {
+            bool[] human = { humanNorth, humanEast, humanSouth, humanWest };
+            for (int seat = 0; seat < 4; seat++) {
+                Table.human[seat] = human[seat];
+                ((byte*)playerType->data)[seat] = (byte)(human[seat] ? 1 : 0);
+            }
+            Table.gameType = gameType;
+            return (int)EngineInitStatus.EngineInitStatusNoError;
+        }
+
+        /// <summary>Deals a deal by its number (or its long number) and returns the short deal number.</summary>
+        public unsafe int loadDeal(int dealNumber, string longDealNumber, int rotation, int seat, int dealSourceType, bool computerCanClaim) {
+            this.computerCanClaim = computerCanClaim;
+            dealSourceSpec->dealSourceType = dealSourceType;
+            dealSourceSpec->dealNumber = dealNumber;
+            Table.library = null;
+            Table.Load(dealNumber, longDealNumber, null, -1, -1);
+            trickend = trickstart = false;
+            lastToPlayBid = 4;
+            return dealNumber;
+        }
+
+        /// <summary>Puts deal index (0-based) of a library file on the table.</summary>
+        public unsafe bool loadLoadDealFromPPL(string dealsFile, int index, bool isPPL) {
+            if (!NativeEngine.LoadDealFromFile(currentdeal, dealsFile, index, isPPL)) { return false; }
+            Table.Load(currentdeal);
+            trickend = trickstart = false;
+            lastToPlayBid = 4;
+            return true;
+        }
+
+        private unsafe int Execute(eCommandVariety variety) {
+            command->commandVariety = variety;
+            m_pTS->ExecuteCommand(command, result);
+            return result->resultErrorCode;
+        }
+
+        /// <summary>Makes the next computer call or play; with force, also for a human seat.</summary>
+        public unsafe bool stepForward(bool force) {
+            command->force = force ? 1 : 0;
+            return Execute(eCommandVariety.cv_Step) == 0;
+        }
+
+        public unsafe void forceCall(int call, bool alert) {
+            command->call = call;
+            Execute(eCommandVariety.cv_Call);
+        }
+
+        /// <summary>Plays a card for the player on turn; false when the card is not legal.</summary>
+        public unsafe bool forcePlay(int suit, int rank, bool fromHint) {
+            command->suit = suit;
+            command->rank = rank;
+            return Execute(eCommandVariety.cv_Play) == 0;
+        }
+
+        public bool IsHumanTurn {
+            get { return Table.IsHumanTurn; }
+        }
+
+        /// <summary>The card suggested for the player on turn: his first legal card.</summary>
+        public unsafe wCard getPlayHint(int player, bool humanOnly, bool lowest) {
+            if (!Table.Playing || humanOnly && !IsHumanTurn) { return null; }
+            int card = Table.LegalCards()[0];
+            return new wCard(card / 13, 1 << card % 13);
+        }
+
+        /// <summary>The call suggested for the player on turn.</summary>
+        public int getExtraCallHint() {
+            return Scoring.Pass;
+        }
+
+        /// <summary>
+        /// Whether the card is the one the library deal records at this point of the play, or one
+        /// of equal value: a card of the same suit and hand with only cards of that hand, or cards
+        /// already played, between them.
+        /// </summary>
+        public bool IsCardEquivalentToSavedCard(int suit, int rank) {
+            TableSupervisor table = Table;
+            if (table.library == null || table.plays.Count >= table.library.plays.Count) { return false; }
+            int saved = table.library.plays[table.plays.Count], card = suit * 13 + TableSupervisor.RankIndex(rank);
+            if (TableSupervisor.Suit(saved) != suit || table.owner[saved] != table.owner[card]) { return false; }
+            for (int c = Math.Min(saved, card) + 1; c < Math.Max(saved, card); c++) {
+                if (table.owner[c] != table.owner[card] && !table.plays.Contains(c)) { return false; }
+            }
+            return true;
+        }
+
+        public IEnumerable<int> Calls {
+            get { return new List<int>(Table.calls); }
+        }
+
+        /// <summary>The recorded auction of the library deal on the table.</summary>
+        public IEnumerable<int> PPLCalls {
+            get { return Table.library != null ? new List<int>(Table.library.calls) : new List<int>(); }
+        }
+
+        public string DealComments {
+            get { return Table.library != null ? Table.library.comment : ""; }
+        }
+
+        public string DealDescription {
+            get { return Table.library != null ? Table.library.description : ""; }
+        }
+
+        /// <summary>Tricks over or under the contract: "=", "+1", "-2"; empty when passed out.</summary>
+        public string TricksOverUnder {
+            get {
+                TableSupervisor table = Table;
+                if (table.declarer > 3) { return ""; }
+                int over = table.DeclarerTricks - Scoring.Level(table.contract) - 6;
+                return over == 0 ? "=" : over > 0 ? "+" + over : over.ToString();
+            }
+        }
+
+        public unsafe HandEvaluationData CurrentPlayerHandEvaluation {
+            get {
+                sHandEvaluationData data;
+                NativeEngine.ConstructHandEvaluationData(&data);
+                NativeEngine.EvaluateHand(&data, Table.owner, m_pTS->CurrentPlayer);
+                return new HandEvaluationData(&data);
+            }
+        }
+
+        private static wCard CardAt(List<int> plays, int trick, int pos) {
+            int index = trick * 4 + pos;
+            if (trick < 0 || pos < 0 || pos > 3 || index >= plays.Count) { return null; }
+            return new wCard(plays[index] / 13, 1 << plays[index] % 13);
+        }
+
+        public wCard GetPlayArray(int trick, int pos) {
+            return CardAt(Table.plays, trick, pos);
+        }
+
+        public wCard GetFirstTablePlayArray(int trick, int pos) {
+            return Table.firstTable != null ? CardAt(Table.firstTable.plays, trick, pos) : null;
+        }
+
+        private static string Json(params string[] pairs) {
+            StringBuilder json = new StringBuilder("{");
+            for (int i = 0; i < pairs.Length; i += 2) {
+                if (i > 0) { json.Append(','); }
+                json.Append('"').Append(pairs[i]).Append("\":\"").Append((pairs[i + 1] ?? "").Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\n", "\\n")).Append('"');
+            }
+            return json.Append('}').ToString();
+        }
+
+        private static string ContractText(Duplicate table) {
+            if (table.declarer > 3) { return "Pass"; }
+            string[] strains = { "\u2663", "\u2666", "\u2665", "\u2660", "NT" };
+            string[] seats = { "N", "E", "S", "W" };
+            return Scoring.Level(table.contract) + strains[Scoring.Strain(table.contract)] + (table.doubling == 2 ? "XX" : table.doubling == 1 ? "X" : "") + " " + seats[table.declarer];
+        }
+
+        /// <summary>The score of this table's result: trick score, over/undertricks, bonus, NS score.</summary>
+        public string getMatchScore() {
+            Duplicate table = new Duplicate(Table);
+            return Json("t1t", table.trickScore.ToString(), "t1o", table.overUnder.ToString(), "t1b", table.bonus.ToString(), "ys", table.score.ToString());
+        }
+
+        /// <summary>
+        /// Both tables of a duplicate board (t1 the player's, t2 the replay), the north-south
+        /// score at each, the difference and its IMPs for the side that gained them, and the totals.
+        /// </summary>
+        public string getDuplicateScore() {
+            TableSupervisor supervisor = Table;
+            Duplicate second = new Duplicate(supervisor), first = supervisor.firstTable ?? second;
+            bool replayed = supervisor.firstTable != null;
+            int difference = replayed ? first.score - second.score : 0, imps = Scoring.Imps(difference);
+            return Json("t1t", first.trickScore.ToString(), "t1o", first.overUnder.ToString(), "t1b", first.bonus.ToString(), "t1c", ContractText(first),
+                "t2t", replayed ? second.trickScore.ToString() : "", "t2o", replayed ? second.overUnder.ToString() : "", "t2b", replayed ? second.bonus.ToString() : "", "t2c", replayed ? ContractText(second) : "",
+                "nb", supervisor.boards.ToString(), "ys", first.score.ToString(), "bs", replayed ? second.score.ToString() : "",
+                "yd", difference > 0 ? difference.ToString() : "", "bd", difference < 0 ? (-difference).ToString() : "",
+                "yi", imps > 0 ? imps.ToString() : "", "bi", imps < 0 ? (-imps).ToString() : "",
+                "yt", supervisor.totalYou.ToString(), "bt", supervisor.totalOther.ToString());
+        }
+
+        /// <summary>The rubber so far: entries above the line and each game's points below it, per side.</summary>
+        public string getRubberScore() {
+            Rubber rubber = Table.rubber;
+            List<string> pairs = new List<string> { "nsa", string.Join("\n", rubber.above[0].ToArray()), "ewa", string.Join("\n", rubber.above[1].ToArray()), "contract", "" };
+            string[] sides = { "ns", "ew" };
+            for (int side = 0; side < 2; side++) {
+                for (int game = 0; game < 3; game++) {
+                    List<int> below = rubber.below[side];
+                    pairs.Add(sides[side] + "g" + (game + 1));
+                    pairs.Add(game < below.Count && (below[game] > 0 || game < below.Count - 1) ? below[game].ToString() : "");
+                    pairs.Add(sides[side] + "cg" + (game + 1));
+                    pairs.Add("");
+                }
+            }
+            return Json(pairs.ToArray());
+        }
+
+        /// <summary>The notrump ranges: 0/1 the lower and upper 1NT limit, 3/4 those of 2NT.</summary>
+        public int getNTLimit(int limit) {
+            switch (limit) {
+                case 0: return 15;
+                case 1: return 17;
+                case 3: return 20;
+                default: return 21;
+            }
+        }
+    }
+}

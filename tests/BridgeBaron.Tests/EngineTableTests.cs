@@ -1,0 +1,163 @@
+using System.Collections.Generic;
+using System.Linq;
+using BridgeBaronEngine;
+using Xunit;
+
+namespace BridgeBaron.Tests {
+    public class EngineTableTests {
+        const int Pass = 0, Dbl = 1, Rdbl = 2, NoCall = 133;
+        const int Duplicate = 1;
+
+        static int Bid(int level, int strain) { return level * 16 + strain; }
+
+        static EngineWrapper Table(int deal, bool humanN, bool humanE, bool humanS, bool humanW) {
+            EngineWrapper ts = new EngineWrapper(false);
+            Assert.Equal((int)EngineWrapper.EngineInitStatus.EngineInitStatusNoError, ts.initEngine(Duplicate, humanN, humanE, humanS, humanW));
+            Assert.Equal(deal, ts.loadDeal(deal, null, 0, 4, 0, false));
+            return ts;
+        }
+
+        static void Auction(EngineWrapper ts, params int[] calls) {
+            foreach (int call in calls) {
+                ts.forceCall(call, false);
+                Assert.Equal(0, ts.ErrorCode);
+            }
+        }
+
+        /// <summary>Plays the hinted card for every seat until the deal ends; returns each trick's cards.</summary>
+        static List<wCard[]> PlayOut(EngineWrapper ts, List<int> winners) {
+            List<wCard[]> tricks = new List<wCard[]>();
+            while (ts.InternalState == (int)EngineWrapper.EngineState.EngineStatePlay) {
+                int trick = ts.NumberOfTricks;
+                wCard card = ts.getPlayHint(ts.CurrentPlayer, false, false);
+                Assert.True(ts.forcePlay(card.Suit, card.Rank, true));
+                if (ts.NumberOfTricks > trick || ts.InternalState != (int)EngineWrapper.EngineState.EngineStatePlay) {
+                    tricks.Add(Enumerable.Range(0, 4).Select(p => ts.getCardToTrick(trick, p)).ToArray());
+                    winners.Add(ts.CurrentPlayer);
+                }
+            }
+            return tricks;
+        }
+
+        [Fact]
+        public void ComputerReplayPlaysADealToTheEnd() {
+            // As BridgeMatchFile replays a board: every seat is the computer's.
+            EngineWrapper ts = Table(7, false, false, false, false);
+            while (ts.InternalState != (int)EngineWrapper.EngineState.EngineStateEndOfDeal) {
+                Assert.True(ts.stepForward());
+            }
+            Assert.Equal(4, ts.NumberOfCalls);
+            Assert.Equal("", ts.TricksOverUnder);
+            Assert.Contains("\"ys\":\"0\"", ts.getMatchScore());
+        }
+
+        [Fact]
+        public void HumanDeclaresAndPlaysThirteenTricks() {
+            EngineWrapper ts = Table(1, false, false, true, false);
+            // Board 1: north deals and the computer passes up to the human in the south.
+            while (!ts.IsHumanTurn) { ts.stepForward(); }
+            Assert.Equal(2, ts.CurrentPlayer);
+            ts.forceCall(Bid(1, 4), false);
+            while (!ts.IsHumanTurn) { ts.stepForward(); }
+            Assert.Equal((int)EngineWrapper.EngineState.EngineStatePlay, ts.InternalState);
+            Assert.Equal(2, ts.DeclarerPlayer);
+            Assert.Equal(0, ts.DummyPlayer);
+            Assert.Equal(Bid(1, 4), ts.CurrentContract);
+            while (ts.InternalState != (int)EngineWrapper.EngineState.EngineStateEndOfDeal) {
+                if (ts.IsHumanTurn) {
+                    wCard hint = ts.getPlayHint(ts.CurrentPlayer, true, true);
+                    Assert.True(ts.forcePlay(hint.Suit, hint.Rank, false));
+                } else {
+                    Assert.True(ts.stepForward());
+                }
+            }
+            Assert.Equal(13, ts.NumberOfTricks);
+            int over = ts.TricksOverUnder == "=" ? 0 : int.Parse(ts.TricksOverUnder);
+            int made = 7 + over;
+            // 1NT on board 1, nobody vulnerable.
+            int expected = made >= 7 ? 40 + 30 * (made - 7) + 50 : -50 * (7 - made);
+            Assert.Contains("\"ys\":\"" + expected + "\"", ts.getMatchScore());
+        }
+
+        [Fact]
+        public void IllegalCallsAndCardsAreRefused() {
+            EngineWrapper ts = Table(1, true, true, true, true);
+            Auction(ts, Bid(1, 2));
+            ts.forceCall(Bid(1, 1), false);
+            Assert.NotEqual(0, ts.ErrorCode);
+            ts.forceCall(Rdbl, false);
+            Assert.NotEqual(0, ts.ErrorCode);
+            Auction(ts, Pass);
+            // Partner may not double his own side's bid.
+            ts.forceCall(Dbl, false);
+            Assert.NotEqual(0, ts.ErrorCode);
+            Assert.Equal(2, ts.NumberOfCalls);
+            Auction(ts, Pass, Dbl, Rdbl, Pass, Pass, Pass);
+            Assert.Equal(Rdbl, ts.Doubling);
+            // East leads; south must follow the suit led when he can.
+            wCard lead = ts.getPlayHint(1, false, false);
+            Assert.True(ts.forcePlay(lead.Suit, lead.Rank, false));
+            wCard follow = ts.getPlayHint(2, false, false);
+            if (follow.Suit == lead.Suit) {
+                int other = Enumerable.Range(0, 4).First(s => s != lead.Suit);
+                Assert.False(ts.forcePlay(other, 1 << 12, false));
+                Assert.Equal(1, ts.NumberOfPlaysToTrick);
+            }
+        }
+
+        [Fact]
+        public void AuctionEndsAndTheFirstToNameTheStrainDeclares() {
+            EngineWrapper ts = Table(1, true, true, true, true);
+            Auction(ts, Bid(1, 2), Pass, Bid(2, 2), Pass, Bid(4, 2), Pass, Pass);
+            Assert.Equal((int)EngineWrapper.EngineState.EngineStateAuction, ts.InternalState);
+            Auction(ts, Pass);
+            Assert.Equal((int)EngineWrapper.EngineState.EngineStatePlay, ts.InternalState);
+            Assert.Equal(0, ts.DeclarerPlayer);
+            Assert.Equal(2, ts.DummyPlayer);
+            Assert.Equal(1, ts.CurrentPlayer);
+            Assert.Equal(NoCall, ts.Doubling);
+
+            EngineWrapper passedOut = Table(2, true, true, true, true);
+            Auction(passedOut, Pass, Pass, Pass, Pass);
+            Assert.Equal((int)EngineWrapper.EngineState.EngineStateEndOfDeal, passedOut.InternalState);
+        }
+
+        [Fact]
+        public void TrumpsWinTricksAndTheWinnerLeads() {
+            bool ruffed = false;
+            for (int deal = 1; deal < 40 && !ruffed; deal++) {
+                EngineWrapper ts = Table(deal, true, true, true, true);
+                Auction(ts, Bid(1, 3), Pass, Pass, Pass);
+                int leader = 1;
+                List<int> winners = new List<int>();
+                List<wCard[]> tricks = PlayOut(ts, winners);
+                Assert.Equal(13, tricks.Count);
+                for (int t = 0; t < 13; t++) {
+                    wCard[] trick = tricks[t];
+                    int best = 0;
+                    for (int i = 1; i < 4; i++) {
+                        wCard c = trick[i], b = trick[best];
+                        if (c.Suit == b.Suit ? c.Rank > b.Rank : c.Suit == 3) { best = i; }
+                    }
+                    ruffed |= trick[best].Suit == 3 && trick[0].Suit != 3;
+                    Assert.Equal((leader + best) % 4, winners[t]);
+                    leader = winners[t];
+                }
+            }
+            Assert.True(ruffed);
+        }
+
+        [Fact]
+        public void DoubledUndertricksScoreByTheTable() {
+            // Board 1, nobody vulnerable: 7NT doubled by north.
+            EngineWrapper ts = Table(1, true, true, true, true);
+            Auction(ts, Bid(7, 4), Dbl, Pass, Pass, Pass);
+            PlayOut(ts, new List<int>());
+            int down = -int.Parse(ts.TricksOverUnder);
+            int[] penalty = { 0, 100, 300, 500, 800 };
+            int expected = down < penalty.Length ? penalty[down] : 800 + 300 * (down - 4);
+            Assert.Contains("\"ys\":\"" + (-expected) + "\"", ts.getMatchScore());
+            Assert.Contains("\"t1o\":\"" + (-expected) + "\"", ts.getMatchScore());
+        }
+    }
+}
