@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using BridgeBaronEngine;
 using Xunit;
@@ -158,6 +159,21 @@ namespace BridgeBaron.Tests {
             int expected = down < penalty.Length ? penalty[down] : 800 + 300 * (down - 4);
             Assert.Contains("\"ys\":\"" + (-expected) + "\"", ts.getMatchScore());
             Assert.Contains("\"t1o\":\"" + (-expected) + "\"", ts.getMatchScore());
+        }
+    
+        [Fact]
+        public void MadeGrandSlamScoresTrickGameAndSlamBonus() {
+            // North holds every spade: 7 spades by north takes all thirteen tricks.
+            string path = Path.Combine(Path.GetTempPath(), System.Guid.NewGuid().ToString("N") + ".pbn");
+            File.WriteAllText(path, "[Board \"1\"]\n[Dealer \"N\"]\n[Vulnerable \"None\"]\n" +
+                "[Deal \"N:AKQJT98765432... .AKQJT98765432.. ..AKQJT98765432. ...AKQJT98765432\"]\n");
+            EngineWrapper ts = new EngineWrapper(false);
+            ts.initEngine(Duplicate, true, true, true, true);
+            Assert.True(ts.loadLoadDealFromPPL(path, 0, false));
+            Auction(ts, Bid(7, 3), Pass, Pass, Pass);
+            PlayOut(ts, new List<int>());
+            Assert.Equal("=", ts.TricksOverUnder);
+            Assert.Equal("{\"t1t\":\"210\",\"t1o\":\"0\",\"t1b\":\"1300\",\"ys\":\"1510\"}", ts.getMatchScore());
         }
     }
 }

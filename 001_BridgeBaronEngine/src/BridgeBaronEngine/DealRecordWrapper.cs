@@ -75,6 +75,66 @@ namespace BridgeBaronEngine
             }
         }
 
+        private unsafe DealData Data
+        {
+            get
+            {
+                return NativeRuntime.Unpin<DealData>(dr->data);
+            }
+        }
+
+        public string Title
+        {
+            get { return Data.title; }
+            set { Data.title = value ?? ""; }
+        }
+
+        public string Description
+        {
+            get { return Data.description; }
+            set { Data.description = value ?? ""; }
+        }
+
+        public string Comment
+        {
+            get { return Data.comment; }
+            set { Data.comment = value ?? ""; }
+        }
+
+        /// <summary>
+        /// Sets footnote slot (0 to 2) on the call at a 1-based index of the auction.
+        /// </summary>
+        public void AddFootNote(string text, int callIndex, int slot)
+        {
+            Data.footnotes[slot] = text ?? "";
+            Data.footnoteCalls[slot] = callIndex;
+        }
+
+        public void RemoveFootNote(int slot)
+        {
+            AddFootNote("", 0, slot);
+        }
+
+        public int Index_BidOne { get { return Data.footnoteCalls[0]; } }
+
+        public int Index_BidTwo { get { return Data.footnoteCalls[1]; } }
+
+        public int Index_BidThree { get { return Data.footnoteCalls[2]; } }
+
+        public string FootNote_BidOne { get { return Data.footnotes[0]; } }
+
+        public string FootNote_BidTwo { get { return Data.footnotes[1]; } }
+
+        public string FootNote_BidThree { get { return Data.footnotes[2]; } }
+
+        /// <summary>
+        /// Appends the deal to a library file, which is created if missing.
+        /// </summary>
+        public unsafe void appendToFile(string path)
+        {
+            NativeEngine.AppendDealToFile(dr, path);
+        }
+
         public unsafe DealRecordWrapper() : base()
         {
             // Allocates the raw block, then constructs it in place. If the constructor throws, the

@@ -77,6 +77,7 @@ namespace BridgeBaronEngine {
         /// <summary>Puts deal index (0-based) of a library file on the table.</summary>
         public unsafe bool loadLoadDealFromPPL(string dealsFile, int index, bool isPPL) {
             if (!NativeEngine.LoadDealFromFile(currentdeal, dealsFile, index, isPPL)) { return false; }
+            NativeEngine.LoadDealFromFile(_dr.dr, dealsFile, index, isPPL);
             Table.Load(currentdeal);
             trickend = trickstart = false;
             lastToPlayBid = 4;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using std;
 
 namespace BridgeBaronEngine {
@@ -18,6 +19,38 @@ namespace BridgeBaronEngine {
         }
 
         private unsafe sDealRecord* tdr;
+
+        public PPLWrapper(string path) : this(path, true) {
+        }
+
+        /// <summary>
+        /// Lists the deals of a library file: their titles and descriptions. A missing file, or one
+        /// that holds no full deal, has no deals.
+        /// </summary>
+        public unsafe PPLWrapper(string path, bool isPPL) {
+            List<string> titles = new List<string>(), descriptions = new List<string>();
+            NativeEngine.ReadDealTitles(path, titles, descriptions);
+            _vectoroftitles = (std.rs*)NativeRuntime.@new((uint)sizeof(std.rs));
+            _vectoroftitles->items = NativeRuntime.Pin(titles);
+            _vectorofdescriptions = (std.rs*)NativeRuntime.@new((uint)sizeof(std.rs));
+            _vectorofdescriptions->items = NativeRuntime.Pin(descriptions);
+            _numberofdeals = titles.Count;
+        }
+
+        public unsafe string titleFor(int index) {
+            return NativeRuntime.Unpin<List<string>>(_vectoroftitles->items)[index];
+        }
+
+        public unsafe string descriptionFor(int index) {
+            return NativeRuntime.Unpin<List<string>>(_vectorofdescriptions->items)[index];
+        }
+
+        /// <summary>
+        /// Removes deal index (0-based) from the file. The lists of this wrapper are not refreshed.
+        /// </summary>
+        public void deleteDeal(string path, int index) {
+            NativeEngine.DeleteDealFromFile(path, index);
+        }
  
         #region Destructors and finalization
         private unsafe void DisposeCode() {            
