@@ -73,6 +73,93 @@ namespace BridgeBaronEngine
             }
         }
 
+        /// <summary>Loads a saved match.</summary>
+        public unsafe BridgeMatchWrapper(string path) : this()
+        {
+            Match.Load(path);
+        }
+
+        /// <summary>Starts a new match of boards from a deal number, with its first player.</summary>
+        public unsafe BridgeMatchWrapper(int boards, int dealNumber, string longDealNumber, [MarshalAs(UnmanagedType.U1)] bool batchReplay, int scoringType, string playerName) : this()
+        {
+            NumberOfBoards = boards;
+            *(int*)((byte*)bm + 8) = dealNumber;
+            BatchReplay = batchReplay;
+            ScoringType = scoringType;
+            mAddPlayer(playerName);
+        }
+
+        private unsafe BridgeMatch Match => NativeRuntime.Unpin<BridgeMatch>(bm->impl);
+
+        public string getPlayerName(int player)
+        {
+            return Match.names[player];
+        }
+
+        /// <summary>The north-south score of a player's board (0-based); throws for a board not played.</summary>
+        public int getPlayerBoardScore(int player, int board)
+        {
+            int trickScore, overUnder, bonus;
+            return Match.Score(player, board, out trickScore, out overUnder, out bonus);
+        }
+
+        /// <summary>The contract, or a pass for a passed-out board.</summary>
+        public int getContractPlayerBoard(int player, int board)
+        {
+            BridgeMatch.Result result = Match.Board(player, board);
+            return result.declarer > 3 ? Scoring.Pass : result.contract;
+        }
+
+        /// <summary>The double or redouble call; no call when undoubled.</summary>
+        public int getDoublingPlayerBoard(int player, int board)
+        {
+            BridgeMatch.Result result = Match.Board(player, board);
+            return result.declarer > 3 || result.doubling == 0 ? Scoring.NoCall : result.doubling;
+        }
+
+        public int getDeclarerPlayerBoard(int player, int board)
+        {
+            return Match.Board(player, board).declarer;
+        }
+
+        /// <summary>Tricks over or under the contract: "=", "+1", "-2"; empty when passed out.</summary>
+        public string getTricksOverUnderPlayerBoard(int player, int board)
+        {
+            BridgeMatch.Result result = Match.Board(player, board);
+            if (result.declarer > 3) return "";
+            int over = result.tricks - Scoring.Level(result.contract) - 6;
+            return over == 0 ? "=" : over > 0 ? "+" + over : over.ToString();
+        }
+
+        /// <summary>The board's score as a JSON dictionary: trick score, over/undertricks, bonus, NS score.</summary>
+        public string getMatchScore(int player, int board)
+        {
+            int trickScore, overUnder, bonus;
+            int score = Match.Score(player, board, out trickScore, out overUnder, out bonus);
+            return string.Format("{{\"t1t\":\"{0}\",\"t1o\":\"{1}\",\"t1b\":\"{2}\",\"ys\":\"{3}\"}}", trickScore, overUnder, bonus, score);
+        }
+
+        /// <summary>Adds a deal record to the last player added, at the board of its deal number.</summary>
+        public unsafe void addDealRecord(DealRecordWrapper record)
+        {
+            Match.AddRecord(record.dr);
+        }
+
+        public void mAddPlayer(string name)
+        {
+            Match.AddPlayer(name);
+        }
+
+        public void mUpdatePlayer(string name, int player)
+        {
+            Match.names[player] = name;
+        }
+
+        public void SaveMatch(string path)
+        {
+            Match.Save(path);
+        }
+
         private unsafe void ReleaseResources()
         {
             // The null check covers a match that was never constructed. The destructor runs before

@@ -40,6 +40,72 @@ namespace BridgeBaronEngine
 
         public unsafe int ScoreType => *(int*)((byte*)m_pBTS + 28);
 
+        /// <summary>
+        /// Starts a session of boardCount boards, scored against the other tables' results in
+        /// scoresFile by matchpoints (scoreType 0) or IMPs, and resumes the boards recorded in
+        /// saveFile when that file exists.
+        /// </summary>
+        public unsafe TournamentSessionWrapper(string scoresFile, string saveFile, int boardCount, int scoreType)
+        {
+            m_pBTS = NativeEngine.ConstructTournamentSession((CTournamentSession*)NativeEngine.@new(148u), scoresFile, saveFile, boardCount, scoreType);
+        }
+
+        private unsafe SessionScores Scores => NativeRuntime.Unpin<SessionScores>(m_pBTS->impl);
+
+        /// <summary>Records the deal just played, as copyDeal filled the record, as the next board.</summary>
+        public unsafe void ScoreCurrentBoard(DealRecordWrapper record)
+        {
+            SessionScores scores = Scores;
+            scores.results.Add(NativeRuntime.Unpin<DealData>(record.dr->data).score);
+            *(int*)((byte*)m_pBTS + 84) = scores.results.Count;
+            *(int*)((byte*)m_pBTS + 32) = scores.Field(scores.results.Count).Length + 1;
+        }
+
+        /// <summary>The player's north-south score on a board played (1-based).</summary>
+        public int getBoardResult(int board)
+        {
+            return Scores.results[board - 1];
+        }
+
+        /// <summary>The north-south score of another table (0 .. TablesCount - 2) on a board.</summary>
+        public int getFieldResult(int board, int table)
+        {
+            return Scores.Field(board)[table];
+        }
+
+        /// <summary>The player's matchpoints or IMPs on a board played (1-based).</summary>
+        public double getBoardScore(int board)
+        {
+            return Scores.BoardScore(board, ScoreType);
+        }
+
+        /// <summary>The player's matchpoints or IMPs over the boards played.</summary>
+        public double SessionScore
+        {
+            get
+            {
+                double total = 0;
+                for (int board = 1; board <= LastBoardPlayed; board++) total += getBoardScore(board);
+                return total;
+            }
+        }
+
+        /// <summary>The matchpoints won as a percentage of the matchpoints there were to win.</summary>
+        public double SessionPercent
+        {
+            get
+            {
+                int top = 0;
+                for (int board = 1; board <= LastBoardPlayed; board++) top += Scores.Field(board).Length;
+                return top > 0 ? SessionScore * 100 / top : 0;
+            }
+        }
+
+        public void SaveSession(string saveFile)
+        {
+            Scores.Save(saveFile);
+        }
+
         private void ReleaseResources()
         {
         }
