@@ -4,12 +4,13 @@ using System.Runtime.InteropServices;
 namespace BridgeBaronEngine
 {
     /// <summary>
-    /// Wraps a native convention card pointer that this class neither allocates nor frees. Dispose
-    /// releases nothing, so whoever supplied the pointer keeps ownership of it.
+    /// Wraps a native convention card pointer. A card given as a pointer is neither allocated nor
+    /// freed here, so whoever supplied it keeps ownership; a card loaded from a file is owned.
     /// </summary>
     public class BiddingConventionCard : IDisposable
     {
         unsafe CBiddingConventionCard* customCardSettings;
+        bool ownsCard;
         /// <summary>
         /// Stores the given pointer as is. Every member below passes it straight to native calls.
         /// </summary>
@@ -23,6 +24,34 @@ namespace BridgeBaronEngine
         /// </summary>
         public BiddingConventionCard() : base()
         {
+        }
+
+        /// <summary>
+        /// Loads the card saved at path.
+        /// </summary>
+        public unsafe BiddingConventionCard(string path) : base()
+        {
+            customCardSettings = NativeEngine.LoadConventionCard(path);
+            ownsCard = true;
+        }
+
+        public unsafe void saveToFile(string path)
+        {
+            NativeEngine.SaveConventionCard(customCardSettings, path);
+        }
+
+        // Slots and values named as in the card files map to the native ids.
+        public bool isSlotLocked(string slot) { return isSlotLocked(NativeEngine.SlotId(slot)); }
+        public bool isSlotApplicable(string slot) { return isSlotApplicable(NativeEngine.SlotId(slot)); }
+        public bool boolValueForSlot(string slot) { return boolValueForSlot(NativeEngine.SlotId(slot)); }
+        public bool isValueSelectable(string value, string slot) { return isValueSelectable(NativeEngine.ValueId(value), NativeEngine.SlotId(slot)); }
+        public bool loadValue(string value, string slot) { return loadValue(NativeEngine.ValueId(value), NativeEngine.SlotId(slot)); }
+        public string strValueForSlot(string slot) { return NativeEngine.ValueName(intValueForSlot(slot)); }
+        public int IndexOfValue(string valueName) { return NativeEngine.ValueId(valueName); }
+
+        public unsafe int intValueForSlot(string slot)
+        {
+            return (int)NativeEngine.GetSlotValue(customCardSettings, (eBiddingConventionCardSlot)NativeEngine.SlotId(slot));
         }
 
         public unsafe void TurnDealGeneratorTypeFor(int dealtype)
@@ -116,10 +145,19 @@ namespace BridgeBaronEngine
         public int numberOfMacConvetions => 140;
 
         /// <summary>
-        /// Nothing to release, because the card pointer is not owned here.
+        /// Releases only a card loaded from a file; a card given as a pointer is not owned here.
         /// </summary>
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
+            if (!ownsCard) return;
+            ownsCard = false;
+            NativeEngine.DestroyConventionCard(customCardSettings);
+            customCardSettings = null;
+        }
+
+        ~BiddingConventionCard()
+        {
+            Dispose(false);
         }
 
         public void Dispose()

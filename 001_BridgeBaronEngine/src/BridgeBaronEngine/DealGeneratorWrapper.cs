@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
 namespace BridgeBaronEngine
@@ -20,6 +21,64 @@ namespace BridgeBaronEngine
         private short _dealsPerType;
         private bool _generateNearMisses;
         private BiddingConventionCard _biddingConventionCard;
+
+        public unsafe DealGeneratorWrapper()
+        {
+            dealGenerator = (CDealGenerator*)NativeEngine.@new((uint)sizeof(CDealGenerator));
+            sDealPatterns = NativeEngine.ConstructDealPatterns((DealPatternVector*)NativeEngine.@new((uint)sizeof(DealPatternVector)));
+            eDGDealTypes = (DealTypeVector*)NativeEngine.@new((uint)sizeof(DealTypeVector));
+        }
+
+        /// <summary>
+        /// Sets a seat's (0..3 = N, E, S, W) condition, in the order of the hand condition panel:
+        /// 0..3 the length of clubs, diamonds, hearts, spades, 4 total points, 5 high-card points.
+        /// A condition never set allows any value.
+        /// </summary>
+        public unsafe void setHandCondition(int seat, int condition, int min, int max)
+        {
+            NativeEngine.SetHandCondition(sDealPatterns, seat, condition, min, max);
+        }
+
+        /// <summary>
+        /// The auction condition: its dealer (0..3 = N, E, S, W; -1 any) and its calls.
+        /// </summary>
+        public unsafe void setAuction(int dealer, List<int> calls)
+        {
+            NativeEngine.SetAuction(sDealPatterns, dealer, calls);
+        }
+
+        /// <summary>
+        /// Adds a convention's deal type to practise; numberOfDealsPerType deals are wanted for each.
+        /// </summary>
+        public unsafe void addConvention(int dealType)
+        {
+            NativeEngine.AddDealType(eDGDealTypes, dealType);
+        }
+
+        /// <summary>
+        /// Searches deal numbers from startDealNumber on for numberOfDealsPerType deals that meet
+        /// every condition, and returns when the search is complete.
+        /// </summary>
+        public unsafe void generateDeals()
+        {
+            NativeEngine.GenerateDeals(dealGenerator, sDealPatterns, eDGDealTypes, _startDealNumber, _dealsPerType);
+        }
+
+        /// <summary>
+        /// The deals found so far, in the order found.
+        /// </summary>
+        public unsafe List<DGResult> foundDeals
+        {
+            get
+            {
+                List<DGResult> deals = new List<DGResult>();
+                foreach (int deal in NativeEngine.dealsFound(dealGenerator))
+                {
+                    deals.Add(new DGResult(deal));
+                }
+                return deals;
+            }
+        }
 
         public BiddingConventionCard biddingConventionCard
         {

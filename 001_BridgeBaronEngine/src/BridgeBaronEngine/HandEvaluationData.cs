@@ -5,8 +5,8 @@ namespace BridgeBaronEngine
 {
     /// <summary>
     /// Owns a 44-byte native evaluation record built in place. The exposed ints sit at byte offsets
-    /// 20 through 40 and must match the native sHandEvaluationData layout. Bytes 0 to 19 are not
-    /// exposed here.
+    /// 20 through 40 and must match the native sHandEvaluationData layout. Bytes 0 to 19 hold the
+    /// per-suit counts, read through the Suit arrays (index 0..3 = clubs, diamonds, hearts, spades).
     /// </summary>
     public class HandEvaluationData : IDisposable
     {
@@ -82,6 +82,41 @@ namespace BridgeBaronEngine
             {
                 *(int*)((byte*)data + 40) = value;
             }
+        }
+
+        public int[] SuitHighCardPoints
+        {
+            get { return Suits(0); }
+        }
+
+        public int[] SuitDistributionPoints
+        {
+            get { return Suits(1); }
+        }
+
+        public int[] SuitBiddingPoints
+        {
+            get { return Suits(2); }
+        }
+
+        public int[] SuitQuickTricksX2
+        {
+            get { return Suits(3); }
+        }
+
+        public int[] SuitPlayingTricksX2
+        {
+            get { return Suits(4); }
+        }
+
+        private unsafe int[] Suits(int count)
+        {
+            int[] values = new int[4];
+            for (int suit = 0; suit < 4; suit++)
+            {
+                values[suit] = data->suits[count * 4 + suit];
+            }
+            return values;
         }
 
         public unsafe HandEvaluationData() : base()

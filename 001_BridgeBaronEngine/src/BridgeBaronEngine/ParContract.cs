@@ -16,7 +16,48 @@ namespace BridgeBaronEngine {
         private unsafe sCommand* command;
         private unsafe sResult* result;
         private unsafe sParContractAnalysis* parContractAnalysis;
-        
+        private readonly EngineWrapper engine;
+
+        /// <summary>
+        /// Ties the analysis to the engine's table and its thread communicator. Until a
+        /// calculation ends, parContract is 133 (still calculating).
+        /// </summary>
+        public unsafe ParContract(EngineWrapper engine) {
+            this.engine = engine;
+            m_pTC = engine.getTC().tc;
+            parContractAnalysis = (sParContractAnalysis*)NativeRuntime.@new((uint)sizeof(sParContractAnalysis));
+            parContractAnalysis->parContract = Scoring.NoCall;
+        }
+
+        /// <summary>
+        /// Analyses the deal on the table now; false when CancelCalculation stopped it, and then
+        /// parContract stays -1 until the next calculation.
+        /// </summary>
+        public unsafe bool Calculate() {
+            m_pTC->isExitRequested = m_pTC->cancelParResult = 0;
+            parContractAnalysis->parContract = Scoring.NoCall;
+            using (DealRecordWrapper deal = new DealRecordWrapper()) {
+                engine.copyDeal(deal);
+                DealData data = NativeRuntime.Unpin<DealData>(deal.dr->data);
+                return NativeEngine.AnalyseParContract(parContractAnalysis, data.owner, deal.dr->dealer, deal.dr->vulnerability, m_pTC);
+            }
+        }
+
+        /// <summary>
+        /// Tricks each seat (0..3 = N, E, S, W) takes in each strain (0..4 = clubs, diamonds,
+        /// hearts, spades, notrump).
+        /// </summary>
+        public unsafe int[][] TricksAvailable {
+            get {
+                int[][] tricks = new int[4][];
+                for (int seat = 0; seat < 4; seat++) {
+                    tricks[seat] = new int[5];
+                    for (int strain = 0; strain < 5; strain++) { tricks[seat][strain] = parContractAnalysis->tricksAvailable[seat * 5 + strain]; }
+                }
+                return tricks;
+            }
+        }
+
 
         /// <summary>
         /// The par contract. -1 means that this analysis was cancelled.

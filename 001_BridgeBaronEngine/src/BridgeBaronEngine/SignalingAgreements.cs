@@ -12,6 +12,70 @@ namespace BridgeBaronEngine
         /// each getter and setter fault instead of returning a default.
         /// </summary>
         unsafe sPairProfile* pairProfile;
+
+        /// <summary>
+        /// Loads the agreements saved at path into a profile this object owns.
+        /// </summary>
+        public unsafe SignalingAgreements(string path)
+        {
+            pairProfile = NativeEngine.LoadPairProfile(path);
+        }
+
+        unsafe ~SignalingAgreements()
+        {
+            NativeEngine.delete(pairProfile);
+        }
+
+        public unsafe void saveToFile(string path)
+        {
+            NativeEngine.SavePairProfile(pairProfile, path);
+        }
+
+        /// <summary>
+        /// The card led from A K (bare, or with small cards): 0x1000 the ace, 0x800 the king, -1 either.
+        /// </summary>
+        public unsafe int SpecialFromAK {
+            get { return pairProfile->SpecialFromAK; }
+            set { pairProfile->SpecialFromAK = value; }
+        }
+        public unsafe int SpecialFromAKx {
+            get { return pairProfile->SpecialFromAKx; }
+            set { pairProfile->SpecialFromAKx = value; }
+        }
+
+        // The chosen value of row index of each list: a bitmask of the cards that may be played,
+        // or on/off. Each name has one signature only, as the program finds them by name.
+        unsafe int Chosen(eSignalingAgreementList list, int index) { return NativeEngine.GetChosen(pairProfile, list, index); }
+        unsafe void Choose(eSignalingAgreementList list, int index, int value) { NativeEngine.SetChosen(pairProfile, list, index, value); }
+        public int getChosenUnbidOpeningLeadsAgainstSuit(int index) { return Chosen(eSignalingAgreementList.UnbidOpeningLeadsAgainstSuit, index); }
+        public void setChosenUnbidOpeningLeadsAgainstSuit(int bitmask, int index) { Choose(eSignalingAgreementList.UnbidOpeningLeadsAgainstSuit, index, bitmask); }
+        public int getChosenUnbidLaterLeadsAgainstSuit(int index) { return Chosen(eSignalingAgreementList.UnbidLaterLeadsAgainstSuit, index); }
+        public void setChosenUnbidLaterLeadsAgainstSuit(int bitmask, int index) { Choose(eSignalingAgreementList.UnbidLaterLeadsAgainstSuit, index, bitmask); }
+        public int getChosenPdSuitOpeningLeadsAgainstSuit(int index) { return Chosen(eSignalingAgreementList.PdSuitOpeningLeadsAgainstSuit, index); }
+        public void setChosenPdSuitOpeningLeadsAgainstSuit(int bitmask, int index) { Choose(eSignalingAgreementList.PdSuitOpeningLeadsAgainstSuit, index, bitmask); }
+        public int getChosenBothSuitOpeningLeadsAgainstSuit(int index) { return Chosen(eSignalingAgreementList.BothSuitOpeningLeadsAgainstSuit, index); }
+        public void setChosenBothSuitOpeningLeadsAgainstSuit(int bitmask, int index) { Choose(eSignalingAgreementList.BothSuitOpeningLeadsAgainstSuit, index, bitmask); }
+        public int getChosenUnbidOpeningLeadsAgainstNotrump(int index) { return Chosen(eSignalingAgreementList.UnbidOpeningLeadsAgainstNotrump, index); }
+        public void setChosenUnbidOpeningLeadsAgainstNotrump(int bitmask, int index) { Choose(eSignalingAgreementList.UnbidOpeningLeadsAgainstNotrump, index, bitmask); }
+        public int getChosenUnbidLaterLeadsAgainstNotrump(int index) { return Chosen(eSignalingAgreementList.UnbidLaterLeadsAgainstNotrump, index); }
+        public void setChosenUnbidLaterLeadsAgainstNotrump(int bitmask, int index) { Choose(eSignalingAgreementList.UnbidLaterLeadsAgainstNotrump, index, bitmask); }
+        public int getChosenPdSuitOpeningLeadsAgainstNotrump(int index) { return Chosen(eSignalingAgreementList.PdSuitOpeningLeadsAgainstNotrump, index); }
+        public void setChosenPdSuitOpeningLeadsAgainstNotrump(int bitmask, int index) { Choose(eSignalingAgreementList.PdSuitOpeningLeadsAgainstNotrump, index, bitmask); }
+        public int getChosenOppSuitOpeningLeadsAgainstNotrump(int index) { return Chosen(eSignalingAgreementList.OppSuitOpeningLeadsAgainstNotrump, index); }
+        public void setChosenOppSuitOpeningLeadsAgainstNotrump(int bitmask, int index) { Choose(eSignalingAgreementList.OppSuitOpeningLeadsAgainstNotrump, index, bitmask); }
+        public int getChosenBothSuitOpeningLeadsAgainstNotrump(int index) { return Chosen(eSignalingAgreementList.BothSuitOpeningLeadsAgainstNotrump, index); }
+        public void setChosenBothSuitOpeningLeadsAgainstNotrump(int bitmask, int index) { Choose(eSignalingAgreementList.BothSuitOpeningLeadsAgainstNotrump, index, bitmask); }
+        public bool getChosenSpecialOpeningLeads(int index) { return Chosen(eSignalingAgreementList.SpecialOpeningLeads, index) != 0; }
+        public void setChosenSpecialOpeningLeads(bool on, int index) { Choose(eSignalingAgreementList.SpecialOpeningLeads, index, on ? 1 : 0); }
+        public bool getChosenSpecialLaterLeads(int index) { return Chosen(eSignalingAgreementList.SpecialLaterLeads, index) != 0; }
+        public void setChosenSpecialLaterLeads(bool on, int index) { Choose(eSignalingAgreementList.SpecialLaterLeads, index, on ? 1 : 0); }
+        public bool getChosenThirdHandAgreements(int index) { return Chosen(eSignalingAgreementList.ThirdHandAgreements, index) != 0; }
+        public void setChosenThirdHandAgreements(bool on, int index) { Choose(eSignalingAgreementList.ThirdHandAgreements, index, on ? 1 : 0); }
+        public bool getChosenDiscardingAgreements(int index) { return Chosen(eSignalingAgreementList.DiscardingAgreements, index) != 0; }
+        public void setChosenDiscardingAgreements(bool on, int index) { Choose(eSignalingAgreementList.DiscardingAgreements, index, on ? 1 : 0); }
+        public bool getChosenSuitPreferenceAgreements(int index) { return Chosen(eSignalingAgreementList.SuitPreferenceAgreements, index) != 0; }
+        public void setChosenSuitPreferenceAgreements(bool on, int index) { Choose(eSignalingAgreementList.SuitPreferenceAgreements, index, on ? 1 : 0); }
+
         /// <summary>
         /// The lead-convention flags are read and set only through Module1 calls, so this class
         /// keeps no state of its own.
