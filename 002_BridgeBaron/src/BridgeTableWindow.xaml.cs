@@ -61,6 +61,15 @@ namespace BridgeBaron
         {
             BuddyControl.DataContext = playerProfileViewModel;
             BuddyScore.DataContext = playerProfileViewModel;
+            NetworkCommunicator.Instance.PublicMessage += OnPublicMessage;
+        }
+
+        /// <summary>
+        /// The server sends the table's chat to everyone at the table, this player included.
+        /// </summary>
+        private void OnPublicMessage(Sfs2X.Core.BaseEvent evt)
+        {
+            LogMessage(((Sfs2X.Entities.User)evt.Params["sender"]).Name, (string)evt.Params["message"]);
         }
 
         public BridgeTableWindow()
@@ -321,6 +330,7 @@ namespace BridgeBaron
         {
             // GameManager is disposed on every close, even when the bounds below are not saved.
             GameManager.Instance.Dispose();
+            NetworkCommunicator.Instance.PublicMessage -= OnPublicMessage;
             // remember the window positions
             if( WindowState != WindowState.Minimized )
             {

@@ -574,6 +574,15 @@ namespace BridgeBaron
 			abw.ShowDialog();
 		}
 
+		private void Button_Lessons_Click(object sender, RoutedEventArgs e)
+		{
+			var fcw = new FlowChartWindow
+			{
+				Owner = this,
+			};
+			fcw.ShowDialog();
+		}
+
 		private void WebControl_right_Initialized(object sender, EventArgs e)
 		{
 			WebControl_right.Source = new Uri("http://webservice.vendor.example/web/bb25banner.php");

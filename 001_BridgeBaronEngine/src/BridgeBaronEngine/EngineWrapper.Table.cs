@@ -84,6 +84,30 @@ namespace BridgeBaronEngine {
             return true;
         }
 
+        /// <summary>Vulnerability of the deal on the table: 0 none, 1 north-south, 2 east-west, 3 both.</summary>
+        public int Vulnerability {
+            get { return Table.vulnerability; }
+        }
+
+        /// <summary>The cards a seat was dealt, played ones included.</summary>
+        public List<wCard> GetHand(int seat) {
+            List<wCard> hand = new List<wCard>();
+            for (int card = 0; card < 52; card++) {
+                if (Table.owner[card] == seat) { hand.Add(new wCard(card / 13, 1 << card % 13)); }
+            }
+            return hand;
+        }
+
+        /// <summary>
+        /// Deals the given hands (owners[suit * 13 + r] = seat 0..3) with a dealer and vulnerability,
+        /// keeping the deal number, and starts the auction again.
+        /// </summary>
+        public void loadHands(int[] owners, int dealer, int vulnerability) {
+            Table.Load(Table.board, null, (int[])owners.Clone(), dealer, vulnerability);
+            trickend = trickstart = false;
+            lastToPlayBid = 4;
+        }
+
         private unsafe int Execute(eCommandVariety variety) {
             command->commandVariety = variety;
             m_pTS->ExecuteCommand(command, result);
@@ -122,6 +146,31 @@ namespace BridgeBaronEngine {
         /// <summary>The call suggested for the player on turn.</summary>
         public int getExtraCallHint() {
             return Scoring.Pass;
+        }
+
+        /// <summary>
+        /// The bidding flowchart of the situation the player on turn is in: the opening, an
+        /// overcall of the opponents' opening, a response to partner's opening, or the opener's
+        /// rebid.
+        /// </summary>
+        public unsafe string HintFlowchartName {
+            get {
+                List<int> calls = Table.calls;
+                int first = calls.FindIndex(call => call > Scoring.Redouble);
+                if (first < 0) { return "Opening"; }
+                int distance = (calls.Count - first) % 4;
+                if (distance % 2 == 1) { return "Overcall"; }
+                if (distance == 2) { return Scoring.Strain(calls[first]) == 4 ? "RespNT" : "RespSuit"; }
+                return "OpenRbd";
+            }
+        }
+
+        /// <summary>
+        /// The yes/no answers through the hint's flowchart. The stand-in's hint does not come from
+        /// a flowchart, so there are none.
+        /// </summary>
+        public string HintFlowchartPath {
+            get { return ""; }
         }
 
         /// <summary>

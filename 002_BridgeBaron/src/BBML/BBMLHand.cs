@@ -531,13 +531,13 @@ namespace BridgeBaron.BBML
 					
 					// The first character of cardName is dropped and the rest is appended to that
 					// suit's run. A card whose suit matches none of the four is skipped.
-					if (c.suit == BDCardcs.Models.Card.CardSuit.SPADES)
+					if (c.suit == BridgeBaron.Models.Call.SPADES)
 						spade += c.cardName.Substring(1);
-					else if (c.suit == BDCardcs.Models.Card.CardSuit.HEARTS )
+					else if (c.suit == BridgeBaron.Models.Call.HEARTS)
 						heart += c.cardName.Substring(1);
-					else if ( c.suit == BDCardcs.Models.Card.CardSuit.DIAMONDS)
+					else if ( c.suit == BridgeBaron.Models.Call.DIAMONDS)
 						dia += c.cardName.Substring(1);
-					else if (c.suit == BDCardcs.Models.Card.CardSuit.CLUBS)
+					else if (c.suit == BridgeBaron.Models.Call.CLUBS)
 						club += c.cardName.Substring(1);
 				}
 				// Suits are joined with dots in the order spades, hearts, diamonds, clubs, and an

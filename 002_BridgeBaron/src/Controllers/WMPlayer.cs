@@ -1,6 +1,6 @@
 using System.Windows.Controls;
 using System.Windows;
-using BridgeBaron.Gui;
+using BridgeBaron.GUI;
 using BridgeBaronEngine;
 using BridgeBaron.Controllers;
 using WMPLib;

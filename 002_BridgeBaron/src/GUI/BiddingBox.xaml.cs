@@ -129,8 +129,9 @@ namespace BridgeBaron.GUI
                 // Dispatcher.Invoke blocks until the playback call has run at the given priority.
                 try
                 {
-                    // When the newest call is a pass (266), the call before it is spoken instead.
-                    // With exactly two calls ending in a pass, neither branch speaks.
+                    // When the newest entry is the question mark (266) of the player to call, the
+                    // call before it is spoken instead. With exactly two entries ending in it,
+                    // neither branch speaks.
                     if ((calls.Count > 2) && (calls.Last() == 266))
                         Dispatcher.Invoke(() => WMPlayer.playFile(Calls.Instance.speakCallByTag(calls[calls.Count - 2]))
                             , System.Windows.Threading.DispatcherPriority.ContextIdle, null);
@@ -157,8 +158,8 @@ namespace BridgeBaron.GUI
             {
                 try
                 {
-                    // This overload needs only two calls before it speaks the call ahead of a
-                    // trailing pass. Speech is skipped entirely in online bridge mode.
+                    // This overload needs only two entries before it speaks the call ahead of a
+                    // trailing question mark. Speech is skipped entirely in online bridge mode.
                     if ((calls.Count > 1) && (calls.Last().Value == 266))
                         Dispatcher.Invoke(() => WMPlayer.playFile(Calls.Instance.speakCallByTag(calls[calls.Count - 2].Value))
                             , System.Windows.Threading.DispatcherPriority.Render, null);
@@ -185,9 +186,9 @@ namespace BridgeBaron.GUI
             {
                 foreach (Button b in keys.Children)
                 {
-                    // Tags run 5 per level, clubs to notrump, so 1♣ is 3 and 7NT is 37; passing 6
-                    // enables 1♠ and everything above it. X (1), XX (2) and Pass (266) sit outside
-                    // keys and are never disabled here.
+                    // Tags are the call values, level * 16 + strain, so 1♣ is 16 and 7NT is 116;
+                    // passing 19 enables 1♠ and everything above it. X (1), XX (2) and Pass (0) sit
+                    // outside keys and are never disabled here.
                     b.IsEnabled = Convert.ToInt32(b.Tag) >= minvalidcall;
                 }
             }
@@ -343,8 +344,7 @@ namespace BridgeBaron.GUI
                 {
                 }
             }
-            // Call value 0 focuses nothing. Pass (266) matches no key in keys, so the loop finds
-            // nothing and focus stays where it was.
+            // Call value 0, a pass, focuses nothing, and focus stays where it was.
             if (callof.intValue == 0) return;
             switch (callof.intValue)
             {

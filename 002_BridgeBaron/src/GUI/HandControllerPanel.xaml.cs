@@ -4,7 +4,7 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Media.Animation;
 using BridgeBaron.GUI;
 using BridgeBaron.Models;
-using BridgeBaron.Controller;
+using BridgeBaron.Controllers;
 
 namespace BridgeBaron.GUI
 {

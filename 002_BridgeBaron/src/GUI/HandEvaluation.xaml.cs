@@ -5,7 +5,7 @@ using System.Collections.ObjectModel;
 using BridgeBaronEngine;
 using BridgeBaron.Types;
 using BridgeBaron.Types.Engine;
-using BridgeBaron.Gui;
+using BridgeBaron.GUI;
 using System.Media;
 using BridgeBaron.Models;
 using System.Diagnostics.CodeAnalysis;

@@ -18,7 +18,7 @@ namespace BridgeBaron.GUI
 
         public Dictionary<string, object> mParams = new Dictionary<string, object>();
 
-        public MessagePopper(Enum.ecMessageTags mid, string title, string Message, string OKButton, string CancelButton, string NeutralButton, Models.iMessagePopper mDelegate, System.Windows.Point center)
+        public MessagePopper(Enum.ecMessageTags mid, string title, string Message, string OKButton, string CancelButton = null, string NeutralButton = null, Models.iMessagePopper mDelegate = null, System.Windows.Point center = default(System.Windows.Point))
         {
             InitializeComponent();
             initMessagePopper(mid, title, Message,  OKButton,  CancelButton,  NeutralButton,  mDelegate,  center);

@@ -326,7 +326,7 @@ namespace BridgeBaron.Network
             MatchExpression exp = new MatchExpression("nn", StringMatch.CONTAINS, searchPattern ?? string.Empty);
             _sfs.Send(new FindUsersRequest(exp, null, PROTOCOL_VERSION));
         }
-        public void JoinRoom(int roomId, int seatId, int? invitationId, bool isRejoin)
+        public void JoinRoom(int roomId, int seatId, int? invitationId = null, bool isRejoin = false)
         {
             // Only one join may be pending. Further calls are dropped until the server answers
             // with a join, a join error or an admin message, or until logout or connection loss

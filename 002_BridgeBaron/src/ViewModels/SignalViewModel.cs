@@ -15,6 +15,7 @@ namespace BridgeBaron.ViewModels {
             Boolean,
             Denom,
             IntEnum,
+            Integer = IntEnum,
         }
         #endregion
 

@@ -540,7 +540,7 @@ namespace BridgeBaron.ViewModels
             {
                 case ecMessageTags.INVITATION_ARRIVED:
                     {
-                        SFSInvitationMessage minvitation = message.mParams["invitation"];
+                        SFSInvitationMessage minvitation = (SFSInvitationMessage)message.mParams["invitation"];
                         // Accepting joins the invited room and seat and passes the invitation id
                         // along.
                         NetworkCommunicator.Instance.JoinRoom(minvitation.rid, minvitation.sid, minvitation.invitation.Id);
