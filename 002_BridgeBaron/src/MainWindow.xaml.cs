@@ -581,6 +581,8 @@ namespace BridgeBaron
 				Owner = this,
 			};
 			fcw.ShowDialog();
+			// The flowchart windows made a GameManager without a game; a table must get its own.
+			if (GameManager.gameData == null) GameManager.Instance.Dispose();
 		}
 
 		private void WebControl_right_Initialized(object sender, EventArgs e)

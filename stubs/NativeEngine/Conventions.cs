@@ -151,7 +151,8 @@ internal static unsafe partial class NativeEngine {
     }
     internal static bool isSlotApplicable(CBiddingConventionCard* card, int dealtype) { return GetSlotValue(card, DealType(dealtype)) != eBiddingConventionCardValue.NotApplicable; }
     internal static bool isDealGeneratorOn(CBiddingConventionCard* card, int dealtype) { return GetSlotValue(card, DealType(dealtype)) == eBiddingConventionCardValue.On; }
-    internal static bool isMacintoshConventionVisible(CBiddingConventionCard* card, int n) { return GetSlotValue(card, Macintosh(n)) != eBiddingConventionCardValue.NotApplicable; }
+    // A convention the card does not name is not shown.
+    internal static bool isMacintoshConventionVisible(CBiddingConventionCard* card, int n) { int v; return CardData(card).values.TryGetValue((int)Macintosh(n), out v) && v != (int)eBiddingConventionCardValue.NotApplicable; }
     internal static void TurnMacintoshOnOffAndThrough(CBiddingConventionCard* card, int n) { TurnSlot(card, Macintosh(n), eBiddingConventionCardValue.On); }
     internal static bool TurnMacintoshConventionOff(CBiddingConventionCard* card, int n) { return TurnSlot(card, Macintosh(n), eBiddingConventionCardValue.Off); }
     internal static bool isMacintoshConventionOn(CBiddingConventionCard* card, int n) { return GetSlotValue(card, Macintosh(n)) == eBiddingConventionCardValue.On; }

@@ -73,6 +73,19 @@ internal static unsafe partial class NativeEngine {
         return true;
     }
 
+    /// <summary>The call the library deal on the table records next, if it is legal now; else a pass.</summary>
+    internal static int SavedCall(TableSupervisor table) {
+        int call = table.library != null && table.calls.Count < table.library.calls.Count ? table.library.calls[table.calls.Count] : Scoring.Pass;
+        return table.IsLegalCall(call) ? call : Scoring.Pass;
+    }
+
+    /// <summary>The card the library deal on the table records next, if it is legal now; else the lowest legal card.</summary>
+    internal static int SavedCard(TableSupervisor table) {
+        List<int> legal = table.LegalCards();
+        int card = table.library != null && table.plays.Count < table.library.plays.Count ? table.library.plays[table.plays.Count] : -1;
+        return legal.Contains(card) ? card : legal[0];
+    }
+
     internal static void ReadDealTitles(string path, List<string> titles, List<string> descriptions) {
         string text;
         foreach (DealText deal in DealText.Read(path, out text)) {

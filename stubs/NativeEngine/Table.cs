@@ -1,6 +1,7 @@
 // Stand-in for the native engine's table supervisor (CTableSupervisor) and the records the
 // wrappers hand it. Not a bridge AI: it deals from the deal number, keeps the auction and the play
-// by the rules, and scores the deal. Computer seats pass and play their lowest legal card.
+// by the rules, and scores the deal. Computer seats pass and play their lowest legal card, or
+// follow the calls and cards recorded with a library deal on the table.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -192,7 +193,7 @@ internal unsafe class TableSupervisor {
             case eCommandVariety.cv_Step:
                 if (ts->InternalState == StateEndOfDeal) { return ErrorWrongState; }
                 if (IsHumanTurn && command->force == 0) { return ErrorWrongState; }
-                return Auction ? Call(Scoring.Pass) : Play(LegalCards()[0]);
+                return Auction ? Call(NativeEngine.SavedCall(this)) : Play(NativeEngine.SavedCard(this));
             default:
                 return ErrorNone;
         }

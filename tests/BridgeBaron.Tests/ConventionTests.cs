@@ -75,5 +75,15 @@ namespace BridgeBaron.Tests {
             Assert.True(loaded.getChosenThirdHandAgreements(19));
             Assert.True(loaded.getChosenSuitPreferenceAgreements(0));
         }
+
+        [Fact]
+        public void OnlyConventionsTheCardNamesAreShownOnMacintosh() {
+            BiddingConventionCard card = new BiddingConventionCard(Shipped("Standard American.bbp"));
+            // Macintosh convention 9 is the Splinter bids slot, named off; 10 is named by no line.
+            Assert.True(card.IsSelectableOnMacintosh(9));
+            Assert.False(card.IsSelectableOnMacintosh(10));
+            card.TurnOnMacintoshConvention(9);
+            Assert.True(card.IsConventionTurnedOnOnMacintosh(9));
+        }
     }
 }

@@ -124,5 +124,26 @@ namespace BridgeBaron.Tests {
             Assert.False(Table(0).loadLoadDealFromPPL(path, 0, false));
             File.Delete(path);
         }
+
+        static string Source([System.Runtime.CompilerServices.CallerFilePath] string source = null) { return source; }
+
+        [Fact]
+        public void ShippedChallengeFollowsItsRecordedAuctionAndLine() {
+            string path = Path.Combine(Path.GetDirectoryName(Source()), "..", "..", "002_BridgeBaron", "Data", "Challenges", "FirstTrick", "Contents", "Resources", "data", "FirstTrick.pbn");
+            Assert.Equal(2, new PPLWrapper(path).numberOfDeals);
+            EngineWrapper ts = new EngineWrapper(false);
+            ts.initEngine(Duplicate, false, false, true, false);
+            Assert.True(ts.loadLoadDealFromPPL(path, 0));
+            // As GameManager_Challenge bids: the human's call is the engine's hint.
+            while (ts.InternalState != Play) {
+                if (ts.IsHumanTurn) { ts.forceCall(ts.getExtraCallHint(), false); } else { ts.stepForward(); }
+            }
+            Assert.Equal(new[] { Bid(1, 4), Pass, Bid(3, 4), Pass, Pass, Pass }, ts.Calls);
+            Assert.True(ts.stepForward());
+            wCard hint = ts.getPlayHint(0, true, true);
+            Assert.Equal(new[] { 0, 1024 }, new[] { hint.Suit, hint.Rank });
+            Assert.False(ts.IsCardEquivalentToSavedCard(0, 2));
+            Assert.Equal(1, ts.CriticalTrick);
+        }
     }
 }

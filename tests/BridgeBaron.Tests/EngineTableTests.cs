@@ -175,5 +175,46 @@ namespace BridgeBaron.Tests {
             Assert.Equal("=", ts.TricksOverUnder);
             Assert.Equal("{\"t1t\":\"210\",\"t1o\":\"0\",\"t1b\":\"1300\",\"ys\":\"1510\"}", ts.getMatchScore());
         }
+
+        static Dictionary<string, string> Score(string json) {
+            return System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, string>>(json);
+        }
+
+        [Fact]
+        public void RubberGameGoesBelowTheLineAndMakesTheSideVulnerable() {
+            // North holds every spade: 4 spades by north takes all thirteen tricks.
+            string path = Path.Combine(Path.GetTempPath(), System.Guid.NewGuid().ToString("N") + ".pbn");
+            File.WriteAllText(path, "[Board \"1\"]\n[Dealer \"N\"]\n[Vulnerable \"None\"]\n" +
+                "[Deal \"N:AKQJT98765432... .AKQJT98765432.. ..AKQJT98765432. ...AKQJT98765432\"]\n");
+            EngineWrapper ts = new EngineWrapper(false);
+            ts.initEngine(0, true, true, true, true);
+            Assert.True(ts.loadLoadDealFromPPL(path, 0, false));
+            Auction(ts, Bid(4, 3), Pass, Pass, Pass);
+            PlayOut(ts, new List<int>());
+            Dictionary<string, string> score = Score(ts.RubberScore);
+            Assert.Equal(new[] { "90", "120", "", "210", "", "0", "0" }, new[] { score["nsa"], score["nsg1"], score["nsg2"], score["nstotal"], score["ewa"], score["ewg1"], score["ewtotal"] });
+            ts.loadDeal(2, null, 0, 4, 0, false);
+            Assert.Equal(1, ts.Vulnerability);
+        }
+
+        [Fact]
+        public void DuplicateReplayScoresTheSecondTableAgainstTheFirst() {
+            EngineWrapper ts = new EngineWrapper(true);
+            ts.initEngine(Duplicate, false, false, true, false);
+            ts.loadDeal(1, null, 0, 4, 0, false);
+            // The human in the south opens 1NT; at the second table the computer passes the board out.
+            while (!ts.IsHumanTurn) { ts.stepForward(); }
+            ts.forceCall(Bid(1, 4), false);
+            while (!ts.InDuplicateReplay) {
+                wCard hint = ts.getPlayHint(ts.CurrentPlayer, true, false);
+                Assert.True(hint != null ? ts.forcePlay(hint.Suit, hint.Rank, false) : ts.stepForward());
+            }
+            while (ts.InternalState != (int)EngineWrapper.EngineState.EngineStateEndOfDeal) { Assert.True(ts.stepForward()); }
+            Dictionary<string, string> score = Score(ts.DuplicateScore);
+            int ys = int.Parse(score["ys"]);
+            Assert.Equal(new[] { "1NT S", "Pass", "0", "0", "1" }, new[] { score["t1c"], score["t2c"], score["t2t"], score["bs"], score["nb"] });
+            Assert.Equal(ys > 0 ? ys.ToString() : "", score["yd"]);
+            Assert.Equal(score["yi"] == "" ? "0" : score["yi"], score["yt"]);
+        }
     }
 }

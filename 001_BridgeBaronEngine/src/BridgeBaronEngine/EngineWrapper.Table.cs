@@ -136,16 +136,16 @@ namespace BridgeBaronEngine {
             get { return Table.IsHumanTurn; }
         }
 
-        /// <summary>The card suggested for the player on turn: his first legal card.</summary>
-        public unsafe wCard getPlayHint(int player, bool humanOnly, bool lowest) {
+        /// <summary>The card suggested for the player on turn: his first legal card, or with savedLine the library deal's recorded card.</summary>
+        public unsafe wCard getPlayHint(int player, bool humanOnly, bool savedLine) {
             if (!Table.Playing || humanOnly && !IsHumanTurn) { return null; }
-            int card = Table.LegalCards()[0];
+            int card = savedLine ? NativeEngine.SavedCard(Table) : Table.LegalCards()[0];
             return new wCard(card / 13, 1 << card % 13);
         }
 
-        /// <summary>The call suggested for the player on turn.</summary>
+        /// <summary>The call suggested for the player on turn: the library deal's recorded call, else a pass.</summary>
         public int getExtraCallHint() {
-            return Scoring.Pass;
+            return NativeEngine.SavedCall(Table);
         }
 
         /// <summary>
@@ -216,11 +216,13 @@ namespace BridgeBaronEngine {
             }
         }
 
+        /// <summary>The hand of the human at the table ("Your hand"), or with none, of the player on turn.</summary>
         public unsafe HandEvaluationData CurrentPlayerHandEvaluation {
             get {
                 sHandEvaluationData data;
                 NativeEngine.ConstructHandEvaluationData(&data);
-                NativeEngine.EvaluateHand(&data, Table.owner, m_pTS->CurrentPlayer);
+                int human = Array.IndexOf(Table.human, true);
+                NativeEngine.EvaluateHand(&data, Table.owner, human >= 0 ? human : m_pTS->CurrentPlayer);
                 return new HandEvaluationData(&data);
             }
         }
@@ -278,7 +280,7 @@ namespace BridgeBaronEngine {
                 "yt", supervisor.totalYou.ToString(), "bt", supervisor.totalOther.ToString());
         }
 
-        /// <summary>The rubber so far: entries above the line and each game's points below it, per side.</summary>
+        /// <summary>The rubber so far: entries above the line, each game's points below it and the total, per side.</summary>
         public string getRubberScore() {
             Rubber rubber = Table.rubber;
             List<string> pairs = new List<string> { "nsa", string.Join("\n", rubber.above[0].ToArray()), "ewa", string.Join("\n", rubber.above[1].ToArray()), "contract", "" };
@@ -291,6 +293,11 @@ namespace BridgeBaronEngine {
                     pairs.Add(sides[side] + "cg" + (game + 1));
                     pairs.Add("");
                 }
+                int total = 0;
+                foreach (string points in rubber.above[side]) { total += int.Parse(points); }
+                foreach (int points in rubber.below[side]) { total += points; }
+                pairs.Add(sides[side] + "total");
+                pairs.Add(total.ToString());
             }
             return Json(pairs.ToArray());
         }

@@ -67,12 +67,6 @@ namespace BridgeBaronEngine
             return Scores.results[board - 1];
         }
 
-        /// <summary>The north-south score of another table (0 .. TablesCount - 2) on a board.</summary>
-        public int getFieldResult(int board, int table)
-        {
-            return Scores.Field(board)[table];
-        }
-
         /// <summary>The player's matchpoints or IMPs on a board played (1-based).</summary>
         public double getBoardScore(int board)
         {

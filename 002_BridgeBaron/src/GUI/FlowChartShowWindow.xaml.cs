@@ -737,11 +737,11 @@ namespace BridgeBaron.GUI
 
         /// <summary>
         /// Returns the largest |X| over the elements from index 1 on; element 0 is not counted.
-        /// With fewer than two elements, the starting value −300000 is returned.
+        /// With fewer than two elements, 0 is returned.
         /// </summary>
         private int GetMaxX(List<ScreenElement> list)
         {
-            int val = -300000;
+            int val = 0;
             for (int i = 1; i < list.Count; i++)
             {
                 if (val < Math.Abs(list[i].X))
@@ -758,7 +758,7 @@ namespace BridgeBaron.GUI
         /// </summary>
         private int GetMaxY(List<ScreenElement> list)
         {
-            int val = -300000;
+            int val = 0;
             for (int i = 1; i < list.Count; i++)
             {
                 if (val < Math.Abs(list[i].Y))

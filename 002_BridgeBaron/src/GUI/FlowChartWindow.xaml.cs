@@ -52,6 +52,8 @@ namespace BridgeBaron.GUI
 			SelectedFlowChart = new FlowchartScreen();
 
 			List<string> introDesc = SelectedFlowChart.GetFlowchartIntro(TitlesList.SelectedIndex);
+			// The show window draws the screen's current flowchart.
+			if (TitlesList.SelectedIndex >= 0) SelectedFlowChart.SetStartLocation(TitlesList.SelectedIndex);
 
 			FlowDocument doc = new FlowDocument();
 			string desc = string.Empty;

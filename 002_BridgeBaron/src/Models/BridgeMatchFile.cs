@@ -198,6 +198,9 @@ namespace BridgeBaron.Models
                     opponent.CummulativeImps -= opponent.Imps;
                     opponent.CummulativeBoards -= opponent.Boards;
                     opponent.CummulativeRaw -= opponent.Raw;
+                    opponent.MyCummulativeImps -= opponent.MyImps;
+                    opponent.MyCummulativeBoards -= opponent.MyBoards;
+                    opponent.MyCummulativeRaw -= opponent.MyRaw;
                 }
                 CurrentPlayer.CummulativeImps -= CurrentPlayer.Imps;
                 CurrentPlayer.CummulativeBoards -= CurrentPlayer.Boards;

@@ -180,6 +180,19 @@ namespace BridgeBaron.Models
 			}
 		}
 
+		/// <summary>
+		/// The check box of the convention practice list: checking a convention selects it for practice.
+		/// </summary>
+		public bool CPRequested
+		{
+			get { return GameManager.Instance.SelectedConventionsList.Contains(this); }
+			set
+			{
+				if (value) GameManager.Instance.CPTurnONConvention(idg);
+				else GameManager.Instance.CPTurnOFFConvention(idg);
+			}
+		}
+
 		public bool OnOff { 
 			get
 			{

@@ -222,6 +222,12 @@ namespace BridgeBaron.Models
             bool started = shownCalls > 0 || contractAccepted;
             cancelPending();
             ts.Dispose();
+            // A game type chosen in the settings takes effect here, with its score page.
+            if (gameData.PlayBridgeMode)
+            {
+                gameData.gameType = SettingsSingletonModel.Instance.GameType;
+                TableWindow.loadScoreFrame();
+            }
             createEngine();
             if (started) startGame(false);
             else loadDeal();
@@ -269,7 +275,7 @@ namespace BridgeBaron.Models
         {
             if (ts == null) return;
             cancelPending();
-            if (nextdeal) gameData.nextDeal();
+            if (nextdeal) gameData.dealnumber = gameData.nextDeal();
             bridgeTable.SelectDeal.Visibility = Visibility.Collapsed;
             TableWindow.Viewbox_CenterMisc.Visibility = Visibility.Collapsed;
             bridgeTable.Visibility = Visibility.Visible;
@@ -484,11 +490,14 @@ namespace BridgeBaron.Models
         /// </summary>
         private int trickWinner(int trick)
         {
-            wCard best = ts.getCardToTrick(trick, 0);
+            // While startReplay shows the end of the first table, the replay has already begun.
+            bool first = ts.InDuplicateReplay && !replayStarted;
+            Func<int, int, wCard> cardAt = first ? (Func<int, int, wCard>)ts.getFirstTableCardToTrick : ts.getCardToTrick;
+            wCard best = cardAt(trick, 0);
             for (int i = 1; i < 4; i++)
             {
-                wCard c = ts.getCardToTrick(trick, i);
-                if (c.Suit == best.Suit ? c.Rank > best.Rank : c.Suit == ts.TrumpSuit) best = c;
+                wCard c = cardAt(trick, i);
+                if (c.Suit == best.Suit ? c.Rank > best.Rank : c.Suit == (first ? ts.FirstTableTrumpSuit : ts.TrumpSuit)) best = c;
             }
             return owner[best.Tag];
         }
@@ -585,9 +594,9 @@ namespace BridgeBaron.Models
         /// </summary>
         private void startReplay()
         {
-            replayStarted = true;
             wCard card;
             while ((card = ts.getFirstTableCardToTrick(shownPlays / 4, shownPlays % 4)) != null) showPlay(card);
+            replayStarted = true;
             CloseTrickAction();
             gameData.callsT1 = new ObservableCollection<int>(gameData.calls);
             foreach (HandController hc in HandControllers) hc.prepareForDuplicateReplay();
@@ -781,8 +790,9 @@ namespace BridgeBaron.Models
             t2ParContract = par;
             TableWindow.ParContract.updateData(null);
             parWorker = new BackgroundWorker();
-            parWorker.DoWork += (s, e) => par.Calculate();
-            parWorker.RunWorkerCompleted += (s, e) => { if (par == t2ParContract && TableWindow != null) TableWindow.ParContract.updateData(par); };
+            parWorker.DoWork += (s, e) => e.Result = par.Calculate();
+            // A cancelled analysis reports par contract -1, which the view cannot show.
+            parWorker.RunWorkerCompleted += (s, e) => { if (e.Error == null && (bool)e.Result && par == t2ParContract && TableWindow != null) TableWindow.ParContract.updateData(par); };
             parWorker.RunWorkerAsync();
             return true;
         }
@@ -950,8 +960,10 @@ namespace BridgeBaron.Models
             };
             worker.RunWorkerCompleted += (s, e) =>
             {
-                if (e.Error != null || gameData == null) return;
+                if (e.Error != null || instance != this) return;
                 gameData.GeneratedDeals = new ObservableCollection<DGResult>((List<DGResult>)e.Result);
+                TableWindow.DealGeneratorResults.Label_SearchedDeals_Value.Content = dg.numberOfDealsSearched;
+                TableWindow.DealGeneratorResults.Label_FoundDeals_Value.Content = dg.numberOfDealsFound;
                 TableWindow.InfoView.SelectedItem = TableWindow.TabGenerator;
                 if (gameData.GeneratedDeals.Count == 0) return;
                 TableWindow.DealGeneratorResults.Results.SelectedIndex = 0;

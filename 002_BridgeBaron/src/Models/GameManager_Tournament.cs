@@ -1,4 +1,5 @@
 using System;
+using System.Collections.ObjectModel;
 using System.IO;
 using System.Windows;
 using BridgeBaronEngine;
@@ -44,6 +45,8 @@ namespace BridgeBaron.Models
         public override void loadDeal()
         {
             if (gameData.CurrentSession == null) return;
+            // Chosen from the session list: the board scored last is kept, not replayed.
+            Session.PrepareToLoadBoard(true);
             LoadDealNumber(Session.LastBoardPlayed, null);
         }
 
@@ -90,7 +93,22 @@ namespace BridgeBaron.Models
             Directory.CreateDirectory(Path.GetDirectoryName(session.SaveFilePath));
             Session.SaveSession(session.SaveFilePath);
             session.BoardsPlayed = Session.LastBoardPlayed;
+            TableWindow.TournamentsList_Control.DataGrid_Sessions.Items.Refresh();
+            ObservableCollection<TournamentScoreRow> boards = new ObservableCollection<TournamentScoreRow>();
+            for (int board = 1; board <= session.BoardsPlayed; board++)
+                boards.Add(new TournamentScoreRow { Title = Session.getBoardResult(board).ToString(), Points = Session.getBoardScore(board) });
+            gameData.CurrentSessionBoardScore = boards;
+            gameData.CurrentSessionScore = new ObservableCollection<TournamentScoreRow> { new TournamentScoreRow { Title = session.Name, Points = Session.SessionScore, Percent = Session.SessionPercent } };
             ((iExtraFrame)TableWindow.scoreFrame).ShowComulative(session.BoardsPlayed == session.BoardCount, session);
+        }
+
+        /// <summary>
+        /// The engine's session is read again from the (deleted) save file when next played.
+        /// </summary>
+        public override void resetSession(TournamentSession tsession)
+        {
+            base.resetSession(tsession);
+            playing = null;
         }
     }
 }

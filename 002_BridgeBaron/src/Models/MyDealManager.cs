@@ -34,6 +34,7 @@ namespace BridgeBaron.Models
         private MyDealLibraryWindow window;
         private EngineWrapper ts;
         private string saveToPath;
+        private LibraryDeal editedDeal;
         private DealRecordWrapper dealRecord;
         private Collection<HandController> hands;
         /// <summary>
@@ -57,18 +58,30 @@ namespace BridgeBaron.Models
         public void EngineInit(MyDealLibraryWindow window, LibraryDeal ld, string saveToPath)
         {
             this.window = window;
-            this.saveToPath = saveToPath;
+            // An edited deal is saved in place of the original in its own file.
+            this.saveToPath = saveToPath ?? (ld != null ? ld.libraryFile.FilePath : null);
+            editedDeal = ld;
             ts = new EngineWrapper(false);
             ts.initEngine((int)eGameType.RUBBER, true, true, true, true);
             if (ld == null || !ts.loadLoadDealFromPPL(ld.libraryFile.FilePath, ld.index, ld.libraryFile.isPPL)) return;
             for (int seat = 0; seat < 4; seat++)
                 foreach (wCard c in ts.GetHand(seat)) owners[Index(c.Suit, c.Rank)] = seat;
-            loadedDealer = ts.Dealer;
-            loadedVulnerability = ts.Vulnerability;
+            loadedDealer = window.ComboBox_Dealer.SelectedIndex = ts.Dealer;
+            loadedVulnerability = window.ComboBox_Vulnerability.SelectedIndex = ts.Vulnerability;
             handsChanged = false;
             foreach (int call in ts.PPLCalls) ts.forceCall(call, false);
             contractAccepted = !InAuction;
+            for (wCard c; contractAccepted && (c = ts.getPlayHint(0, false, true)) != null && ts.IsCardEquivalentToSavedCard(c.Suit, c.Rank);) ts.forcePlay(c.Suit, c.Rank, false);
             PrepareToSave();
+            NewDealInfo tab = window.NewDealTab;
+            DealRecordWrapper saved = ts.dealRecord;
+            tab.ComboBox_BidOne.SelectedIndex = saved.Index_BidOne;
+            tab.ComboBox_BidTwo.SelectedIndex = saved.Index_BidTwo;
+            tab.ComboBox_BidThree.SelectedIndex = saved.Index_BidThree;
+            tab.TextBox_BidOne.Text = saved.FootNote_BidOne;
+            tab.TextBox_BidTwo.Text = saved.FootNote_BidTwo;
+            tab.TextBox_BidThree.Text = saved.FootNote_BidThree;
+            tab.ComboBox_LastTrick.SelectedIndex = ts.CriticalTrick;
         }
 
         public void seatPlayers(BridgeTable bt, int rotate, LibraryDeal ld)
@@ -339,8 +352,8 @@ namespace BridgeBaron.Models
         }
 
         /// <summary>
-        /// Appends the deal, with its footnotes and critical trick, to the library file; a deal
-        /// needs a name and a description.
+        /// Appends the deal, with its footnotes and critical trick, to the library file (an edited
+        /// deal leaves its old place); a deal needs a name and a description.
         /// </summary>
         public void SaveDeal()
         {
@@ -357,6 +370,7 @@ namespace BridgeBaron.Models
                 if (bids[i].SelectedIndex > 0) dealRecord.AddFootNote(notes[i].Text, bids[i].SelectedIndex, i);
                 else dealRecord.RemoveFootNote(i);
             dealRecord.LastCriticlTrick = Math.Max(tab.ComboBox_LastTrick.SelectedIndex, 0);
+            if (editedDeal != null) editedDeal.libraryFile.engineDL.deleteDeal(saveToPath, editedDeal.index);
             dealRecord.appendToFile(saveToPath);
             window.DialogResult = true;
         }

@@ -137,6 +137,7 @@ namespace BridgeBaron.ViewModels
                 // so that later ReloadValues calls read the same slots.
                 if (Template != null && CurrentCard != null)
                 {
+                    Template.loadCardFromEngine();
                     CurrentCard.engineCC = Template.engineCC;
                     CurrentCard.FilePath = Template.FilePath;
                     CurrentCard.loadCardFromEngine();

@@ -41,8 +41,8 @@ namespace BridgeBaron.GUI.CC_User_Controls
             if (cc != null) SettingsSingletonModel.Instance.ResetEngine = true;
             cc = (ConventionCard)e.AddedItems[0];
 
-            // An empty conventions list means the card has not been loaded yet.
-            if (cc.ConventionsList.Count == 0) cc.reloadFromEngine();
+            // An empty Mac list means the card has not been loaded yet.
+            if (cc.ConventionsListMac.Count == 0) cc.reloadFromEngine();
             // With any other partnership value the chosen card is not stored in the settings.
             if (_partnership == (int)PartnershipTag.NorthSouth) SettingsSingletonModel.Instance.NSConventionCard = cc.Name;
             else if (_partnership == (int)PartnershipTag.EastWest) SettingsSingletonModel.Instance.EWConventionCard = cc.Name;
@@ -256,7 +256,7 @@ namespace BridgeBaron.GUI.CC_User_Controls
             var Image = sender as Image;
             if (Image.BindingGroup.Items.Count > 0)
             {
-                MessagePopper messageWindow = new MessagePopper(ecMessageTags.NO_TAG, "", ((ConventionToPractice)AvaibleConvetionList.SelectedItem).GetInfo(),
+                MessagePopper messageWindow = new MessagePopper(ecMessageTags.NO_TAG, "", ((ConventionToPractice)Image.DataContext).GetInfo(),
                                                                 "Close", null, null, null, new Point());
                 messageWindow.ShowDialog();
             }
@@ -267,7 +267,7 @@ namespace BridgeBaron.GUI.CC_User_Controls
             var Image = sender as Image;
             if (Image.BindingGroup.Items.Count > 0)
             {
-                MessagePopper messageWindow = new MessagePopper(ecMessageTags.NO_TAG, "", ((ConventionToPractice)ConvetionList.SelectedItem).GetInfo(), "Close", null, null, null, new Point());
+                MessagePopper messageWindow = new MessagePopper(ecMessageTags.NO_TAG, "", ((ConventionToPractice)Image.DataContext).GetInfo(), "Close", null, null, null, new Point());
                 messageWindow.ShowDialog();
             }
         }

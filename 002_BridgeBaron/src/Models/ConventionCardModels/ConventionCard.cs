@@ -137,9 +137,9 @@ namespace BridgeBaron.Models.ConventionCardModels
 			for (int i = 0; i < Convs; i++)
 			{
 
-				// A convention is listed only if it is required, or if it cannot be selected but
-				// is already turned on. Every other convention is skipped.
-				if ((engineCC.IsSelectableOnMacintosh(i)&&!engineCC.IsConventionRequiredOnMacintosh(i))||(!engineCC.IsSelectableOnMacintosh(i)&&!engineCC.IsConventionRequiredOnMacintosh(i)&&!engineCC.IsConventionTurnedOnOnMacintosh(i)))
+				// A convention is listed if it can be selected, is required, or is already turned
+				// on. Every other convention is skipped.
+				if (!engineCC.IsSelectableOnMacintosh(i)&&!engineCC.IsConventionRequiredOnMacintosh(i)&&!engineCC.IsConventionTurnedOnOnMacintosh(i))
 					continue;
 
 				ConventionToPractice cvnt = new ConventionToPractice (i, true);
