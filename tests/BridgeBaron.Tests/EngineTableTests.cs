@@ -99,11 +99,10 @@ namespace BridgeBaron.Tests {
             wCard lead = ts.getPlayHint(1, false, false);
             Assert.True(ts.forcePlay(lead.Suit, lead.Rank, false));
             wCard follow = ts.getPlayHint(2, false, false);
-            if (follow.Suit == lead.Suit) {
-                int other = Enumerable.Range(0, 4).First(s => s != lead.Suit);
-                Assert.False(ts.forcePlay(other, 1 << 12, false));
-                Assert.Equal(1, ts.NumberOfPlaysToTrick);
-            }
+            Assert.Equal(lead.Suit, follow.Suit);
+            wCard offSuit = ts.GetHand(2).First(c => c.Suit != lead.Suit);
+            Assert.False(ts.forcePlay(offSuit.Suit, offSuit.Rank, false));
+            Assert.Equal(1, ts.NumberOfPlaysToTrick);
         }
 
         [Fact]
