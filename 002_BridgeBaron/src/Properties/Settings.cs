@@ -86,7 +86,7 @@ namespace BridgeBaron.Properties
         public global::System.Collections.Specialized.StringCollection ListofMatches { get { return (global::System.Collections.Specialized.StringCollection)this["ListofMatches"]; } set { this["ListofMatches"] = value; } }
         [ApplicationScopedSetting, DefaultSettingValue("1000")]
         public long MaxNumberOfGeneratedDeals { get { return (long)this["MaxNumberOfGeneratedDeals"]; } }
-        [ApplicationScopedSetting, DefaultSettingValue("99999999")]
+        [ApplicationScopedSetting, DefaultSettingValue("32767")]
         public long MaxShortDealNumber { get { return (long)this["MaxShortDealNumber"]; } }
         [UserScopedSetting, DefaultSettingValue("True")]
         public bool modedate { get { return (bool)this["modedate"]; } set { this["modedate"] = value; } }
