@@ -163,6 +163,7 @@ internal unsafe class TableSupervisor {
         owner = owners ?? Deal(Seed(dealNumber, longNumber));
         board = dealNumber;
         ts->dealer = dealer >= 0 ? dealer : (Math.Max(dealNumber, 1) - 1) % 4;
+        if (IsRubber) { rubber.Undo(dealNumber); }
         vulnerability = vulnerable >= 0 ? vulnerable : IsRubber ? rubber.Vulnerability : Scoring.Vulnerability(dealNumber);
         ts->InDuplicateReplay = 0;
         ts->isDealTrashed = 0;
@@ -431,10 +432,35 @@ internal class Rubber {
     internal readonly List<int>[] below = { new List<int> { 0 }, new List<int> { 0 } };
     internal readonly int[] games = new int[2];
 
-    internal int Vulnerability { get { return (games[0] > 0 ? 1 : 0) + (games[1] > 0 ? 2 : 0); } }
+    private Rubber before;
+    private int recordedBoard = -1;
+
+    internal bool Finished { get { return games[0] == 2 || games[1] == 2; } }
+
+    internal int Vulnerability { get { return Finished ? 0 : (games[0] > 0 ? 1 : 0) + (games[1] > 0 ? 2 : 0); } }
+
+    /// <summary>Takes back the last deal's result when that board is dealt again.</summary>
+    internal void Undo(int board) {
+        if (board != recordedBoard) { return; }
+        before.CopyTo(this);
+        recordedBoard = -1;
+    }
+
+    private void CopyTo(Rubber target) {
+        for (int s = 0; s < 2; s++) {
+            target.above[s].Clear();
+            target.above[s].AddRange(above[s]);
+            target.below[s].Clear();
+            target.below[s].AddRange(below[s]);
+            target.games[s] = games[s];
+        }
+    }
 
     internal void Record(TableSupervisor table) {
-        if (games[0] == 2 || games[1] == 2) { Reset(); }
+        before = new Rubber();
+        CopyTo(before);
+        recordedBoard = table.board;
+        if (Finished) { Reset(); }
         int declarer = table.declarer;
         if (declarer > 3) { return; }
         int side = declarer % 2, other = 1 - side;

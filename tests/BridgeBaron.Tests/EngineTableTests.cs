@@ -194,6 +194,9 @@ namespace BridgeBaron.Tests {
             Assert.Equal(new[] { "90", "120", "", "210", "", "0", "0" }, new[] { score["nsa"], score["nsg1"], score["nsg2"], score["nstotal"], score["ewa"], score["ewg1"], score["ewtotal"] });
             ts.loadDeal(2, null, 0, 4, 0, false);
             Assert.Equal(1, ts.Vulnerability);
+            // Dealing the board again (undo, replay) takes its result back.
+            Assert.True(ts.loadLoadDealFromPPL(path, 0, false));
+            Assert.Equal(new[] { "", "0" }, new[] { Score(ts.RubberScore)["nsa"], Score(ts.RubberScore)["nstotal"] });
         }
 
         [Fact]
