@@ -153,8 +153,6 @@ internal unsafe class TableSupervisor {
         return hash;
     }
 
-    internal int Dealer { get { return ts->dealer; } }
-
     internal bool Auction { get { return ts->InternalState == StateAuction; } }
 
     internal bool Playing { get { return ts->InternalState == StatePlay; } }
