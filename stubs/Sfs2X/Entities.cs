@@ -1,5 +1,6 @@
 // Stand-in for the game server client library's entities (Sfs2X.Entities and its Data, Variables
-// and Match namespaces). Users and rooms are the zone's own objects, shared within the process.
+// and Match namespaces). Users, rooms and buddies are the zone's own objects, shared within the
+// process.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -105,6 +106,46 @@ namespace Sfs2X.Entities
         public User GetUserById(int id)
         {
             return UserList.FirstOrDefault(u => u.Id == id);
+        }
+    }
+
+    /// <summary>
+    /// An entry of a user's buddy list, kept by the zone: the buddy's user id from the last login,
+    /// the online state in the "$__BV_ONLINE__" variable, and the "$"-named copies of the buddy's
+    /// statistics.
+    /// </summary>
+    public class SFSBuddy : Buddy
+    {
+        private readonly Dictionary<string, Variable> _variables = new Dictionary<string, Variable>();
+
+        internal SFSBuddy(int id, string name)
+        {
+            Id = id;
+            Name = name;
+        }
+
+        public int Id { get; internal set; }
+        public string Name { get; private set; }
+        public bool IsBlocked { get; internal set; }
+
+        public bool IsOnline
+        {
+            get
+            {
+                var online = GetVariable("$__BV_ONLINE__");
+                return online != null && online.GetBoolValue();
+            }
+        }
+
+        public Variable GetVariable(string name)
+        {
+            Variable variable;
+            lock (_variables) return _variables.TryGetValue(name, out variable) ? variable : null;
+        }
+
+        public void SetVariable(Variable variable)
+        {
+            lock (_variables) _variables[variable.Name] = variable;
         }
     }
 

@@ -112,8 +112,14 @@ namespace Sfs2X.Requests.Buddylist
 
     public class BlockBuddyRequest : IRequest
     {
-        public BlockBuddyRequest(string buddyName, bool blocked) { BuddyName = buddyName; }
+        public BlockBuddyRequest(string buddyName, bool blocked)
+        {
+            BuddyName = buddyName;
+            Blocked = blocked;
+        }
+
         internal string BuddyName { get; }
+        internal bool Blocked { get; }
     }
 
     public class RemoveBuddyRequest : IRequest

@@ -22,6 +22,7 @@ namespace Sfs2X
 
         public SmartFox(bool debug)
         {
+            BuddyManager = new BuddyManager(this);
         }
 
         /// <summary>The address read from the config file.</summary>
@@ -31,7 +32,7 @@ namespace Sfs2X
         public Room LastJoinedRoom { get; private set; }
         public RoomManager RoomManager { get; } = new RoomManager();
         public UserManager UserManager { get; } = new UserManager();
-        public BuddyManager BuddyManager { get; } = new BuddyManager();
+        public BuddyManager BuddyManager { get; private set; }
 
         public SocketEngine GetSocketEngine()
         {
@@ -135,13 +136,20 @@ namespace Sfs2X
         }
     }
 
-    /// <summary>
-    /// The buddy list. The zone adds no buddies (the server's add-buddy extension is not rebuilt),
-    /// so it stays empty.
-    /// </summary>
+    /// <summary>The buddy list of the logged-in user, as the zone keeps it.</summary>
     public class BuddyManager
     {
-        public List<Buddy> BuddyList { get; } = new List<Buddy>();
+        private readonly SmartFox _client;
+
+        internal BuddyManager(SmartFox client)
+        {
+            _client = client;
+        }
+
+        public List<Buddy> BuddyList
+        {
+            get { return Zone.BuddyList(_client.MySelf); }
+        }
 
         public Buddy GetBuddyByName(string name)
         {
