@@ -328,6 +328,9 @@ namespace BridgeBaron
 
         private void OnClosing(object sender, CancelEventArgs e)
         {
+            // Closing the table of an online game leaves that table on the server.
+            if (GameManager.gameData.OnlineBridgeMode)
+                NetworkCommunicator.Instance.LeaveRoom();
             // GameManager is disposed on every close, even when the bounds below are not saved.
             GameManager.Instance.Dispose();
             NetworkCommunicator.Instance.PublicMessage -= OnPublicMessage;

@@ -14,6 +14,8 @@ namespace BridgeBaron.GUI
         public HostView()
         {
             InitializeComponent();
+            // Hooked here: the markup compiler connects no event of a control from this assembly.
+            TableList.OnClose += TableListView_OnOnClose;
         }
 
         protected override void OnClosed(EventArgs e)

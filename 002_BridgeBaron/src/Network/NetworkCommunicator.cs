@@ -1909,6 +1909,8 @@ namespace BridgeBaron.Network
         private void OnBuddyAdd(BaseEvent evt)
         {
             _statusMessage = "Buddy was added: " + evt.Params["buddy"];
+            // The table list's buddy filters read UserInfo's list, so the buddy joins it too.
+            UserInfo.Instance.BuddyList.Add(new UserViewModel((Buddy)evt.Params["buddy"]));
             // The buddy is taken from the event as is, and handlers run on the connection thread.
             RaiseBuddyAdded((Buddy)evt.Params["buddy"]);
         }
@@ -1916,6 +1918,7 @@ namespace BridgeBaron.Network
         private void OnBuddyRemove(BaseEvent evt)
         {
             _statusMessage = "Buddy was removed: " + evt.Params["buddy"];
+            UserInfo.Instance.BuddyList.RemoveAll(it => it.Name == ((Buddy)evt.Params["buddy"]).Name);
             RaiseBuddyRemoved((Buddy)evt.Params["buddy"]);
         }
 
