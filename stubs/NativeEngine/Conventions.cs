@@ -195,6 +195,8 @@ internal partial class Module1 {
     internal static unsafe void env(sPairProfile* p) { p->LeadsVsSuit = eOpeningLeadStyle.Rusinow; }
     internal static unsafe bool enw(sPairProfile* p) { return p->LeadsVsSuit == eOpeningLeadStyle.ZeroOrTwoHigher; }
     internal static unsafe bool enx(sPairProfile* p) { return p->LeadsVsNT == eOpeningLeadStyle.ZeroOrTwoHigher; }
+    internal static unsafe void ZeroOrTwoHigherLeadsVsSuit(sPairProfile* p) { p->LeadsVsSuit = eOpeningLeadStyle.ZeroOrTwoHigher; }
+    internal static unsafe void ZeroOrTwoHigherLeadsVsNT(sPairProfile* p) { p->LeadsVsNT = eOpeningLeadStyle.ZeroOrTwoHigher; }
     internal static unsafe bool eny(sPairProfile* p) { return p->LeadsVsSuit == eOpeningLeadStyle.Mud; }
     internal static unsafe void enz(sPairProfile* p) { p->LeadsVsSuit = eOpeningLeadStyle.Mud; }
     internal static unsafe bool eoa(sPairProfile* p) { return p->LeadsVsNT == eOpeningLeadStyle.Mud; }

@@ -92,7 +92,7 @@ namespace BridgeBaronEngine
         }
         public unsafe bool ZeroOrTwoHigherLeadsVsSuitAreOn {
             get { return Module1.enw(pairProfile); }
-            set { if (value) Module1.enw(pairProfile); }
+            set { if (value) Module1.ZeroOrTwoHigherLeadsVsSuit(pairProfile); }
         }
         public unsafe bool MudLeadsVsSuitAreOn {
             get { return Module1.eny(pairProfile); }
@@ -114,7 +114,7 @@ namespace BridgeBaronEngine
         }
         public unsafe bool ZeroOrTwoHigherLeadsAreOnVsNT {
             get { return Module1.enx(pairProfile); }
-            set { if (value) Module1.enx(pairProfile); }
+            set { if (value) Module1.ZeroOrTwoHigherLeadsVsNT(pairProfile); }
         }
         public unsafe bool MudLeadsAreOnVsNt {
             get { return Module1.eoa(pairProfile); }
