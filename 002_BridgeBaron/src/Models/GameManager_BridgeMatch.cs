@@ -33,7 +33,7 @@ namespace BridgeBaron.Models {
 			SuitOrder = 3;
 			// The loader returns a short deal number, which is stored in both the game data and
 			// the settings so they agree.
-			int sdn = ts.loadDeal(value, lvalue, 0, 4, (int)gameData.dealSourceType, SettingsSingletonModel.Instance.ComputerCanClaim);
+			int sdn = ts.loadDeal(value, lvalue, 4, 4, (int)gameData.dealSourceType, SettingsSingletonModel.Instance.ComputerCanClaim);
 			gameData.dealnumber = sdn;
 			SettingsSingletonModel.Instance.ShortDealNumber = sdn;
 			refreshHands();
@@ -45,11 +45,16 @@ namespace BridgeBaron.Models {
 		public override void startGame(bool nextdeal) {
 			try {
 				// A next deal starts only once the current one has ended (STATE_NO_DEAL) and the
-				// match still has deals. A restart in STATE_NO_DEAL first removes the last board
-				// from the match. Any failure falls back to the deal picker.
+				// match still has deals. A passed-out auction ends at once, before the human
+				// accepts it: moving on then records the board first. A restart of a board that
+				// is recorded first removes it from the match. Any failure falls back to the deal
+				// picker.
+				bool ended = ts.InternalState == (int)InternalStateMachine.STATE_NO_DEAL && !ts.IsDealUninitialized;
+				bool recorded = gameData.BridgeMatch.CurrentPlayer.playedBoards > gameData.dealNumbersPosition;
 				if (nextdeal && ts.InternalState != (int)InternalStateMachine.STATE_NO_DEAL) return;
+				if (nextdeal && ended && !recorded) endOfDeal();
 				if (nextdeal && !gameData.HasMoreDeals) return;
-				if (!nextdeal && ts.InternalState == (int)InternalStateMachine.STATE_NO_DEAL)
+				if (!nextdeal && ended && recorded)
 					gameData.BridgeMatch.removeLastBoard();
 				base.startGame(nextdeal);
 			} catch(Exception) {
