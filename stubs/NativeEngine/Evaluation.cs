@@ -278,6 +278,52 @@ internal static unsafe partial class NativeEngine {
         search.complete = true;
     }
 
+    /// <summary>High-card points of a seat's hand.</summary>
+    internal static int HighCardPoints(int[] owner, int seat) {
+        int[,] counts = SuitCounts(owner, seat);
+        return counts[0, 0] + counts[0, 1] + counts[0, 2] + counts[0, 3];
+    }
+
+    /// <summary>
+    /// Whether a deal fits a random deal type (ecDealSourceType), by high-card points: 1 part-score,
+    /// the stronger side holds 20 to 24; 2 game, 25 to 32; 3 slam, 33 or more; 4 notrump, a hand
+    /// with no suit shorter than two, at most one doubleton and 15 to 17. Any other type fits any deal.
+    /// </summary>
+    internal static bool FitsDealType(int[] owner, int dealType) {
+        int[] sides = new int[2];
+        bool notrump = false;
+        for (int seat = 0; seat < 4; seat++) {
+            int[,] counts = SuitCounts(owner, seat);
+            int points = 0, doubletons = 0, shortest = 13;
+            for (int suit = 0; suit < 4; suit++) {
+                points += counts[0, suit];
+                shortest = Math.Min(shortest, counts[5, suit]);
+                if (counts[5, suit] == 2) { doubletons++; }
+            }
+            sides[seat % 2] += points;
+            notrump |= shortest >= 2 && doubletons <= 1 && points >= 15 && points <= 17;
+        }
+        int stronger = Math.Max(sides[0], sides[1]);
+        switch (dealType) {
+            case 1: return stronger <= 24;
+            case 2: return stronger >= 25 && stronger <= 32;
+            case 3: return stronger >= 33;
+            case 4: return notrump;
+            default: return true;
+        }
+    }
+
+    /// <summary>
+    /// The first deal number from firstDeal on whose deal, dealt as the table deals it, fits the
+    /// deal type; tried as the deal generator tries them, up to MaximumDealsSearched.
+    /// </summary>
+    internal static int FindDeal(int firstDeal, int dealType) {
+        for (int deal = firstDeal; deal < firstDeal + DealSearch.MaximumDealsSearched; deal++) {
+            if (FitsDealType(TableSupervisor.Deal(TableSupervisor.Seed(deal, null)), dealType)) { return deal; }
+        }
+        return firstDeal;
+    }
+
     internal static int numberOfDealsSearched(CDealGenerator* g) {
         DealSearch search = NativeRuntime.Unpin<DealSearch>(g->impl);
         return search != null ? search.searched : 0;

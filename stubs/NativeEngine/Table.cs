@@ -119,6 +119,7 @@ internal unsafe class TableSupervisor {
     internal Duplicate firstTable;
     internal readonly Rubber rubber = new Rubber();
     internal int totalYou, totalOther, boards;
+    private int countedBoard = -1, countedImps;
 
     internal TableSupervisor(CTableSupervisor* ts, bool duplicateReplay) {
         this.ts = ts;
@@ -146,6 +147,21 @@ internal unsafe class TableSupervisor {
         return owners;
     }
 
+    /// <summary>
+    /// Turns the deal so that the hand with the most high-card points (the first from North on a
+    /// tie) sits at the seat; seat 4 leaves it as dealt.
+    /// </summary>
+    internal static int[] TurnBestHandTo(int[] owners, int seat) {
+        if (seat < 0 || seat > 3) { return owners; }
+        int best = 0;
+        for (int s = 1; s < 4; s++) {
+            if (NativeEngine.HighCardPoints(owners, s) > NativeEngine.HighCardPoints(owners, best)) { best = s; }
+        }
+        int[] turned = new int[52];
+        for (int c = 0; c < 52; c++) { turned[c] = (owners[c] + seat - best + 4) % 4; }
+        return turned;
+    }
+
     internal static ulong Seed(int dealNumber, string longNumber) {
         if (string.IsNullOrEmpty(longNumber)) { return (ulong)dealNumber; }
         ulong hash = 14695981039346656037UL;
@@ -161,8 +177,10 @@ internal unsafe class TableSupervisor {
         owner = owners ?? Deal(Seed(dealNumber, longNumber));
         board = dealNumber;
         ts->dealer = dealer >= 0 ? dealer : (Math.Max(dealNumber, 1) - 1) % 4;
+        rubber.chicago = gameType == 2;
         if (IsRubber) { rubber.Undo(dealNumber); }
-        vulnerability = vulnerable >= 0 ? vulnerable : IsRubber ? rubber.Vulnerability : Scoring.Vulnerability(dealNumber);
+        if (!IsRubber && dealNumber == countedBoard) { Uncount(); }
+        vulnerability = vulnerable >= 0 ? vulnerable : IsRubber ? rubber.Vulnerability(ts->dealer) : Scoring.Vulnerability(dealNumber);
         ts->InDuplicateReplay = 0;
         ts->isDealTrashed = 0;
         firstTable = null;
@@ -208,8 +226,10 @@ internal unsafe class TableSupervisor {
         get {
             if (ts->InternalState == StateEndOfDeal) { return false; }
             int seat = ts->CurrentPlayer;
-            if (Playing && seat == ts->DummyPlayer) { seat = declarer; }
-            return human[seat] && ts->InDuplicateReplay == 0;
+            bool humanSeat = human[seat];
+            // A human on the declaring side plays both declarer's and dummy's cards.
+            if (Playing && (seat == declarer || seat == ts->DummyPlayer)) { humanSeat = human[declarer] || human[ts->DummyPlayer]; }
+            return humanSeat && ts->InDuplicateReplay == 0;
         }
     }
 
@@ -357,6 +377,15 @@ internal unsafe class TableSupervisor {
         int imps = Scoring.Imps(you - other);
         boards++;
         if (imps > 0) { totalYou += imps; } else { totalOther -= imps; }
+        countedBoard = board;
+        countedImps = imps;
+    }
+
+    /// <summary>Takes back the last board's result from the totals when that board is dealt again.</summary>
+    private void Uncount() {
+        boards--;
+        if (countedImps > 0) { totalYou -= countedImps; } else { totalOther += countedImps; }
+        countedBoard = -1;
     }
 
     private void Sync() {
@@ -378,23 +407,24 @@ internal unsafe class TableSupervisor {
         ts->finalContractTrumpSuit = Trump;
     }
 
+    /// <summary>Copies the deal into a record; with duplicate, as the first table (the human's) played it.</summary>
     internal void CopyTo(sDealRecord* record, bool duplicate) {
+        Duplicate table = duplicate && firstTable != null ? firstTable : new Duplicate(this);
         DealData data = NativeRuntime.Unpin<DealData>(record->data);
         record->dealNumber = board;
         record->boardNumber = board;
         record->dealer = ts->dealer;
         record->vulnerability = vulnerability;
-        record->NumberOfTricks = plays.Count / 4;
-        record->NumberOfPlaysToTrick = plays.Count % 4;
+        record->NumberOfTricks = table.plays.Count / 4;
+        record->NumberOfPlaysToTrick = table.plays.Count % 4;
         Array.Copy(owner, data.owner, 52);
-        data.calls = new List<int>(calls);
-        data.plays = new List<int>(plays);
-        data.contract = contract;
-        data.declarer = declarer;
-        data.doubling = doubling;
-        data.tricksTaken = declarer < 4 ? DeclarerTricks : 0;
-        int t, o, b;
-        data.score = ScoreNS(out t, out o, out b);
+        data.calls = new List<int>(table.calls);
+        data.plays = new List<int>(table.plays);
+        data.contract = table.contract;
+        data.declarer = table.declarer;
+        data.doubling = table.doubling;
+        data.tricksTaken = table.tricks;
+        data.score = table.score;
         if (library != null) {
             data.comment = library.comment;
             data.title = library.title;
@@ -412,7 +442,7 @@ internal unsafe class TableSupervisor {
 /// <summary>One table's result of a duplicate board, as the score frame shows it.</summary>
 internal class Duplicate {
     internal readonly int trickScore, overUnder, bonus, score, contract, doubling, declarer, tricks;
-    internal readonly List<int> plays;
+    internal readonly List<int> calls, plays;
 
     internal Duplicate(TableSupervisor table) {
         score = table.ScoreNS(out trickScore, out overUnder, out bonus);
@@ -420,22 +450,37 @@ internal class Duplicate {
         doubling = table.doubling;
         declarer = table.declarer;
         tricks = table.declarer < 4 ? table.DeclarerTricks : 0;
+        calls = new List<int>(table.calls);
         plays = new List<int>(table.plays);
     }
 }
 
-/// <summary>The running rubber: points above and below the line, games won.</summary>
+/// <summary>
+/// The running rubber, or Chicago: points above and below the line, games won, deals played. A
+/// Chicago is four deals; each game made scores its bonus at once, and a part-score made on the
+/// fourth deal scores 100.
+/// </summary>
 internal class Rubber {
     internal readonly List<string>[] above = { new List<string>(), new List<string>() };
     internal readonly List<int>[] below = { new List<int> { 0 }, new List<int> { 0 } };
     internal readonly int[] games = new int[2];
+    internal bool chicago;
+    private int deals;
 
     private Rubber before;
     private int recordedBoard = -1;
 
-    internal bool Finished { get { return games[0] == 2 || games[1] == 2; } }
+    internal bool Finished { get { return chicago ? deals == 4 : games[0] == 2 || games[1] == 2; } }
 
-    internal int Vulnerability { get { return Finished ? 0 : (games[0] > 0 ? 1 : 0) + (games[1] > 0 ? 2 : 0); } }
+    /// <summary>
+    /// The next deal's vulnerability. Rubber: a side that has won a game. Chicago, by the deal:
+    /// none, the dealer's side, the dealer's side, both.
+    /// </summary>
+    internal int Vulnerability(int dealer) {
+        if (Finished) { return 0; }
+        if (chicago) { return deals == 0 ? 0 : deals == 3 ? 3 : 1 + dealer % 2; }
+        return (games[0] > 0 ? 1 : 0) + (games[1] > 0 ? 2 : 0);
+    }
 
     /// <summary>Takes back the last deal's result when that board is dealt again.</summary>
     internal void Undo(int board) {
@@ -452,6 +497,7 @@ internal class Rubber {
             target.below[s].AddRange(below[s]);
             target.games[s] = games[s];
         }
+        target.deals = deals;
     }
 
     internal void Record(TableSupervisor table) {
@@ -459,10 +505,12 @@ internal class Rubber {
         CopyTo(before);
         recordedBoard = table.board;
         if (Finished) { Reset(); }
+        deals++;
         int declarer = table.declarer;
         if (declarer > 3) { return; }
         int side = declarer % 2, other = 1 - side;
-        bool vulnerable = games[side] > 0;
+        bool vulnerable = chicago ? Scoring.IsVulnerable(table.vulnerability, declarer) : games[side] > 0;
+        Honours(table);
         int contract = table.contract, level = Scoring.Level(contract), tricks = table.DeclarerTricks;
         if (tricks < level + 6) {
             above[other].Add(Scoring.Undertricks(level + 6 - tricks, table.doubling, vulnerable).ToString());
@@ -477,12 +525,34 @@ internal class Rubber {
         if (extra > 0) { above[side].Add(extra.ToString()); }
         if (below[side][game] >= 100) {
             games[side]++;
-            if (games[side] == 2) {
+            if (!chicago && games[side] == 2) {
                 above[side].Add((games[other] == 0 ? 700 : 500).ToString());
             } else {
+                if (chicago) { above[side].Add(vulnerable ? "500" : "300"); }
                 below[0].Add(0);
                 below[1].Add(0);
             }
+        } else if (chicago && deals == 4) {
+            above[side].Add("100");
+        }
+    }
+
+    /// <summary>
+    /// Honours, above the line for the side whose hand holds them: four of the five trump
+    /// honours 100, all five 150; at notrump the four aces 150.
+    /// </summary>
+    private void Honours(TableSupervisor table) {
+        int strain = Scoring.Strain(table.contract);
+        for (int seat = 0; seat < 4; seat++) {
+            int held = 0;
+            for (int rank = 8; rank < 13; rank++) {
+                if (strain < 4 && table.owner[strain * 13 + rank] == seat) { held++; }
+            }
+            for (int suit = 0; suit < 4; suit++) {
+                if (strain == 4 && table.owner[suit * 13 + 12] == seat) { held++; }
+            }
+            int points = strain == 4 ? (held == 4 ? 150 : 0) : held == 5 ? 150 : held == 4 ? 100 : 0;
+            if (points > 0) { above[seat % 2].Add(points.ToString()); }
         }
     }
 
@@ -493,5 +563,6 @@ internal class Rubber {
             below[s].Add(0);
             games[s] = 0;
         }
+        deals = 0;
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -7,15 +8,19 @@ using Xunit;
 namespace BridgeBaron.Tests {
     public class EngineTableTests {
         const int Pass = 0, Dbl = 1, Rdbl = 2, NoCall = 133;
-        const int Duplicate = 1;
+        const int Rubber = 0, Duplicate = 1, Chicago = 2;
 
         static int Bid(int level, int strain) { return level * 16 + strain; }
 
         static EngineWrapper Table(int deal, bool humanN, bool humanE, bool humanS, bool humanW) {
             EngineWrapper ts = new EngineWrapper(false);
             Assert.Equal((int)EngineWrapper.EngineInitStatus.EngineInitStatusNoError, ts.initEngine(Duplicate, humanN, humanE, humanS, humanW));
-            Assert.Equal(deal, ts.loadDeal(deal, null, 0, 4, 0, false));
+            Assert.Equal(deal, ts.loadDeal(deal, null, 4, 4, 0, false));
             return ts;
+        }
+
+        static int Points(EngineWrapper ts, int seat) {
+            return ts.GetHand(seat).Sum(c => Math.Max(0, System.Numerics.BitOperations.Log2((uint)c.Rank) - 8));
         }
 
         static void Auction(EngineWrapper ts, params int[] calls) {
@@ -78,6 +83,34 @@ namespace BridgeBaron.Tests {
             // 1NT on board 1, nobody vulnerable.
             int expected = made >= 7 ? 40 + 30 * (made - 7) + 50 : -50 * (7 - made);
             Assert.Contains("\"ys\":\"" + expected + "\"", ts.getMatchScore());
+        }
+
+        [Fact]
+        public void HumanPlaysDeclarersAndDummysCardsWhenPartnerDeclares() {
+            // The human sits south; north declares 1NT.
+            EngineWrapper ts = Table(1, false, false, true, false);
+            Auction(ts, Bid(1, 4), Pass, Pass, Pass);
+            while (ts.InternalState == (int)EngineWrapper.EngineState.EngineStatePlay) {
+                Assert.Equal(ts.CurrentPlayer % 2 == 0, ts.IsHumanTurn);
+                wCard hint = ts.getPlayHint(ts.CurrentPlayer, true, false);
+                Assert.True(hint != null ? ts.forcePlay(hint.Suit, hint.Rank, false) : ts.stepForward());
+            }
+            Assert.Equal(13, ts.NumberOfTricks);
+        }
+
+        [Fact]
+        public void DealOptionsChooseTheDealerTheBestHandsSeatAndTheDealType() {
+            // As the program asks: the best hand to west, south deals, a slam deal from number 17 on.
+            EngineWrapper ts = Table(1, false, false, true, false);
+            int found = ts.loadDeal(17, null, 3, 2, 3, false);
+            Assert.True(found > 17);
+            Assert.Equal(2, ts.Dealer);
+            int[] points = Enumerable.Range(0, 4).Select(seat => Points(ts, seat)).ToArray();
+            Assert.Equal(points.Max(), points[3]);
+            Assert.True(Math.Max(points[0] + points[2], points[1] + points[3]) >= 33);
+            // Dealing the number found again (undo, replay) gives the same deal.
+            Assert.Equal(found, ts.loadDeal(found, null, 3, 2, 3, false));
+            Assert.Equal(points, Enumerable.Range(0, 4).Select(seat => Points(ts, seat)).ToArray());
         }
 
         [Fact]
@@ -186,13 +219,14 @@ namespace BridgeBaron.Tests {
             File.WriteAllText(path, "[Board \"1\"]\n[Dealer \"N\"]\n[Vulnerable \"None\"]\n" +
                 "[Deal \"N:AKQJT98765432... .AKQJT98765432.. ..AKQJT98765432. ...AKQJT98765432\"]\n");
             EngineWrapper ts = new EngineWrapper(false);
-            ts.initEngine(0, true, true, true, true);
+            ts.initEngine(Rubber, true, true, true, true);
             Assert.True(ts.loadLoadDealFromPPL(path, 0, false));
             Auction(ts, Bid(4, 3), Pass, Pass, Pass);
             PlayOut(ts, new List<int>());
+            // Above the line: all five trump honours in north's hand, then the overtricks.
             Dictionary<string, string> score = Score(ts.RubberScore);
-            Assert.Equal(new[] { "90", "120", "", "210", "", "0", "0" }, new[] { score["nsa"], score["nsg1"], score["nsg2"], score["nstotal"], score["ewa"], score["ewg1"], score["ewtotal"] });
-            ts.loadDeal(2, null, 0, 4, 0, false);
+            Assert.Equal(new[] { "150\n90", "120", "", "360", "", "0", "0" }, new[] { score["nsa"], score["nsg1"], score["nsg2"], score["nstotal"], score["ewa"], score["ewg1"], score["ewtotal"] });
+            ts.loadDeal(2, null, 4, 4, 0, false);
             Assert.Equal(1, ts.Vulnerability);
             // Dealing the board again (undo, replay) takes its result back.
             Assert.True(ts.loadLoadDealFromPPL(path, 0, false));
@@ -200,10 +234,43 @@ namespace BridgeBaron.Tests {
         }
 
         [Fact]
+        public void FourTrumpHonoursInOneHandScoreAboveTheLine() {
+            // Deal 42: south holds A Q J 10 of spades and plays 4 spades.
+            EngineWrapper ts = new EngineWrapper(false);
+            ts.initEngine(Rubber, true, true, true, true);
+            ts.loadDeal(42, null, 4, 4, 0, false);
+            Auction(ts, Pass, Bid(4, 3), Pass, Pass, Pass);
+            PlayOut(ts, new List<int>());
+            Assert.Equal("100", Score(ts.RubberScore)["nsa"].Split('\n')[0]);
+        }
+
+        [Fact]
+        public void ChicagoIsFourDealsWithItsOwnVulnerabilityAndGameBonus() {
+            EngineWrapper ts = new EngineWrapper(false);
+            ts.initEngine(Chicago, true, true, true, true);
+            int[] vulnerability = new int[5];
+            for (int deal = 1; deal <= 5; deal++) {
+                ts.loadDeal(deal, null, 4, 4, 0, false);
+                vulnerability[deal - 1] = ts.Vulnerability;
+                Auction(ts, Pass, Pass, Pass, Pass);
+            }
+            // Dealers north, east, south, west: none, dealer's side twice, both; then a new Chicago.
+            Assert.Equal(new[] { 0, 2, 1, 3, 0 }, vulnerability);
+            string path = Path.Combine(Path.GetTempPath(), System.Guid.NewGuid().ToString("N") + ".pbn");
+            File.WriteAllText(path, "[Board \"1\"]\n[Dealer \"N\"]\n[Vulnerable \"None\"]\n" +
+                "[Deal \"N:AKQJT98765432... .AKQJT98765432.. ..AKQJT98765432. ...AKQJT98765432\"]\n");
+            Assert.True(ts.loadLoadDealFromPPL(path, 0, false));
+            Auction(ts, Bid(4, 3), Pass, Pass, Pass);
+            PlayOut(ts, new List<int>());
+            // The first game scores its 300 at once.
+            Assert.Equal("150\n90\n300", Score(ts.RubberScore)["nsa"]);
+        }
+
+        [Fact]
         public void DuplicateReplayScoresTheSecondTableAgainstTheFirst() {
             EngineWrapper ts = new EngineWrapper(true);
             ts.initEngine(Duplicate, false, false, true, false);
-            ts.loadDeal(1, null, 0, 4, 0, false);
+            ts.loadDeal(1, null, 4, 4, 0, false);
             // The human in the south opens 1NT; at the second table the computer passes the board out.
             while (!ts.IsHumanTurn) { ts.stepForward(); }
             ts.forceCall(Bid(1, 4), false);
@@ -217,6 +284,18 @@ namespace BridgeBaron.Tests {
             Assert.Equal(new[] { "1NT S", "Pass", "0", "0", "1" }, new[] { score["t1c"], score["t2c"], score["t2t"], score["bs"], score["nb"] });
             Assert.Equal(ys > 0 ? ys.ToString() : "", score["yd"]);
             Assert.Equal(score["yi"] == "" ? "0" : score["yi"], score["yt"]);
+            // Save Deal keeps the human's auction, not the replay's.
+            DealRecordWrapper dr = new DealRecordWrapper();
+            ts.copyDeal(dr);
+            string path = Path.Combine(Path.GetTempPath(), System.Guid.NewGuid().ToString("N") + ".ppl");
+            dr.appendToFile(path);
+            EngineWrapper saved = new EngineWrapper(false);
+            Assert.True(saved.loadLoadDealFromPPL(path, 0));
+            Assert.Contains(Bid(1, 4), saved.PPLCalls);
+            // Dealing the board again takes its result back.
+            ts.loadDeal(1, null, 4, 4, 0, false);
+            score = Score(ts.DuplicateScore);
+            Assert.Equal(new[] { "0", "0", "0" }, new[] { score["nb"], score["yt"], score["bt"] });
         }
     }
 }

@@ -62,13 +62,20 @@ namespace BridgeBaronEngine {
             return (int)EngineInitStatus.EngineInitStatusNoError;
         }
 
-        /// <summary>Deals a deal by its number (or its long number) and returns the short deal number.</summary>
+        /// <summary>
+        /// Deals a deal by its number (or its long number) and returns the short deal number. A
+        /// random deal type (dealSourceType) deals the first number from dealNumber on that fits
+        /// it; the hand with the most points is turned to the seat rotation, and seat deals (each
+        /// 0..3 = N, E, S, W; 4 leaves the deal and its board's dealer as they are).
+        /// </summary>
         public unsafe int loadDeal(int dealNumber, string longDealNumber, int rotation, int seat, int dealSourceType, bool computerCanClaim) {
             this.computerCanClaim = computerCanClaim;
+            if (string.IsNullOrEmpty(longDealNumber)) { dealNumber = NativeEngine.FindDeal(dealNumber, dealSourceType); }
             dealSourceSpec->dealSourceType = dealSourceType;
             dealSourceSpec->dealNumber = dealNumber;
             Table.library = null;
-            Table.Load(dealNumber, longDealNumber, null, -1, -1);
+            int[] owners = TableSupervisor.TurnBestHandTo(TableSupervisor.Deal(TableSupervisor.Seed(dealNumber, longDealNumber)), rotation);
+            Table.Load(dealNumber, longDealNumber, owners, seat >= 0 && seat < 4 ? seat : -1, -1);
             trickend = trickstart = false;
             lastToPlayBid = 4;
             return dealNumber;

@@ -255,13 +255,15 @@ namespace BridgeBaron.Models
         }
 
         /// <summary>
-        /// Puts a deal on the table and keeps its short number, which the engine returns. The
-        /// best-hand and dealer choices go with it (0 and 4 leave the deal as dealt).
+        /// Puts a deal on the table and keeps its short number, which the engine returns (for a
+        /// random deal type, the number it found). The best-hand and dealer choices go with it:
+        /// the best-hand list reads any, North..West, the engine takes the seat with 4 for any.
         /// </summary>
         protected virtual void LoadDealNumber(int value, string lvalue)
         {
             SuitOrder = 3;
-            int sdn = ts.loadDeal(value, lvalue, WhoHasBestHand, WhoIsDealer, (int)gameData.dealSourceType, SettingsSingletonModel.Instance.ComputerCanClaim);
+            int bestHand = (WhoHasBestHand + 4) % 5;
+            int sdn = ts.loadDeal(value, lvalue, bestHand, WhoIsDealer, (int)gameData.dealSourceType, SettingsSingletonModel.Instance.ComputerCanClaim);
             gameData.dealnumber = sdn;
             SettingsSingletonModel.Instance.ShortDealNumber = sdn;
             refreshHands();
@@ -704,7 +706,9 @@ namespace BridgeBaron.Models
                 for (int i = ts.NumberOfTricks * 4 + ts.NumberOfPlaysToTrick - 1; i >= 0; i--)
                 {
                     int seat = owner[ts.getCardToTrick(i / 4, i % 4).Tag];
-                    if ((seat == ts.DummyPlayer ? ts.DeclarerPlayer : seat) == seatOnTurn)
+                    int player = seat == ts.DummyPlayer ? ts.DeclarerPlayer : seat;
+                    // On the declaring side the human plays declarer's and dummy's cards.
+                    if (player == seatOnTurn || player == ts.DeclarerPlayer && player % 2 == seatOnTurn % 2)
                     {
                         rewindTo(calls.Count, i);
                         return;
