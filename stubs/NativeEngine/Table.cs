@@ -178,8 +178,11 @@ internal unsafe class TableSupervisor {
         board = dealNumber;
         ts->dealer = dealer >= 0 ? dealer : (Math.Max(dealNumber, 1) - 1) % 4;
         rubber.chicago = gameType == 2;
-        if (IsRubber) { rubber.Undo(dealNumber); }
-        if (!IsRubber && dealNumber == countedBoard) { Uncount(); }
+        if (IsRubber) {
+            rubber.Undo(dealNumber);
+        } else if (dealNumber == countedBoard) {
+            Uncount();
+        }
         vulnerability = vulnerable >= 0 ? vulnerable : IsRubber ? rubber.Vulnerability(ts->dealer) : Scoring.Vulnerability(dealNumber);
         ts->InDuplicateReplay = 0;
         ts->isDealTrashed = 0;
@@ -409,7 +412,7 @@ internal unsafe class TableSupervisor {
 
     /// <summary>Copies the deal into a record; with duplicate, as the first table (the human's) played it.</summary>
     internal void CopyTo(sDealRecord* record, bool duplicate) {
-        Duplicate table = duplicate && firstTable != null ? firstTable : new Duplicate(this);
+        Duplicate table = duplicate ? firstTable : new Duplicate(this);
         DealData data = NativeRuntime.Unpin<DealData>(record->data);
         record->dealNumber = board;
         record->boardNumber = board;
