@@ -166,8 +166,10 @@ namespace BridgeBaron.Models
             TableWindow = window;
             bridgeTable = window.Table;
             createEngine();
+            // On library and challenge deals the hint is the deal's recorded card.
+            bool savedLine = gameData.LibraryMode || gameData.ChallengesMode;
             BackgroundWorker_GetHint = new BackgroundWorker();
-            BackgroundWorker_GetHint.DoWork += (s, e) => e.Result = ts.getPlayHint(ts.CurrentPlayer, true, false);
+            BackgroundWorker_GetHint.DoWork += (s, e) => e.Result = ts.getPlayHint(ts.CurrentPlayer, true, savedLine);
             BackgroundWorker_GetHint.RunWorkerCompleted += BackgroundWorker_GetHint_RunWorkerCompleted;
             loadDeal();
         }
