@@ -429,7 +429,7 @@ namespace BridgeBaron.Models
         /// <summary>
         /// Drops the computer's pending step and trick closing, e.g. when a new deal starts.
         /// </summary>
-        private void cancelPending()
+        protected void cancelPending()
         {
             generation++;
             stepPending = closePending = false;

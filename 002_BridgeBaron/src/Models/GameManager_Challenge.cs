@@ -178,6 +178,8 @@ namespace BridgeBaron.Models
             if (TableWindow.Viewbox_CenterMisc.Visibility == Visibility.Visible)
                 return;
 
+            // The computer's pending call or card is dropped, so the hidden deal does not play on.
+            cancelPending();
             t2ParContract.CancelCalculation();
 
             if (BiddingBoxWindow != null)

@@ -54,6 +54,8 @@ namespace BridgeBaron.Models {
 			// If the picker is already visible, return early so the par calculation is not
 			// cancelled again.
 			if (TableWindow.Viewbox_CenterMisc.Visibility == Visibility.Visible) return;
+			// The computer's pending call or card is dropped, so the hidden deal does not play on.
+			cancelPending();
 			t2ParContract.CancelCalculation();
 			if (BiddingBoxWindow != null) BiddingBoxWindow.Visibility = Visibility.Collapsed;
 			bridgeTable.Visibility = Visibility.Hidden;
