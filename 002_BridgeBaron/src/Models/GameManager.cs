@@ -180,7 +180,8 @@ namespace BridgeBaron.Models
         private void createEngine()
         {
             SettingsSingletonModel s = SettingsSingletonModel.Instance;
-            ts = new EngineWrapper(gameData.gameType == eGameType.DUPLICATE);
+            // A challenge is played at one table only: the computer does not replay it.
+            ts = new EngineWrapper(gameData.gameType == eGameType.DUPLICATE && !gameData.ChallengesMode);
             ts.setPairProfile(0, FileHelper.getConventionCardFilePath(s.NSConventionCard), FileHelper.getSignalingAgreementFilePath(s.NSSignalingAgreement),
                 s.NSComputerSkill, s.NSPointCount, s.NSOvercallRisk, s.NSPreemptRisk, s.NSOpeningRisk, s.NSDoubleDummy);
             ts.setPairProfile(1, FileHelper.getConventionCardFilePath(s.EWConventionCard), FileHelper.getSignalingAgreementFilePath(s.EWSignalingAgreement),
