@@ -67,6 +67,8 @@ internal class DealSearch {
     internal volatile int searched;
     internal volatile bool complete;
     internal readonly List<int> found = new List<int>();
+    /// <summary>The deal type each found deal serves, -1 when no type was asked for; kept under the lock of found.</summary>
+    internal readonly List<int> types = new List<int>();
 }
 
 internal static unsafe partial class NativeEngine {
@@ -260,7 +262,8 @@ internal static unsafe partial class NativeEngine {
     /// <summary>
     /// Tries deal numbers from the first on, dealt as the table deals them, and keeps those that
     /// meet every condition, until enough are found (the number per deal type, for each type; the
-    /// stand-in knows no conventions, so any deal serves a type) or MaximumDealsSearched were tried.
+    /// stand-in knows no conventions, so any deal serves a type: the first ones found the first
+    /// type, and so on) or MaximumDealsSearched were tried.
     /// </summary>
     internal static void GenerateDeals(CDealGenerator* g, DealPatternVector* v, DealTypeVector* types, int firstDeal, int perType) {
         NativeRuntime.Release(ref g->impl);
@@ -271,7 +274,10 @@ internal static unsafe partial class NativeEngine {
         int wanted = perType * Math.Max(1, dealTypes != null ? dealTypes.Count : 0);
         for (int deal = firstDeal; search.found.Count < wanted && search.searched < DealSearch.MaximumDealsSearched; deal++) {
             if (Meets(deal, conditions)) {
-                lock (search.found) { search.found.Add(deal); }
+                lock (search.found) {
+                    search.types.Add(dealTypes != null && dealTypes.Count > 0 ? dealTypes[search.found.Count / perType] : -1);
+                    search.found.Add(deal);
+                }
             }
             search.searched++;
         }
@@ -298,6 +304,12 @@ internal static unsafe partial class NativeEngine {
         DealSearch search = NativeRuntime.Unpin<DealSearch>(g->impl);
         if (search == null) { return new int[0]; }
         lock (search.found) { return search.found.ToArray(); }
+    }
+
+    internal static int[] dealTypesFound(CDealGenerator* g) {
+        DealSearch search = NativeRuntime.Unpin<DealSearch>(g->impl);
+        if (search == null) { return new int[0]; }
+        lock (search.found) { return search.types.ToArray(); }
     }
 
     internal static void DestroyDealPatterns(DealPatternVector* v) { NativeRuntime.Release(ref v->impl); }

@@ -69,6 +69,18 @@ namespace BridgeBaron.Tests {
         }
 
         [Fact]
+        public void PracticeDealsNameTheConventionTheyWereFoundFor() {
+            // As convention practice asks: two deals for each of two selected conventions.
+            DealGeneratorWrapper generator = new DealGeneratorWrapper();
+            generator.addConvention(3);
+            generator.addConvention(7);
+            generator.startDealNumber = 1;
+            generator.numberOfDealsPerType = 2;
+            generator.generateDeals();
+            Assert.Equal(new[] { 3, 3, 7, 7 }, generator.foundDeals.ConvertAll(deal => deal.ConventionId));
+        }
+
+        [Fact]
         public void ImpossibleConditionEndsTheSearchWithNoneFound() {
             DealGeneratorWrapper generator = Generate(1, 5, 38);
             Assert.Equal(0, generator.numberOfDealsFound);

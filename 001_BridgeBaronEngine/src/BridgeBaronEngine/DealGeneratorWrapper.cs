@@ -72,9 +72,11 @@ namespace BridgeBaronEngine
             get
             {
                 List<DGResult> deals = new List<DGResult>();
-                foreach (int deal in NativeEngine.dealsFound(dealGenerator))
+                int[] found = NativeEngine.dealsFound(dealGenerator);
+                int[] types = NativeEngine.dealTypesFound(dealGenerator);
+                for (int i = 0; i < found.Length; i++)
                 {
-                    deals.Add(new DGResult(deal));
+                    deals.Add(new DGResult(found[i], types[i]));
                 }
                 return deals;
             }

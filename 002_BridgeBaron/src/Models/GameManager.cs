@@ -653,7 +653,16 @@ namespace BridgeBaron.Models
         {
             if (ts == null || !ts.IsHumanTurn) return;
             if (InAuction)
-                Box.DisplayHint(ts.getExtraCallHint(), "", "");
+            {
+                // In convention practice the hint names the convention the deal was found for.
+                DGResult found = null;
+                if (gameData.ConventionPracticeMode && gameData.GeneratedDeals != null)
+                    found = gameData.GeneratedDeals.FirstOrDefault(it => it.DealNumber == gameData.dealnumber);
+                if (found != null && found.ConventionId >= 0)
+                    Box.DisplayHint(ts.getExtraCallHint(), Conventions.ConventionDGForIndex(found.ConventionId), CPExplanations.ExplanationForId(found.ConventionId));
+                else
+                    Box.DisplayHint(ts.getExtraCallHint(), "", "");
+            }
             else if (InPlay && !BackgroundWorker_GetHint.IsBusy)
                 BackgroundWorker_GetHint.RunWorkerAsync();
         }
