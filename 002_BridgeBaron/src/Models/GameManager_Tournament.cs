@@ -57,6 +57,8 @@ namespace BridgeBaron.Models
         protected override void LoadDealNumber(int value, string lvalue)
         {
             TournamentSession session = gameData.CurrentSession;
+            // The boards already played, e.g. of a resumed session, are shown from the start.
+            showSessionScore(session);
             SuitOrder = 3;
             int board = Session.LastBoardPlayed;
             if (board >= session.BoardCount || !ts.loadLoadDealFromPPL(session.DataFilePath, board, true))
@@ -94,6 +96,14 @@ namespace BridgeBaron.Models
             Session.SaveSession(session.SaveFilePath);
             session.BoardsPlayed = Session.LastBoardPlayed;
             TableWindow.TournamentsList_Control.DataGrid_Sessions.Items.Refresh();
+            showSessionScore(session);
+        }
+
+        /// <summary>
+        /// Fills the score tables with the boards of the session played so far.
+        /// </summary>
+        private void showSessionScore(TournamentSession session)
+        {
             ObservableCollection<TournamentScoreRow> boards = new ObservableCollection<TournamentScoreRow>();
             for (int board = 1; board <= session.BoardsPlayed; board++)
                 boards.Add(new TournamentScoreRow { Title = Session.getBoardResult(board).ToString(), Points = Session.getBoardScore(board) });
