@@ -576,11 +576,18 @@ namespace BridgeBaron
 
 		private void Button_Lessons_Click(object sender, RoutedEventArgs e)
 		{
-			var fcw = new FlowChartWindow
+			try
 			{
-				Owner = this,
-			};
-			fcw.ShowDialog();
+				var fcw = new FlowChartWindow
+				{
+					Owner = this,
+				};
+				fcw.ShowDialog();
+			}
+			catch (Exception except)
+			{
+				MessageBox.Show(except.Message);
+			}
 			// The flowchart windows made a GameManager without a game; a table must get its own.
 			if (GameManager.gameData == null) GameManager.Instance.Dispose();
 		}
