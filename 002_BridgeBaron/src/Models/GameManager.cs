@@ -166,8 +166,10 @@ namespace BridgeBaron.Models
             TableWindow = window;
             bridgeTable = window.Table;
             createEngine();
+            // On library and challenge deals the hint is the deal's recorded card.
+            bool savedLine = gameData.LibraryMode || gameData.ChallengesMode;
             BackgroundWorker_GetHint = new BackgroundWorker();
-            BackgroundWorker_GetHint.DoWork += (s, e) => e.Result = ts.getPlayHint(ts.CurrentPlayer, true, false);
+            BackgroundWorker_GetHint.DoWork += (s, e) => e.Result = ts.getPlayHint(ts.CurrentPlayer, true, savedLine);
             BackgroundWorker_GetHint.RunWorkerCompleted += BackgroundWorker_GetHint_RunWorkerCompleted;
             loadDeal();
         }
@@ -178,7 +180,8 @@ namespace BridgeBaron.Models
         private void createEngine()
         {
             SettingsSingletonModel s = SettingsSingletonModel.Instance;
-            ts = new EngineWrapper(gameData.gameType == eGameType.DUPLICATE);
+            // A challenge is played at one table only: the computer does not replay it.
+            ts = new EngineWrapper(gameData.gameType == eGameType.DUPLICATE && !gameData.ChallengesMode);
             ts.setPairProfile(0, FileHelper.getConventionCardFilePath(s.NSConventionCard), FileHelper.getSignalingAgreementFilePath(s.NSSignalingAgreement),
                 s.NSComputerSkill, s.NSPointCount, s.NSOvercallRisk, s.NSPreemptRisk, s.NSOpeningRisk, s.NSDoubleDummy);
             ts.setPairProfile(1, FileHelper.getConventionCardFilePath(s.EWConventionCard), FileHelper.getSignalingAgreementFilePath(s.EWSignalingAgreement),
@@ -431,7 +434,7 @@ namespace BridgeBaron.Models
         /// <summary>
         /// Drops the computer's pending step and trick closing, e.g. when a new deal starts.
         /// </summary>
-        private void cancelPending()
+        protected void cancelPending()
         {
             generation++;
             stepPending = closePending = false;
@@ -654,7 +657,16 @@ namespace BridgeBaron.Models
         {
             if (ts == null || !ts.IsHumanTurn) return;
             if (InAuction)
-                Box.DisplayHint(ts.getExtraCallHint(), "", "");
+            {
+                // In convention practice the hint names the convention the deal was found for.
+                DGResult found = null;
+                if (gameData.ConventionPracticeMode && gameData.GeneratedDeals != null)
+                    found = gameData.GeneratedDeals.FirstOrDefault(it => it.DealNumber == gameData.dealnumber);
+                if (found != null && found.ConventionId >= 0)
+                    Box.DisplayHint(ts.getExtraCallHint(), Conventions.ConventionDGForIndex(found.ConventionId), CPExplanations.ExplanationForId(found.ConventionId));
+                else
+                    Box.DisplayHint(ts.getExtraCallHint(), "", "");
+            }
             else if (InPlay && !BackgroundWorker_GetHint.IsBusy)
                 BackgroundWorker_GetHint.RunWorkerAsync();
         }
