@@ -209,6 +209,12 @@ namespace BridgeBaron.GUI.CC_User_Controls
             string oldName = ((SignalingCard)SelectSA.SelectedItem).Name;
             ((SignalingCard)SelectSA.SelectedItem).deleteSignalsCard();
             SettingsSingletonModel.Instance.loadAvailableSignalingCards();
+            // The box lists the view model's own cards, so they are replaced by the reloaded ones:
+            // the card selected below is then a new object, and its values are read again.
+            SignalingVersionViewModel model = this.DataContext as SignalingVersionViewModel;
+            model.AvailableTemplates.Clear();
+            foreach (SignalingCard card in SettingsSingletonModel.Instance.AvailableSignalingCards)
+                model.AvailableTemplates.Add(card);
 
             // SelectedValuePath is Name, so this selects the item whose name matches.
             SelectSA.SelectedValue = oldName;
