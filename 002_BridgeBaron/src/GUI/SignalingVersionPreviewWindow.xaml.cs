@@ -1,6 +1,9 @@
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
+using BridgeBaron.Types;
+using BridgeBaron.ViewModels;
 
 namespace BridgeBaron.GUI
 {
@@ -33,6 +36,42 @@ namespace BridgeBaron.GUI
 
             this.MainDoc.PageWidth = PageWidth;
             this.MainDoc.PageHeight = PageHeight;
+            this.ShowSignals();
+        }
+
+        /// <summary>
+        /// Adds each group's name, then one line per row of the agreements in the DataContext
+        /// with the value chosen in it.
+        /// </summary>
+        private void ShowSignals()
+        {
+            SignalingVersionViewModel model = this.DataContext as SignalingVersionViewModel;
+            if (model == null)
+                return;
+            string groupName = null;
+            foreach (SignalViewModel signal in model.Signals)
+            {
+                if (signal.GroupName != groupName)
+                {
+                    groupName = signal.GroupName;
+                    this.MainDoc.Blocks.Add(new Paragraph(new Bold(new Run(SignalStrings.GetString(groupName)))));
+                }
+                this.MainDoc.Blocks.Add(new Paragraph(new Run(RowText(signal))));
+            }
+        }
+
+        /// <summary>
+        /// An on/off row gives its text and yes or no; a holding gives its cards and the ones that
+        /// may be led; any other row gives its text and its choice.
+        /// </summary>
+        private static string RowText(SignalViewModel signal)
+        {
+            string chosen = string.Join(" ", signal.SignalItems.Where(it => it.IsSelected).Select(it => it.Text));
+            if (signal.IsBool)
+                return signal.Text + ": " + BBStrings.GetString(signal.BoolValue ? "YES" : "NO");
+            if (signal.IsMultiValue)
+                return string.Join(" ", signal.SignalItems.Select(it => it.Text)) + (signal.HasPlus ? "+" : "") + ": " + chosen;
+            return signal.Text + ": " + chosen;
         }
 
         private void PrintButton_Click(object sender, RoutedEventArgs e)

@@ -11,7 +11,8 @@ namespace BridgeBaron.ViewModels
         private bool _isSelected;
         private int _value;
         private string _text;
-        private bool _isEnabled;
+        // A choice is enabled until RefreshEnabledItems disables it.
+        private bool _isEnabled = true;
 
         public SignalViewModel Parent { get; set; }
         public bool IsLoading{ get; set; }

@@ -142,9 +142,11 @@ namespace BridgeBaron.ViewModels {
                 return item;
             }
             set {
-                // Selects only the given item; null clears every selection.
+                // Selects only the given item; null clears every selection. The others are cleared
+                // first, so the engine is never sent two choices added together.
                 foreach (var item in SignalItems)
-                    item.IsSelected = item == value;
+                    if (item != value) item.IsSelected = false;
+                if (value != null) value.IsSelected = true;
             }
         }
 
