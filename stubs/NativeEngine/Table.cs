@@ -149,16 +149,16 @@ internal unsafe class TableSupervisor {
 
     /// <summary>
     /// Turns the deal so that the hand with the most high-card points (the first from North on a
-    /// tie) sits at the seat; seat 4 leaves it as dealt.
+    /// tie) sits at the seat, as the best-hand list reads it: 0 leaves it as dealt, 1..4 = N, E, S, W.
     /// </summary>
     internal static int[] TurnBestHandTo(int[] owners, int seat) {
-        if (seat < 0 || seat > 3) { return owners; }
+        if (seat < 1 || seat > 4) { return owners; }
         int best = 0;
         for (int s = 1; s < 4; s++) {
             if (NativeEngine.HighCardPoints(owners, s) > NativeEngine.HighCardPoints(owners, best)) { best = s; }
         }
         int[] turned = new int[52];
-        for (int c = 0; c < 52; c++) { turned[c] = (owners[c] + seat - best + 4) % 4; }
+        for (int c = 0; c < 52; c++) { turned[c] = (owners[c] + seat + 3 - best) % 4; }
         return turned;
     }
 

@@ -15,7 +15,7 @@ namespace BridgeBaron.Tests {
         static EngineWrapper Table(int deal, bool humanN, bool humanE, bool humanS, bool humanW) {
             EngineWrapper ts = new EngineWrapper(false);
             Assert.Equal((int)EngineWrapper.EngineInitStatus.EngineInitStatusNoError, ts.initEngine(Duplicate, humanN, humanE, humanS, humanW));
-            Assert.Equal(deal, ts.loadDeal(deal, null, 4, 4, 0, false));
+            Assert.Equal(deal, ts.loadDeal(deal, null, 0, 4, 0, false));
             return ts;
         }
 
@@ -102,14 +102,14 @@ namespace BridgeBaron.Tests {
         public void DealOptionsChooseTheDealerTheBestHandsSeatAndTheDealType() {
             // As the program asks: the best hand to west, south deals, a slam deal from number 17 on.
             EngineWrapper ts = Table(1, false, false, true, false);
-            int found = ts.loadDeal(17, null, 3, 2, 3, false);
+            int found = ts.loadDeal(17, null, 4, 2, 3, false);
             Assert.True(found > 17);
             Assert.Equal(2, ts.Dealer);
             int[] points = Enumerable.Range(0, 4).Select(seat => Points(ts, seat)).ToArray();
             Assert.Equal(points.Max(), points[3]);
             Assert.True(Math.Max(points[0] + points[2], points[1] + points[3]) >= 33);
             // Dealing the number found again (undo, replay) gives the same deal.
-            Assert.Equal(found, ts.loadDeal(found, null, 3, 2, 3, false));
+            Assert.Equal(found, ts.loadDeal(found, null, 4, 2, 3, false));
             Assert.Equal(points, Enumerable.Range(0, 4).Select(seat => Points(ts, seat)).ToArray());
         }
 
@@ -226,7 +226,7 @@ namespace BridgeBaron.Tests {
             // Above the line: all five trump honours in north's hand, then the overtricks.
             Dictionary<string, string> score = Score(ts.RubberScore);
             Assert.Equal(new[] { "150\n90", "120", "", "360", "", "0", "0" }, new[] { score["nsa"], score["nsg1"], score["nsg2"], score["nstotal"], score["ewa"], score["ewg1"], score["ewtotal"] });
-            ts.loadDeal(2, null, 4, 4, 0, false);
+            ts.loadDeal(2, null, 0, 4, 0, false);
             Assert.Equal(1, ts.Vulnerability);
             // Dealing the board again (undo, replay) takes its result back.
             Assert.True(ts.loadLoadDealFromPPL(path, 0, false));
@@ -238,7 +238,7 @@ namespace BridgeBaron.Tests {
             // Deal 42: south holds A Q J 10 of spades and plays 4 spades.
             EngineWrapper ts = new EngineWrapper(false);
             ts.initEngine(Rubber, true, true, true, true);
-            ts.loadDeal(42, null, 4, 4, 0, false);
+            ts.loadDeal(42, null, 0, 4, 0, false);
             Auction(ts, Pass, Bid(4, 3), Pass, Pass, Pass);
             PlayOut(ts, new List<int>());
             Assert.Equal("100", Score(ts.RubberScore)["nsa"].Split('\n')[0]);
@@ -250,7 +250,7 @@ namespace BridgeBaron.Tests {
             ts.initEngine(Chicago, true, true, true, true);
             int[] vulnerability = new int[5];
             for (int deal = 1; deal <= 5; deal++) {
-                ts.loadDeal(deal, null, 4, 4, 0, false);
+                ts.loadDeal(deal, null, 0, 4, 0, false);
                 vulnerability[deal - 1] = ts.Vulnerability;
                 Auction(ts, Pass, Pass, Pass, Pass);
             }
@@ -270,7 +270,7 @@ namespace BridgeBaron.Tests {
         public void DuplicateReplayScoresTheSecondTableAgainstTheFirst() {
             EngineWrapper ts = new EngineWrapper(true);
             ts.initEngine(Duplicate, false, false, true, false);
-            ts.loadDeal(1, null, 4, 4, 0, false);
+            ts.loadDeal(1, null, 0, 4, 0, false);
             // The human in the south opens 1NT; at the second table the computer passes the board out.
             while (!ts.IsHumanTurn) { ts.stepForward(); }
             ts.forceCall(Bid(1, 4), false);
@@ -293,7 +293,7 @@ namespace BridgeBaron.Tests {
             Assert.True(saved.loadLoadDealFromPPL(path, 0));
             Assert.Contains(Bid(1, 4), saved.PPLCalls);
             // Dealing the board again takes its result back.
-            ts.loadDeal(1, null, 4, 4, 0, false);
+            ts.loadDeal(1, null, 0, 4, 0, false);
             score = Score(ts.DuplicateScore);
             Assert.Equal(new[] { "0", "0", "0" }, new[] { score["nb"], score["yt"], score["bt"] });
         }

@@ -20,7 +20,7 @@ namespace BridgeBaron.Tests {
         static DealRecordWrapper Board(int deal, out string score, params int[] calls) {
             EngineWrapper ts = new EngineWrapper(false);
             ts.initEngine(Duplicate, false, false, false, false);
-            ts.loadDeal(deal, null, 4, 4, 0, false);
+            ts.loadDeal(deal, null, 0, 4, 0, false);
             foreach (int call in calls) { ts.forceCall(call, false); }
             while (ts.InternalState != (int)EngineWrapper.EngineState.EngineStateEndOfDeal) { ts.stepForward(); }
             score = ts.getMatchScore();

@@ -65,8 +65,8 @@ namespace BridgeBaronEngine {
         /// <summary>
         /// Deals a deal by its number (or its long number) and returns the short deal number. A
         /// random deal type (dealSourceType) deals the first number from dealNumber on that fits
-        /// it; the hand with the most points is turned to the seat rotation, and seat deals (each
-        /// 0..3 = N, E, S, W; 4 leaves the deal and its board's dealer as they are).
+        /// it; the hand with the most points is turned to the seat rotation (0 as dealt, 1..4 = N, E,
+        /// S, W), and seat deals (0..3 = N, E, S, W; 4: the board's dealer).
         /// </summary>
         public unsafe int loadDeal(int dealNumber, string longDealNumber, int rotation, int seat, int dealSourceType, bool computerCanClaim) {
             this.computerCanClaim = computerCanClaim;

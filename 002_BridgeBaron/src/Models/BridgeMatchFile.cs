@@ -399,8 +399,8 @@ namespace BridgeBaron.Models
             if (handle != (int)EngineWrapper.EngineInitStatus.EngineInitStatusNoError)
                 return;
 
-            // The board as the human gets it: as dealt, with its board's dealer.
-            var loadStatus = _engine.loadDeal(GameManager.gameData.dealnumber, null, 4, 4, 0, false);
+            // The board as the human gets it, with its board's dealer.
+            var loadStatus = _engine.loadDeal(GameManager.gameData.dealnumber, null, 0, 4, 0, false);
             // A failing step is retried after half a second on the calling thread. The loop ends
             // only when the engine reaches the end of the deal.
             while (_engine.InternalState != (int)EngineWrapper.EngineState.EngineStateEndOfDeal)

@@ -261,12 +261,12 @@ namespace BridgeBaron.Models
         /// Puts a deal on the table and keeps its short number, which the engine returns (for a
         /// random deal type, the number it found). The best-hand and dealer choices go with it
         /// where the table offers them (Play Bridge; other modes deal a found deal as it is): the
-        /// best-hand list reads any, North..West, the engine takes the seat with 4 for any.
+        /// best-hand list reads any, North..West, as the engine takes it.
         /// </summary>
         protected virtual void LoadDealNumber(int value, string lvalue)
         {
             SuitOrder = 3;
-            int bestHand = gameData.PlayBridgeMode ? (WhoHasBestHand + 4) % 5 : 4;
+            int bestHand = gameData.PlayBridgeMode ? WhoHasBestHand : 0;
             int dealer = gameData.PlayBridgeMode ? WhoIsDealer : 4;
             int sdn = ts.loadDeal(value, lvalue, bestHand, dealer, (int)gameData.dealSourceType, SettingsSingletonModel.Instance.ComputerCanClaim);
             gameData.dealnumber = sdn;

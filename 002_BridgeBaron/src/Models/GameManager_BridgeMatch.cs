@@ -33,7 +33,7 @@ namespace BridgeBaron.Models {
 			SuitOrder = 3;
 			// The loader returns a short deal number, which is stored in both the game data and
 			// the settings so they agree.
-			int sdn = ts.loadDeal(value, lvalue, 4, 4, (int)gameData.dealSourceType, SettingsSingletonModel.Instance.ComputerCanClaim);
+			int sdn = ts.loadDeal(value, lvalue, 0, 4, (int)gameData.dealSourceType, SettingsSingletonModel.Instance.ComputerCanClaim);
 			gameData.dealnumber = sdn;
 			SettingsSingletonModel.Instance.ShortDealNumber = sdn;
 			refreshHands();
