@@ -79,6 +79,8 @@ namespace BridgeBaron.Models {
 				}
 			}
 			// This is reached when deals remain, or after the modal save dialog closes.
+			// The computer's pending call or card is dropped, so the hidden deal does not play on.
+			cancelPending();
 			if (BiddingBoxWindow != null) BiddingBoxWindow.Visibility = Visibility.Collapsed;
 			bridgeTable.Visibility = Visibility.Hidden;
 			TableWindow.Viewbox_CenterMisc.Visibility = Visibility.Visible;
@@ -103,6 +105,7 @@ namespace BridgeBaron.Models {
 					((iExtraFrame)TableWindow.ScoreFrame.Content).LoadScore(null);
 					break;
 				case ecMessageTags.EXIT_MATCH:
+					cancelPending();
 					if (BiddingBoxWindow != null) BiddingBoxWindow.Visibility = Visibility.Collapsed;
 					bridgeTable.Visibility = Visibility.Hidden;
 					TableWindow.Viewbox_CenterMisc.Visibility = Visibility.Visible;
