@@ -249,6 +249,19 @@ namespace BridgeBaron.Models
             }
         }
 
+        /// <summary>
+        /// The play-for list: 0 South, 1 North (the table turned 180 degrees), -1 another seat.
+        /// A choice turns the table through the mode's ForceRotation.
+        /// </summary>
+        public int PlayFor {
+            get {
+                return rotate == 0 ? 0 : rotate == 180 ? 1 : -1;
+            }
+            set {
+                GameManager.Instance.ForceRotation(value == 1 ? 180 : 0);
+            }
+        }
+
         public String BoardLabel
         {
             get{

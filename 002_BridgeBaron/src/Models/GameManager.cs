@@ -79,6 +79,8 @@ namespace BridgeBaron.Models
         private int shownCalls, shownPlays, lastTrickWinner, tricksYou, tricksThem, generation;
         private bool contractShown, contractAccepted, replayStarted, dealEnded, dealLoaded, stepPending, closePending, showAllBeforeReplay;
         private BackgroundWorker parWorker;
+        // The table's rotation before it turned for North declaring; -1 when it has not turned.
+        private int rotateBeforeTurn = -1;
 
         public GameManager()
         {
@@ -217,6 +219,7 @@ namespace BridgeBaron.Models
         public virtual void ForceRotation(int degree)
         {
             gameData.rotate = degree;
+            rotateBeforeTurn = -1;
             seatPlayers(null, degree);
         }
 
@@ -282,6 +285,8 @@ namespace BridgeBaron.Models
         {
             if (ts == null) return;
             cancelPending();
+            // A table turned for North declaring shows the next deal as it was before.
+            if (rotateBeforeTurn >= 0) ForceRotation(rotateBeforeTurn);
             if (nextdeal) gameData.dealnumber = gameData.nextDeal();
             bridgeTable.SelectDeal.Visibility = Visibility.Collapsed;
             TableWindow.Viewbox_CenterMisc.Visibility = Visibility.Collapsed;
@@ -590,6 +595,13 @@ namespace BridgeBaron.Models
                 gameData.declarer = ts.DeclarerPlayer;
                 gameData.dummy = ts.DummyPlayer;
                 SuitOrder = ts.TrumpSuit;
+                // With RotateNorthDeclarer, North declaring turns the table so North sits at the bottom.
+                if (ts.DeclarerPlayer == 0 && SettingsSingletonModel.Instance.RotateNorthDeclarer)
+                {
+                    int before = rotateBeforeTurn >= 0 ? rotateBeforeTurn : gameData.rotate;
+                    ForceRotation(180);
+                    rotateBeforeTurn = before;
+                }
                 refreshHands();
             }
             this.Dispatcher.BeginInvoke(new Action(() => playOutDeal()));
