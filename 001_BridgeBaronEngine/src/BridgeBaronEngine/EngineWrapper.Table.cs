@@ -200,6 +200,11 @@ namespace BridgeBaronEngine {
             get { return new List<int>(Table.calls); }
         }
 
+        /// <summary>The auction at the first table (the human's) of a duplicate board the computer has replayed.</summary>
+        public IEnumerable<int> FirstTableCalls {
+            get { return Table.firstTable != null ? new List<int>(Table.firstTable.calls) : new List<int>(); }
+        }
+
         /// <summary>The recorded auction of the library deal on the table.</summary>
         public IEnumerable<int> PPLCalls {
             get { return Table.library != null ? new List<int>(Table.library.calls) : new List<int>(); }

@@ -35,7 +35,12 @@ namespace BridgeBaron.GUI
             // deal.
             NewDealTab.DataContext = dealRecord;
 
-            ObservableCollection<int> cs = new ObservableCollection<int>(ts.Calls);
+            // After the computer's replay of a duplicate board the lists show the human's table,
+            // which copyDeal copied.
+            bool first = ts.InDuplicateReplay;
+            int tricks = first ? ts.FirstTableNumberOfTricks : ts.NumberOfTricks;
+            Func<int, int, wCard> cardAt = first ? (Func<int, int, wCard>)ts.getFirstTableCardToTrick : ts.getCardToTrick;
+            ObservableCollection<int> cs = new ObservableCollection<int>(first ? ts.FirstTableCalls : ts.Calls);
             ObservableCollection<string> ss = new ObservableCollection<string>();
             // The blank first entry stands for "no bid", so index N in these lists is the Nth call
             // (1-based), and Save treats index 0 as unselected.
@@ -52,19 +57,19 @@ namespace BridgeBaron.GUI
                 NewDealTab.ComboBox_BidTwo.ItemsSource = ss;
                 NewDealTab.ComboBox_BidThree.ItemsSource = ss;
                 NewDealTab.GroupBox_Call_Footnotes.Visibility = Visibility.Visible;
-                if (ts.NumberOfTricks > 0)
+                if (tricks > 0)
                 {
                     ss = new ObservableCollection<string>();
                     ss.Add("");
-                    for (i = 0; i < ts.NumberOfTricks; i++)
+                    for (i = 0; i < tricks; i++)
                     {
                         // One line per trick, numbered from 1, with the cards in positions 0 to 3
                         // of that trick.
                         ss.Add( String.Format(trickstr, i+1,
-                            CardDeck.Instance.getCardNameByTag(ts.getCardToTrick(i, 0).Tag),
-                            CardDeck.Instance.getCardNameByTag(ts.getCardToTrick(i, 1).Tag),
-                            CardDeck.Instance.getCardNameByTag(ts.getCardToTrick(i, 2).Tag),
-                            CardDeck.Instance.getCardNameByTag(ts.getCardToTrick(i, 3).Tag))
+                            CardDeck.Instance.getCardNameByTag(cardAt(i, 0).Tag),
+                            CardDeck.Instance.getCardNameByTag(cardAt(i, 1).Tag),
+                            CardDeck.Instance.getCardNameByTag(cardAt(i, 2).Tag),
+                            CardDeck.Instance.getCardNameByTag(cardAt(i, 3).Tag))
                             );
                     }
                     NewDealTab.ComboBox_LastTrick.ItemsSource = ss;
@@ -108,7 +113,7 @@ namespace BridgeBaron.GUI
                 if (NewDealTab.ComboBox_BidOne.SelectedIndex > 0)
                 {
                     // The combo index is passed as is, so it is the call's 1-based position in
-                    // ts.Calls.
+                    // the listed auction.
                     dealRecord.AddFootNote(NewDealTab.TextBox_BidOne.Text, NewDealTab.ComboBox_BidOne.SelectedIndex, 0);
                 }
                 else
