@@ -603,6 +603,7 @@ namespace BridgeBaron.ViewModels
             NetworkCommunicator.Instance.BuddyBlocked -= Instance_BuddyBlocked;
             NetworkCommunicator.Instance.BuddyListInitialized -= BuddyListInitialized;
             NetworkCommunicator.Instance.BuddyMessage -= Instance_BuddyMessage;
+            NetworkCommunicator.Instance.PrivateMessage -= Instance_PrivateMessage;
         }
 
         private void Subscribe()
@@ -616,6 +617,7 @@ namespace BridgeBaron.ViewModels
             NetworkCommunicator.Instance.BuddyBlocked += Instance_BuddyBlocked;
             NetworkCommunicator.Instance.BuddyListInitialized += BuddyListInitialized;
             NetworkCommunicator.Instance.BuddyMessage += Instance_BuddyMessage;
+            NetworkCommunicator.Instance.PrivateMessage += Instance_PrivateMessage;
         }
 
         void Instance_UserVariableUpdated(VariableChangeEventArgs obj)
@@ -805,6 +807,18 @@ namespace BridgeBaron.ViewModels
 
             if (PrivateMessageRecieved != null)
                 PrivateMessageRecieved(sender == null ? new KeyValuePair<string, string>(message, BBStrings.GetString("Server")) : new KeyValuePair<string, string>(message, sender.Name));
+        }
+
+        void Instance_PrivateMessage(BaseEvent obj)
+        {
+            // The server sends a private message back to its sender too, whose copy
+            // PrivateMessageSent has already shown.
+            var sender = (User)obj.Params["sender"];
+            if (sender == NetworkCommunicator.Instance._sfs.MySelf)
+                return;
+
+            if (PrivateMessageRecieved != null)
+                PrivateMessageRecieved(new KeyValuePair<string, string>((string)obj.Params["message"], sender.Name));
         }
 
         private void UserListUpdated(IEnumerable<User> list)
