@@ -1,9 +1,9 @@
 // Stand-in for the online game server itself: one zone of users and table rooms, kept in this
 // process and shared by its SmartFox clients. It answers logins, messages, user searches, the
 // buddy requests (the list; adding and blocking, which come as the "addbuddy" and "blockbuddy"
-// extensions; removing and unblocking) and the table extensions (create, join and leave a table);
-// the other extension commands are the real server's own code and go unanswered. Each user's
-// buddy list is kept under the user's name while the program runs.
+// extensions; removing and unblocking) and the table extensions (create, join and leave a table,
+// and boot a player from it); the other extension commands are the real server's own code and go
+// unanswered. Each user's buddy list is kept under the user's name while the program runs.
 using System.Collections.Generic;
 using System.Linq;
 using Sfs2X.Core;
@@ -66,6 +66,10 @@ namespace Sfs2X
                         break;
                     case ExtensionRequest r when r.Command == "leavetablev2":
                         LeaveTable(me);
+                        break;
+                    case ExtensionRequest r when r.Command == "bootplayerv2" && room != null:
+                        var booted = room.Users.FirstOrDefault(u => u.Id == r.Parameters.GetInt("pid"));
+                        if (booted != null) LeaveTable(booted);
                         break;
                     case ExtensionRequest r when r.Command == "addbuddy":
                         AddBuddy(me, r.Parameters.GetUtfString("buddy"));
