@@ -473,7 +473,7 @@ namespace BridgeBaron.Network
 
             attrib = new SFSObject();
             attrib.PutUtfString("name", "nsscfn");
-            attrib.PutUtfString("value", model.EWSignalingAgreement);
+            attrib.PutUtfString("value", model.NSSignalingAgreement);
             attrib.PutBool("isPriv", true);
             attrib.PutBool("isPers", true);
             attrib.PutBool("isG", true);
