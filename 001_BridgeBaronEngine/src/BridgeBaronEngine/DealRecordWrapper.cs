@@ -152,8 +152,15 @@ namespace BridgeBaronEngine
             }
         }
 
-        private void ReleaseResources()
+        private unsafe void ReleaseResources()
         {
+            // The record's own parts are released before its memory is freed.
+            if (dr != null)
+            {
+                dr->Dispose();
+                NativeEngine.delete(dr);
+                dr = null;
+            }
         }
 
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
