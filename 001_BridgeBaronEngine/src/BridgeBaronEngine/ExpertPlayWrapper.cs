@@ -231,16 +231,23 @@ namespace BridgeBaronEngine
             }
         }
 
-        private void ReleaseResources()
+        ~ExpertPlayWrapper()
         {
+            Dispose(false);
+        }
+
+        private unsafe void ReleaseResources()
+        {
+            if (expertPlay != null)
+            {
+                NativeEngine.delete(expertPlay);
+                expertPlay = null;
+            }
         }
 
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (disposing)
-            {
-                ReleaseResources();
-            }
+            ReleaseResources();
         }
 
         public void Dispose()
