@@ -177,6 +177,7 @@ namespace BridgeBaronEngine
             sHandEvaluationData* evaluation = data;
             if (evaluation != null)
             {
+                data = null;
                 NativeEngine.DestroyHandEvaluationData(evaluation);
                 NativeEngine.delete(evaluation);
             }
