@@ -54,14 +54,16 @@ namespace BridgeBaronEngine {
  
         #region Destructors and finalization
         private unsafe void DisposeCode() {            
-            // The pointers are not reset after deletion, so Dispose must run only once.
+            // The pointers are reset after deletion, so a repeated Dispose does nothing.
             if (_vectoroftitles!= null) {
                 _vectoroftitles->Dispose();
                 NativeRuntime.delete(_vectoroftitles);
+                _vectoroftitles = null;
             }
             if (_vectorofdescriptions != null) {
                 _vectorofdescriptions->Dispose();
                 NativeRuntime.delete(_vectorofdescriptions);
+                _vectorofdescriptions = null;
             }
         }
         #endregion
