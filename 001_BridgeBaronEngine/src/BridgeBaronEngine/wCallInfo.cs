@@ -24,7 +24,7 @@ namespace BridgeBaronEngine
             }
         }
 
-        public string Explanation => _explanation.strValue;
+        public string Explanation => _explanation?.strValue;
 
         public int Value => _call;
 
