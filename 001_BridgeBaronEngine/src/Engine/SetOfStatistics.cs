@@ -52,10 +52,11 @@ namespace Engine {
 
         #region Destructors and finalization
         private unsafe void DisposeCode() {
-            // stats is not reset after deletion, so Dispose must run only once.
+            // stats is reset after deletion, so a repeated Dispose does nothing.
             if (stats != null) {
                 stats->Dispose();
                 NativeRuntime.delete(stats);
+                stats = null;
             }
         }
         #endregion
