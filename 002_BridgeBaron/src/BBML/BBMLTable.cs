@@ -425,12 +425,15 @@ namespace BridgeBaron.BBML
             // Only the reference is taken, so the copy and this table share one PlayPlanSteps
             // list, and a change to it shows in both.
             result.PlayPlanSteps = PlayPlanSteps;
-            // The four seat hands are copied with no null check, so Copy requires all of them to
-            // be set. CentralHand and the parts below may be null.
-            result.NorthHand = NorthHand.Copy();
-            result.EastHand = EastHand.Copy();
-            result.SouthHand = SouthHand.Copy();
-            result.WestHand = WestHand.Copy();
+            // The four seat hands, CentralHand and the parts below may be null.
+            if (NorthHand != null)
+                result.NorthHand = NorthHand.Copy();
+            if (EastHand != null)
+                result.EastHand = EastHand.Copy();
+            if (SouthHand != null)
+                result.SouthHand = SouthHand.Copy();
+            if (WestHand != null)
+                result.WestHand = WestHand.Copy();
             if (CentralHand != null)
                 result.CentralHand = CentralHand.Copy();
             if (TrickTray != null)
