@@ -50,6 +50,10 @@ namespace BridgeBaron.Controllers
         {
             // Indexes run from 12 down to 0, so cards are appended in descending index order. Null
             // cards are skipped.
+            if (this.normalView != null)
+            {
+                this.normalView.Children.Clear();
+            }
             for (int i = 12; i >= 0; i--)
             {
                 Card card = CardDeck.Instance.getCardtoDisplay(this.suit, i);
@@ -58,8 +62,7 @@ namespace BridgeBaron.Controllers
                         }
                 card.IsFaceUp = true;
                 card.ActionDelegate = this;
-                // The panel is never cleared here, so a second call appends cards after the ones
-                // already there.
+                // The panel is cleared first, so a second call replaces the cards already there.
                 this.normalView.Children.Add(card);
             }
         }
