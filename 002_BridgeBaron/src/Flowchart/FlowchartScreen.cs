@@ -112,8 +112,8 @@ public class FlowchartScreen
         _flowchartTitles.Add("Continuations in Game Forcing Precision Auctions");
 
         // One placeholder instance goes at index 0 of every flowchart's list, at grid (0,0) with
-        // no exits. Loaded elements are appended after it, so it stays at index 0 in every chart,
-        // and a change to any of its fields shows in all of them.
+        // no exits. Reading a chart's file removes it from that chart's list. While it remains,
+        // a change to any of its fields shows in every chart that still holds it.
         ScreenElement S = new ScreenElement();
         S.X = S.Y = S.XOffset = S.YOffset = 0;
         S.IsOnPath = false;
@@ -204,9 +204,9 @@ public class FlowchartScreen
             throw new ArgumentOutOfRangeException();
         _curFlowchartIndex = flowchartIndex;
         List<ScreenElement> cur_vector = _fc[_curFlowchartIndex];
-        // PreparePath always marks element 0, so an unmarked root means no earlier path is left to
+        // PreparePath always marks the root, so an unmarked root means no earlier path is left to
         // clear.
-        if (cur_vector[0].IsOnPath)
+        if (cur_vector[Find(flowchartIndex, 0, 0)].IsOnPath)
             for (int i = 0; i < cur_vector.Count(); i++)
                 cur_vector[i].IsOnPath = false;
         ReadFVFileIfNotAlready(flowchartIndex);
@@ -226,7 +226,7 @@ public class FlowchartScreen
         ReadFVFileIfNotAlready(flowchartIndex);
         _cur.FlowchartName = _flowchartNames[_curFlowchartIndex];
         _cur.X = _cur.Y = 0;
-        _curElementIndex = 0;
+        _curElementIndex = Find(_curFlowchartIndex, 0, 0);
     }
 
     private FlowchartNameAndCoordinates CurrentLocation()
@@ -627,8 +627,8 @@ public class FlowchartScreen
 
     private void ReadFVFileIfNotAlready(int fcIndex)
     {
-        // Each list starts with only the shared placeholder, so more than one element means the
-        // file has already been parsed. When the file is missing, the list stays at one element
+        // Each list starts with only the shared placeholder, which a read replaces, so more than
+        // one element means the file has already been parsed. When the file is missing, the list stays at one element
         // and the read is tried again on every later call.
         if (_fc[fcIndex].Count > 1) return;
         string FVFullName = Path.Combine(FVPath, _flowchartNames[fcIndex] + ".fv");
@@ -636,6 +636,7 @@ public class FlowchartScreen
         FileStream fileStream = new FileStream(FVFullName, FileMode.Open, FileAccess.Read, FileShare.Read);
         string s;
         List<ScreenElement> v = _fc[fcIndex];
+        v.RemoveAt(0);
         using (StreamReader sr = new StreamReader(fileStream))
         {
             // File layout: a leading line, the chart name, an intro line count followed by its
@@ -771,9 +772,9 @@ public class FlowchartScreen
             {
                 miny_per_y.Add(0);
             }
-            // Starts at 1 to skip the placeholder. A column's width is its longest box line in
+            // A column's width is its longest box line in
             // characters, and a row's height is its largest number of box lines.
-            for (int i = 1; i < v.Count(); i++)
+            for (int i = 0; i < v.Count(); i++)
             {
                 int hor = v[i].X;
                 int vert = v[i].Y;
@@ -818,7 +819,7 @@ public class FlowchartScreen
                 miny_yoffsets[i] = (miny_yoffsets[i - 1] + miny_per_y[i - 1] + miny_per_y[i] + 2);
             for (int i = 0 - _minFlowchartY[fcIndex] - 1; i >= 0; i--)
                 miny_yoffsets[i] = (miny_yoffsets[i + 1] - (miny_per_y[i] + miny_per_y[i + 1] + 2));
-            // Starts at 0 so the placeholder also receives the offsets of its cell.
+            // Every element receives the offsets of its cell.
             for (int i = 0; i < v.Count(); i++)
             {
                 v[i].XOffset = minx_xoffsets[v[i].X - _minFlowchartX[fcIndex]];
@@ -854,7 +855,7 @@ public class FlowchartScreen
     {
         _cur.FlowchartName = _flowchartNames[_curFlowchartIndex];
         _cur.Y = _cur.X = 0;
-        _curElementIndex = 0;
+        _curElementIndex = Find(_curFlowchartIndex, 0, 0);
         List<ScreenElement> v = _fc[_curFlowchartIndex];
         string other_flowcharts_string = _otherFlowchartsString;
         // Cleared first so that a string used up in this chart hands nothing on.
@@ -897,7 +898,7 @@ public class FlowchartScreen
         // The cursor goes back to the root so the user can step through the marked path from the
         // start.
         _cur.Y = _cur.X = 0;
-        _curElementIndex = 0;
+        _curElementIndex = Find(_curFlowchartIndex, 0, 0);
     }
 
     /// <summary>
