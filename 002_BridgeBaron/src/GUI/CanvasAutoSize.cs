@@ -19,13 +19,19 @@ namespace BridgeBaron.GUI
         // The size is the furthest right and bottom edge of any child, so it fits every child's
         // offset plus its size.
         double maxRight = Children.OfType<UIElement>().Max( i => i.DesiredSize.Width +
-          (double)i.GetValue( Canvas.LeftProperty ) );
+          OffsetOrZero( (double)i.GetValue( Canvas.LeftProperty ) ) );
 
         double maxBottom = Children.OfType<UIElement>().Max( i => i.DesiredSize.Height +
-          (double)i.GetValue( Canvas.TopProperty ) );
+          OffsetOrZero( (double)i.GetValue( Canvas.TopProperty ) ) );
 
         Size newSize = new Size( maxRight, maxBottom );
         return newSize;
+    }
+
+    // An unset Canvas offset is NaN; the child is then placed at zero.
+    private static double OffsetOrZero( double offset )
+    {
+        return double.IsNaN( offset ) ? 0 : offset;
     }
   }
 }
