@@ -65,10 +65,12 @@ namespace BridgeBaron.GUI {
       // With no deal picked, fall back to the first bundle in sorted order and its first deal,
       // filling both grids as a row pick would.
       if ( (Challenge) DataGrid_Deals.SelectedItem == null ) {
+        if ( DataGrid_AvailableChallenges.Items.Count == 0 ) return;
         DataGrid_AvailableChallenges.SelectedItem = DataGrid_AvailableChallenges.Items[0];
         DataGrid_AvailableChallenges.SelectedIndex = 0;		
         DataGrid_Deals.ItemsSource = ( (ChallengeBundle)DataGrid_AvailableChallenges.Items[0] ).Challenges;
         GroupBox_Sessions.Header = ( (ChallengeBundle)DataGrid_AvailableChallenges.Items[0] ).DisplayName;      	  
+        if ( DataGrid_Deals.Items.Count == 0 ) return;
         DataGrid_Deals.SelectedItem = DataGrid_Deals.Items[0];
         DataGrid_Deals.SelectedIndex = 0;        
       }
