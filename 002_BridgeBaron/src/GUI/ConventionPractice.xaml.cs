@@ -126,11 +126,11 @@ namespace BridgeBaron.GUI
             var im = sender as System.Windows.Controls.Image;
             if (im.BindingGroup.Items.Count > 0)
             {
-                // The dialog shows the info of the grid's SelectedItem and blocks until it is
+                // The dialog shows the info of the clicked row's item and blocks until it is
                 // closed.
                 var popper =
                     new MessagePopper(Enum.ecMessageTags.NO_TAG, "",
-                                      ((ConventionToPractice) DataGrid_AvailableConventions.SelectedItem).GetInfo(), "Close");
+                                      ((ConventionToPractice) im.DataContext).GetInfo(), "Close");
 
                 popper.ShowDialog();
             }
@@ -144,7 +144,7 @@ namespace BridgeBaron.GUI
             {
                 var popper =
                     new MessagePopper(Enum.ecMessageTags.NO_TAG, "",
-                                      ((ConventionToPractice)DataGrid_SelectedConvetions.SelectedItem).GetInfo(), "Close");
+                                      ((ConventionToPractice)im.DataContext).GetInfo(), "Close");
 
                 popper.ShowDialog();
             }
