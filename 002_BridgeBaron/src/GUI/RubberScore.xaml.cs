@@ -41,13 +41,13 @@ namespace BridgeBaron.GUI
             nsg3.Content = BBStrings.GetStringValue(score,"nsg3");
             // The length test decides whether this game gets the contract suffix. An empty game
             // gets an explicitly empty document so text from an earlier load does not remain.
-            if (BBStrings.GetStringValue(score,"nscg1").Length > 0) nscg1.Document = HTMLtoXAML.FlowDocumentFromString(BBStrings.GetStringValue(score,"nscg1") + BBStrings.GetStringURLDecodedValue(score,"contract"), System.Windows.TextAlignment.Left);
+            if (BBStrings.GetStringValue(score,"nscg1").Length > 0) nscg1.Document = HTMLtoXAML.FlowDocumentFromString(BBStrings.GetStringURLDecodedValue(score,"nscg1") + BBStrings.GetStringURLDecodedValue(score,"contract"), System.Windows.TextAlignment.Left);
             else nscg1.Document = HTMLtoXAML.FlowDocumentFromString("", System.Windows.TextAlignment.Left);
 
-            if (BBStrings.GetStringValue(score,"nscg2").Length > 0) nscg2.Document = HTMLtoXAML.FlowDocumentFromString(BBStrings.GetStringValue(score,"nscg2") + BBStrings.GetStringURLDecodedValue(score,"contract"), System.Windows.TextAlignment.Left);
+            if (BBStrings.GetStringValue(score,"nscg2").Length > 0) nscg2.Document = HTMLtoXAML.FlowDocumentFromString(BBStrings.GetStringURLDecodedValue(score,"nscg2") + BBStrings.GetStringURLDecodedValue(score,"contract"), System.Windows.TextAlignment.Left);
             else nscg2.Document = HTMLtoXAML.FlowDocumentFromString("", System.Windows.TextAlignment.Left);
 
-            if (BBStrings.GetStringValue(score,"nscg3").Length > 0) nscg3.Document = HTMLtoXAML.FlowDocumentFromString(BBStrings.GetStringValue(score,"nscg3") + BBStrings.GetStringURLDecodedValue(score,"contract"), System.Windows.TextAlignment.Left );
+            if (BBStrings.GetStringValue(score,"nscg3").Length > 0) nscg3.Document = HTMLtoXAML.FlowDocumentFromString(BBStrings.GetStringURLDecodedValue(score,"nscg3") + BBStrings.GetStringURLDecodedValue(score,"contract"), System.Windows.TextAlignment.Left );
             else nscg3.Document = HTMLtoXAML.FlowDocumentFromString("", System.Windows.TextAlignment.Left);
 
             ewg1.Content = BBStrings.GetStringValue(score, "ewg1");
