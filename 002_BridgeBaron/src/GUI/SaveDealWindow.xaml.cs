@@ -144,8 +144,10 @@ namespace BridgeBaron.GUI
                 // Only reached when appending succeeds. If it throws, the window stays open.
                 Close();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                mp = new MessagePopper(ecMessageTags.NO_TAG, BBStrings.GetString("Error"), ex.Message, null, null, BBStrings.GetString("OK"), null, new Point());
+                mp.ShowDialog();
             }
         }
     }
