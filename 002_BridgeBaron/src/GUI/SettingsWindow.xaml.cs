@@ -49,11 +49,12 @@ namespace BridgeBaron.GUI
 
         private void SettingsWindow_Loaded(object sender, RoutedEventArgs e)
         {
-            // This lookup has no fallback: First throws InvalidOperationException if no card is
-            // named after NSSignalingAgreement.
+            // Falls back to the first available card if no card is named after
+            // NSSignalingAgreement.
             SignalingCard signalingCardForNS =
-                (SignalingCard)SettingsSingletonModel.Instance.AvailableSignalingCards.First(
-                    it => it.Name == SettingsSingletonModel.Instance.NSSignalingAgreement);
+                (SignalingCard)(SettingsSingletonModel.Instance.AvailableSignalingCards.FirstOrDefault(
+                    it => it.Name == SettingsSingletonModel.Instance.NSSignalingAgreement)
+                    ?? SettingsSingletonModel.Instance.AvailableSignalingCards.First());
             SignalingVersionViewModel svvm = new SignalingVersionViewModel(signalingCardForNS);
             svvm.LoadValues();
             SignalingVersionPreviewWindow svpw = new SignalingVersionPreviewWindow(svvm.DisplayName) { DataContext = svvm };
@@ -118,9 +119,9 @@ namespace BridgeBaron.GUI
                 {
                     SignalingCard SC = null as SignalingCard;
                     if (this.Tabs.SelectedIndex == 4)
-                        SC = SettingsSingletonModel.Instance.AvailableSignalingCards.First(it => it.Name == SettingsSingletonModel.Instance.NSSignalingAgreement);
+                        SC = SettingsSingletonModel.Instance.AvailableSignalingCards.FirstOrDefault(it => it.Name == SettingsSingletonModel.Instance.NSSignalingAgreement) ?? SettingsSingletonModel.Instance.AvailableSignalingCards.First();
                     else
-                        SC = SettingsSingletonModel.Instance.AvailableSignalingCards.First(it => it.Name == SettingsSingletonModel.Instance.EWSignalingAgreement);
+                        SC = SettingsSingletonModel.Instance.AvailableSignalingCards.FirstOrDefault(it => it.Name == SettingsSingletonModel.Instance.EWSignalingAgreement) ?? SettingsSingletonModel.Instance.AvailableSignalingCards.First();
 
                     SignalingVersionViewModel signalingCardViewModel = new SignalingVersionViewModel(SC);
                     signalingCardViewModel.LoadValues();
