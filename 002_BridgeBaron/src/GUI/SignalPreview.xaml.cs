@@ -168,7 +168,7 @@ namespace BridgeBaron.GUI
             {
                 // Setting DataContext here raises this event again, but the new value is a
                 // SignalViewModel, so vm is null and the handler stops.
-                if (view.UseIndex)
+                if (view.UseIndex && vm.Signals.Any(it => (it.PropertyInfo != null && it.PropertyInfo.Name == view.EngineIndentifier || it.GetMethodInfo != null && it.GetMethodInfo.Name == view.EngineIndentifier) && it.Index == view.EngineIndex))
                     view.DataContext = vm.Signals.First(it => (it.PropertyInfo != null && it.PropertyInfo.Name == view.EngineIndentifier || it.GetMethodInfo != null && it.GetMethodInfo.Name == view.EngineIndentifier) && it.Index == view.EngineIndex);
                 else
                     view.DataContext = vm.Signals.First(it => (it.PropertyInfo != null && it.PropertyInfo.Name == view.EngineIndentifier) || (it.GetMethodInfo != null && it.GetMethodInfo.Name == view.EngineIndentifier));
