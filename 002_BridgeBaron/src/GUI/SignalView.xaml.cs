@@ -137,8 +137,12 @@ namespace BridgeBaron.GUI
                                               (it.PropertyInfo != null && it.PropertyInfo.Name == view.EngineIndentifier)) ||
                                           (it.GetMethodInfo != null && it.GetMethodInfo.Name == view.EngineIndentifier)))
             {
-                // With UseIndex set, a signal must match both the name and EngineIndex.
-                if (view.UseIndex)
+                // With UseIndex set, a signal matching both the name and EngineIndex is preferred.
+                // Otherwise the first name match is used.
+                if (view.UseIndex && version.Signals.Any(it => (
+                                                                   (it.PropertyInfo != null && it.PropertyInfo.Name == view.EngineIndentifier) ||
+                                                                   (it.GetMethodInfo != null && it.GetMethodInfo.Name == view.EngineIndentifier))
+                                                               && it.Index == view.EngineIndex))
                     view.DataContext = version.Signals.First(it => (
                                                                        (it.PropertyInfo != null && it.PropertyInfo.Name == view.EngineIndentifier) ||
                                                                        (it.GetMethodInfo != null && it.GetMethodInfo.Name == view.EngineIndentifier))
