@@ -58,13 +58,10 @@ namespace BridgeBaron.GUI
 
         private void NumberOFDeals_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            string s = " ";
-            // The candidate text is the current text with the selection removed plus the typed
-            // text. A typed character that replaces a selection is checked as a replacement, not
-            // as an addition.
-            if (((TextBox)sender).SelectedText != null && ((TextBox)sender).SelectedText.Length != 0)
-                s = ((TextBox)sender).SelectedText;
-            if (!IsValidNumberOfDeals(((TextBox) sender).Text.Replace(s, "") + e.Text))
+            // The candidate text is the current text with the selection removed and the typed
+            // text put at the caret. A typed character that replaces a selection is checked as a
+            // replacement, not as an addition.
+            if (!IsValidNumberOfDeals(((TextBox) sender).Text.Remove(((TextBox) sender).SelectionStart, ((TextBox) sender).SelectionLength).Insert(((TextBox) sender).SelectionStart, e.Text)))
             {
                 Console.Beep();
                 e.Handled = true;
@@ -134,6 +131,7 @@ namespace BridgeBaron.GUI
 
         private void Button_Click(object sender, RoutedEventArgs e)
         {
+            calls.Remove(266);
             calls.Add(266);
             AuctionBox.LoadAuction(calls, CBox_Dealer.SelectedIndex);
             MiniKeyBoardWindow keyboard = new MiniKeyBoardWindow {AuctionKeyBoard = {Delegate = this}};
