@@ -112,6 +112,7 @@ namespace BridgeBaron.GUI
             var dialog = new Microsoft.Win32.OpenFileDialog {Filter = "Generated Deals (*.dgf)|*.dgf"};
             var result = dialog.ShowDialog();
             if (result != true) return;
+            GameManager.gameData.dealNumbers.Clear();
 
             string line;
             using (var file = File.OpenText(dialog.FileName))
@@ -121,8 +122,8 @@ namespace BridgeBaron.GUI
                     try
                     {
                         // Lines that Convert.ToInt32 rejects, such as blank lines, text or values
-                        // outside int range, are skipped. Numbers are added to dealNumbers as it
-                        // stands.
+                        // outside int range, are skipped. Numbers are added to the emptied
+                        // dealNumbers.
                         GameManager.gameData.dealNumbers.Add(Convert.ToInt32(line.Trim()));
                     }
                     catch (Exception)
