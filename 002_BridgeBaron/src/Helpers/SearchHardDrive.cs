@@ -16,39 +16,49 @@ namespace BridgeBaron.Helpers
         {
             // The whole subtree is listed before checking, so "first" means enumeration order, not
             // the shallowest folder.
-            ObservableCollection<string> strFiles = new ObservableCollection<string>(
-             Directory.EnumerateDirectories(
-             Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), sDir, SearchOption.AllDirectories));
+            ObservableCollection<string> strFiles = FoldersUnder(Environment.SpecialFolder.ApplicationData, sDir);
             if (strFiles.Count > 0)
                 return strFiles[0];
             else
             {
 
-                 strFiles = new ObservableCollection<string>(
-                 Directory.EnumerateDirectories(
-                 Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), sDir, SearchOption.AllDirectories));
+                 strFiles = FoldersUnder(Environment.SpecialFolder.LocalApplicationData, sDir);
                  if (strFiles.Count > 0)
                      return strFiles[0];
                  else
                  {
 
-                     strFiles = new ObservableCollection<string>(
-                     Directory.EnumerateDirectories(
-                     Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), sDir, SearchOption.AllDirectories));
+                     strFiles = FoldersUnder(Environment.SpecialFolder.CommonApplicationData, sDir);
                      if (strFiles.Count > 0)
                          return strFiles[0];
                      else
                      {
 
-                         strFiles = new ObservableCollection<string>(
-                         Directory.EnumerateDirectories(
-                         Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments), sDir, SearchOption.AllDirectories));
+                         strFiles = FoldersUnder(Environment.SpecialFolder.CommonDocuments, sDir);
                          if (strFiles.Count > 0)
                              return strFiles[0];
                          else
                              return null;
                      }
                  }
+            }
+        }
+
+        /// <summary>
+        /// A location whose subtree holds a folder the user may not read counts as having no
+        /// match, so the search goes on to the next location.
+        /// </summary>
+        private static ObservableCollection<string> FoldersUnder(Environment.SpecialFolder location, string sDir)
+        {
+            try
+            {
+                return new ObservableCollection<string>(
+                Directory.EnumerateDirectories(
+                Environment.GetFolderPath(location), sDir, SearchOption.AllDirectories));
+            }
+            catch (UnauthorizedAccessException)
+            {
+                return new ObservableCollection<string>();
             }
         }
     }
