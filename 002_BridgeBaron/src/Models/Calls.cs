@@ -43,7 +43,7 @@ namespace BridgeBaron.Models
             get {
                 if (instance == null) {
                     lock (syncRoot) {
-                        if (instance == null) instance = new Calls();
+                        if (instance != null) return instance;
                         // Values and picture names must be unique across all entries, because
                         // Dictionary.Add throws on a repeated key.
                         allCalls[0] = new Call(0, "Pass", CardDeck.blackBrush, "", "", "pass",true);
@@ -105,6 +105,7 @@ namespace BridgeBaron.Models
                             hintVoice[2] = BridgeBaron.Helpers.FileHelper.getHintSoundFile(3);
                         }
                         catch (Exception E) { }
+                        instance = new Calls();
                     }
                 }
 
