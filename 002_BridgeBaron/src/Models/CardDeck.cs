@@ -57,8 +57,8 @@ namespace BridgeBaron.Models
             get {
                 if (instance == null) {
                     lock (syncRoot) {
-                        if (instance == null)
-                            instance = new CardDeck();
+                        if (instance != null)
+                            return instance;
                         // Building the cards fills the tables that UpdateCardFaces and
                         // UpdateCardBacks test for emptiness.
                         allCards[0, 12] = new Card(CardDeck.ACE, 0, "ca", "A♣", CardDeck.blackBrush, "\u2663");
@@ -125,6 +125,7 @@ namespace BridgeBaron.Models
                                 allCardsByTag.Add((int)allCards[i, j].Tag, allCards[i, j]);
                                 allCardsByName.Add(allCards[i, j].cardName, allCards[i, j]);
                             }
+                        instance = new CardDeck();
                     }
                 }
                 return instance;
