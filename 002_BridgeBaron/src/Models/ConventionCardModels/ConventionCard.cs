@@ -133,7 +133,7 @@ namespace BridgeBaron.Models.ConventionCardModels
 			// The engine card is read from the path for this Name, not from FilePath.
 			engineCC = new BiddingConventionCard(FileHelper.getConventionCardFilePath(Name));
 
-			int Convs = engineCC.numberOfMacConvetions - 1;
+			int Convs = engineCC.numberOfMacConvetions;
 			for (int i = 0; i < Convs; i++)
 			{
 
