@@ -278,6 +278,7 @@ namespace BridgeBaron.Models
             // Each game gets its own list here, because the metadata default is one collection
             // shared by every instance.
             CurrentSessionBoardScore = new ObservableCollection<TournamentScoreRow>();
+            CurrentSessionScore = new ObservableCollection<TournamentScoreRow>();
 
             if (newgame) {
                 SettingsSingletonModel.Instance.SavedScore = "";
@@ -296,6 +297,7 @@ namespace BridgeBaron.Models
 
         public GameData(Table table)
         {
+            CurrentSessionScore = new ObservableCollection<TournamentScoreRow>();
             if (SettingsSingletonModel.Instance.DemoMode) dealnumber = (int)LongRandom(1, demodeal, new Random());
             else dealnumber = (int)LongRandom(1, Settings.Default.MaxShortDealNumber, new Random());
             onlineTable = table;
@@ -357,8 +359,14 @@ namespace BridgeBaron.Models
 
             if (dealNumbersPosition > -2)
             {
-                dealnumber = dealNumbers[dealNumbersPosition];
-                return dealnumber;
+                dealNumbersPosition -= 1;
+                if (dealNumbersPosition < 0)
+                {    dealNumbersPosition = -2;            }
+                else
+                {
+                    dealnumber = dealNumbers[dealNumbersPosition];
+                    return dealnumber;
+                }
             }
             // At the edges the result is returned without changing dealnumber: 24 in demo mode
             // gives 23, 32767 gives 32766, and 0 gives 1.
