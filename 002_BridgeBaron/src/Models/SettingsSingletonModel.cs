@@ -401,8 +401,7 @@ namespace BridgeBaron.Models
             {
                 if (card.Name == cc.Name)
                 {
-                    ConventionCard cardToUpdate = AvailableConventionCards.ElementAt(AvailableConventionCards.IndexOf(card));
-                    cardToUpdate = cc;
+                    AvailableConventionCards[AvailableConventionCards.IndexOf(card)] = cc;
                     cc.reloadFromEngine();
                     return;
                 }
