@@ -2522,7 +2522,7 @@ namespace BridgeBaron.Models
                 new SignalItemViewModel(KingLeter, 4096),
                 new SignalItemViewModel(QueenLeter, 2048),
                 new SignalItemViewModel(JackLeter, 1024),
-                new SignalItemViewModel(TenLeter, 1024)
+                new SignalItemViewModel(TenLeter, 512)
             };
             signal = new SignalViewModel(ratingType, items, groupName, leadsAgainstNotrumpMethodGetter, leadsAgainstNotrumpMethodSetter) { Index = rowIndex, HasPlus = true };
             signals.Add(signal);
@@ -2838,7 +2838,7 @@ namespace BridgeBaron.Models
                 new SignalItemViewModel(AceLeter, 4096),
                 new SignalItemViewModel(JackLeter, 2048),
                 new SignalItemViewModel(TenLeter, 1024),
-                new SignalItemViewModel(LowCardLeter,1024),
+                new SignalItemViewModel(LowCardLeter,512),
             };
             signal = new SignalViewModel(ratingType, items, groupName, leadsAgainstNotrumpMethodGetter, leadsAgainstNotrumpMethodSetter) { Index = rowIndex, HasPlus = true };
             signals.Add(signal);
