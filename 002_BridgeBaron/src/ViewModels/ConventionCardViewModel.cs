@@ -40,7 +40,7 @@ namespace BridgeBaron.ViewModels
         {
             get
             {
-                return Template.engineCC.strValueForSlot("BIDDING_SYSTEM") == "PRECISION";
+                return Template != null && Template.engineCC.strValueForSlot("BIDDING_SYSTEM") == "PRECISION";
             }
         }
 
@@ -143,7 +143,8 @@ namespace BridgeBaron.ViewModels
                     CurrentCard.loadCardFromEngine();
                 }
 
-                LoadValuesFromTemplate();
+                if (Template != null)
+                    LoadValuesFromTemplate();
                 NotifyPropertChanged("Template");
                 NotifyPropertChanged("BiddingSystem");
                 // The name resets to "Custom" on each template change until the user edits it.
