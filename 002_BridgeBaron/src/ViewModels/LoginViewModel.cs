@@ -237,7 +237,10 @@ namespace BridgeBaron.ViewModels
 		private void OnConnection(ConnectionResponse response)
 		{
 			if (!response.Success)
+			{
+				CleanupBackgroundWorker();
 				return;
+			}
 			GetDeviceInformation();
 			// The login is sent only after a successful connection. The OS version is read just
 			// before sending.
