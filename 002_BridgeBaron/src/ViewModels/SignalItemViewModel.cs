@@ -66,9 +66,9 @@ namespace BridgeBaron.ViewModels
             {
                 if (_isSelected == value)
                     return;
-                // For Integer signals, a disabled choice cannot be selected from the screen but
+                // For IntEnum signals, a disabled choice cannot be selected from the screen but
                 // can be set while loading. Parent must be set before the selection changes.
-                if (!IsEnabled && Parent.ValueType == SignalViewModel.SignalType.Integer && !IsLoading)
+                if (!IsEnabled && Parent.ValueType == SignalViewModel.SignalType.IntEnum && !IsLoading)
                     return;
                 _isSelected = value;
                 NotifyPropertChanged("IsSelected");

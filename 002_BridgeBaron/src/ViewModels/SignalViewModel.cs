@@ -15,7 +15,6 @@ namespace BridgeBaron.ViewModels {
             Boolean,
             Denom,
             IntEnum,
-            Integer = IntEnum,
         }
         #endregion
 
