@@ -167,6 +167,7 @@ namespace BridgeBaronEngine
             CBridgeMatch* match = bm;
             if (match != null)
             {
+                bm = null;
                 NativeEngine.DestroyBridgeMatch(match);
                 NativeEngine.delete(match);
             }

@@ -158,6 +158,7 @@ namespace BridgeBaronEngine
             DealPatternVector* patterns = sDealPatterns;
             if (patterns != null)
             {
+                sDealPatterns = null;
                 NativeEngine.DestroyDealPatterns(patterns);
                 NativeEngine.delete(patterns);
             }

@@ -71,6 +71,7 @@ namespace BridgeBaronEngine
         private unsafe void ReleaseResources()
         {
             NativeEngine.delete(card);
+            card = null;
         }
 
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
