@@ -179,9 +179,11 @@ namespace BridgeBaronEngine {
         #region Destructors and finalization
 
         /// <summary>
-        /// The par contract wrapper releases no native handles on disposal.
+        /// Frees the analysis record. The table and thread communicator belong to the engine.
         /// </summary>
         private unsafe void DisposeCode() {
+            NativeRuntime.delete(parContractAnalysis);
+            parContractAnalysis = null;
         }
         public unsafe void CancelCalculation() {
             // Both flags are set. RequestedExit reads the first, and parContract returns -1
@@ -195,7 +197,7 @@ namespace BridgeBaronEngine {
 
 
         protected virtual void Dispose(bool disposing){
-            // This calls DisposeCode only when disposing is true. That method releases nothing.
+            // This calls DisposeCode only when disposing is true.
             if(disposing){
                 this.DisposeCode();
             }

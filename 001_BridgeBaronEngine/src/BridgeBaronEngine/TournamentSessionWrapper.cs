@@ -100,8 +100,16 @@ namespace BridgeBaronEngine
             Scores.Save(saveFile);
         }
 
-        private void ReleaseResources()
+        private unsafe void ReleaseResources()
         {
+            // Discards the snapshot, then the live session.
+            PrepareToLoadBoard(true);
+            if (m_pBTS != null)
+            {
+                NativeEngine.DestroyTournamentSession(m_pBTS);
+                NativeEngine.delete(m_pBTS);
+                m_pBTS = null;
+            }
         }
 
         /// <summary>
