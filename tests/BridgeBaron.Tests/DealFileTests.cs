@@ -125,6 +125,14 @@ namespace BridgeBaron.Tests {
             File.Delete(path);
         }
 
+        [Fact]
+        public void ALibraryListDisposedTwiceIsReleasedOnce() {
+            // As a using block followed by an explicit Dispose would do.
+            PPLWrapper file = new PPLWrapper(TempFile(".ppl"));
+            file.Dispose();
+            file.Dispose();
+        }
+
         static string Source([System.Runtime.CompilerServices.CallerFilePath] string source = null) { return source; }
 
         [Fact]
