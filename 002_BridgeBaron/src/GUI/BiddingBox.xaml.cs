@@ -132,10 +132,10 @@ namespace BridgeBaron.GUI
                     // When the newest entry is the question mark (266) of the player to call, the
                     // call before it is spoken instead. With exactly two entries ending in it,
                     // neither branch speaks.
-                    if ((calls.Count > 2) && (calls.Last() == 266))
+                    if ((calls.Count > 2) && (calls.Last() == Call.QUESTION_MARK))
                         Dispatcher.Invoke(() => WMPlayer.playFile(Calls.Instance.speakCallByTag(calls[calls.Count - 2]))
                             , System.Windows.Threading.DispatcherPriority.ContextIdle, null);
-                    else if ((calls.Count > 0) && (calls.Last() != 266))
+                    else if ((calls.Count > 0) && (calls.Last() != Call.QUESTION_MARK))
                         Dispatcher.Invoke(() => WMPlayer.playFile(Calls.Instance.speakCallByTag(calls.Last()))
                             , System.Windows.Threading.DispatcherPriority.ContextIdle, null);
                 }
@@ -160,10 +160,10 @@ namespace BridgeBaron.GUI
                 {
                     // This overload needs only two entries before it speaks the call ahead of a
                     // trailing question mark. Speech is skipped entirely in online bridge mode.
-                    if ((calls.Count > 1) && (calls.Last().Value == 266))
+                    if ((calls.Count > 1) && (calls.Last().Value == Call.QUESTION_MARK))
                         Dispatcher.Invoke(() => WMPlayer.playFile(Calls.Instance.speakCallByTag(calls[calls.Count - 2].Value))
                             , System.Windows.Threading.DispatcherPriority.Render, null);
-                    else if ((calls.Count > 0) && (calls.Last().Value != 266))
+                    else if ((calls.Count > 0) && (calls.Last().Value != Call.QUESTION_MARK))
                         Dispatcher.Invoke(() => WMPlayer.playFile(Calls.Instance.speakCallByTag(calls.Last().Value))
                             , System.Windows.Threading.DispatcherPriority.Render, null);
                 }

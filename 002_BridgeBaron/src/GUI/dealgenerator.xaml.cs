@@ -131,8 +131,8 @@ namespace BridgeBaron.GUI
 
         private void Button_Click(object sender, RoutedEventArgs e)
         {
-            calls.Remove(266);
-            calls.Add(266);
+            calls.Remove(Call.QUESTION_MARK);
+            calls.Add(Call.QUESTION_MARK);
             AuctionBox.LoadAuction(calls, CBox_Dealer.SelectedIndex);
             MiniKeyBoardWindow keyboard = new MiniKeyBoardWindow {AuctionKeyBoard = {Delegate = this}};
             keyboard.ShowDialog();
@@ -142,13 +142,13 @@ namespace BridgeBaron.GUI
         {
             // 266 is taken out before the new call and added again after it, so it stays the last
             // entry.
-            calls.Remove(266);
+            calls.Remove(Call.QUESTION_MARK);
             if (call == -1)
-                calls.Add(133);
+                calls.Add(Call.INVALID_BID);
             else
                 calls.Add(call);
-            if (calls.Count == 0 || calls.Count > 0 && calls[calls.Count - 1] != 266)
-                calls.Add(266);
+            if (calls.Count == 0 || calls.Count > 0 && calls[calls.Count - 1] != Call.QUESTION_MARK)
+                calls.Add(Call.QUESTION_MARK);
             AuctionBox.LoadAuction(calls, CBox_Dealer.SelectedIndex);
         }
 

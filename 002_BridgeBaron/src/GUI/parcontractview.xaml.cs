@@ -47,7 +47,7 @@ namespace BridgeBaron.GUI
             EWParContract.BestScoringLabel.Foreground = CardDeck.blackBrush;
             // This branch shows the CalcPar row with its Stop button and blanks every field, so no
             // figures from an earlier deal remain visible while waiting.
-            if (t2ParContract == null || t2ParContract.parContract == 133)
+            if (t2ParContract == null || t2ParContract.parContract == Call.INVALID_BID)
             {
                 CalcPar.Visibility = System.Windows.Visibility.Visible;
                 ParContract.Partnership = "";

@@ -17,7 +17,7 @@ namespace BridgeBaron.Models
         /// Call values as the engine reports a contract and its doubling: a passed-out contract
         /// is a pass, and an undoubled one (or no contract) is the invalid call 133.
         /// </summary>
-        public enum EnumCalls { EnumPass = Call.PASS, EnumNoCall = 133 }
+        public enum EnumCalls { EnumPass = Call.PASS, EnumNoCall = Call.INVALID_BID }
 
         private static volatile Calls instance;
         private static object syncRoot = new Object();
