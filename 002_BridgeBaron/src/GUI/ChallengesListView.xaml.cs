@@ -64,7 +64,7 @@ namespace BridgeBaron.GUI {
     private void Button_Click( object sender, RoutedEventArgs e ) {
       // With no deal picked, fall back to the first bundle in sorted order and its first deal,
       // filling both grids as a row pick would.
-      if ( (Challenge) DataGrid_Deals.SelectedItem == null ) {
+      if ( DataGrid_Deals.SelectedItem == null ) {
         if ( DataGrid_AvailableChallenges.Items.Count == 0 ) return;
         DataGrid_AvailableChallenges.SelectedItem = DataGrid_AvailableChallenges.Items[0];
         DataGrid_AvailableChallenges.SelectedIndex = 0;		

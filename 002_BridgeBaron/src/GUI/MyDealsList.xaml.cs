@@ -248,7 +248,7 @@ namespace BridgeBaron.GUI
         private void Button_FreePlay_Click(object sender, RoutedEventArgs e)
         {
             // Free Play and Strict Play differ only in ExtraHint: false here, true in Strict Play.
-            if ((LibraryDeal)DataGrid_Deals.SelectedItem == null || GameManager.gameData == null)
+            if (DataGrid_Deals.SelectedItem == null || GameManager.gameData == null)
                 return;
 
             GameManager.gameData.CurrentDeal = (LibraryDeal)DataGrid_Deals.SelectedItem;
@@ -269,7 +269,7 @@ namespace BridgeBaron.GUI
 
         private void Button_StrictPlay_Click(object sender, RoutedEventArgs e)
         {
-            if ((LibraryDeal)DataGrid_Deals.SelectedItem == null || GameManager.gameData == null)
+            if (DataGrid_Deals.SelectedItem == null || GameManager.gameData == null)
                 return;
 
             GameManager.gameData.CurrentDeal = (LibraryDeal)DataGrid_Deals.SelectedItem;

@@ -24,7 +24,7 @@ namespace BridgeBaron.GUI
             // available card when no name matches. First() throws InvalidOperationException if no
             // signaling cards are available at all.
             if (SettingsSingletonModel.Instance.AvailableSignalingCards.Any(it => it.Name == SettingsSingletonModel.Instance.EWSignalingAgreement))
-                this.EWSignalingView.DataContext = new SignalingVersionViewModel((SignalingCard)SettingsSingletonModel.Instance.AvailableSignalingCards.First(it => it.Name == SettingsSingletonModel.Instance.EWSignalingAgreement))
+                this.EWSignalingView.DataContext = new SignalingVersionViewModel(SettingsSingletonModel.Instance.AvailableSignalingCards.First(it => it.Name == SettingsSingletonModel.Instance.EWSignalingAgreement))
                 {
                     SaveOnChange = true
                 };
@@ -35,7 +35,7 @@ namespace BridgeBaron.GUI
                 };
 
             if (SettingsSingletonModel.Instance.AvailableSignalingCards.Any(it => it.Name == SettingsSingletonModel.Instance.NSSignalingAgreement))
-                this.NSSignalingView.DataContext = new SignalingVersionViewModel((SignalingCard)SettingsSingletonModel.Instance.AvailableSignalingCards.First(it => it.Name == SettingsSingletonModel.Instance.NSSignalingAgreement))
+                this.NSSignalingView.DataContext = new SignalingVersionViewModel(SettingsSingletonModel.Instance.AvailableSignalingCards.First(it => it.Name == SettingsSingletonModel.Instance.NSSignalingAgreement))
                 {
                     SaveOnChange = true
                 };
@@ -52,9 +52,9 @@ namespace BridgeBaron.GUI
             // Falls back to the first available card if no card is named after
             // NSSignalingAgreement.
             SignalingCard signalingCardForNS =
-                (SignalingCard)(SettingsSingletonModel.Instance.AvailableSignalingCards.FirstOrDefault(
+                SettingsSingletonModel.Instance.AvailableSignalingCards.FirstOrDefault(
                     it => it.Name == SettingsSingletonModel.Instance.NSSignalingAgreement)
-                    ?? SettingsSingletonModel.Instance.AvailableSignalingCards.First());
+                    ?? SettingsSingletonModel.Instance.AvailableSignalingCards.First();
             SignalingVersionViewModel svvm = new SignalingVersionViewModel(signalingCardForNS);
             svvm.LoadValues();
             SignalingVersionPreviewWindow svpw = new SignalingVersionPreviewWindow(svvm.DisplayName) { DataContext = svvm };
@@ -99,7 +99,7 @@ namespace BridgeBaron.GUI
             // and 5 the N-S and E-W signaling tabs. Any other tab does nothing here.
             if (this.Tabs.SelectedIndex == 2 || this.Tabs.SelectedIndex == 3)
             {
-                ConventionCard conventionCard = null as ConventionCard;
+                ConventionCard conventionCard = null;
                 if (this.Tabs.SelectedIndex == 2)
                     conventionCard = SettingsSingletonModel.Instance.AvailableConventionCards.First(it => it.Name == SettingsSingletonModel.Instance.NSConventionCard);
                 else
@@ -117,7 +117,7 @@ namespace BridgeBaron.GUI
             {
                 if (this.Tabs.SelectedIndex == 4 || this.Tabs.SelectedIndex == 5)
                 {
-                    SignalingCard SC = null as SignalingCard;
+                    SignalingCard SC = null;
                     if (this.Tabs.SelectedIndex == 4)
                         SC = SettingsSingletonModel.Instance.AvailableSignalingCards.FirstOrDefault(it => it.Name == SettingsSingletonModel.Instance.NSSignalingAgreement) ?? SettingsSingletonModel.Instance.AvailableSignalingCards.First();
                     else

@@ -246,7 +246,7 @@ namespace BridgeBaron.GUI.CC_User_Controls
             {
                 if (SettingsSingletonModel.Instance.NSConventionCard == tempname) SettingsSingletonModel.Instance.NSConventionCard = Properties.Settings.Default.DefaultConventionCard;
                 if (SettingsSingletonModel.Instance.EWConventionCard == tempname) SettingsSingletonModel.Instance.EWConventionCard = Properties.Settings.Default.DefaultConventionCard;
-                SelectCC.CurrentValue = (string)Properties.Settings.Default.DefaultConventionCard;
+                SelectCC.CurrentValue = Properties.Settings.Default.DefaultConventionCard;
             }
         }
 
