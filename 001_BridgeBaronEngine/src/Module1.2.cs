@@ -5,12 +5,12 @@ internal partial class Module1
 {
 	/// <summary>
 	/// Writes one 4-byte block holding the four flags, one byte each in order 0 to 3, and stores
-	/// its address in the first 4 bytes of b. DestroyFlags hands that same address to eji, so each
+	/// its address in the first 4 bytes of b. DestroyFlags hands that same address to FreeMemory, so each
 	/// construct pairs with exactly one destroy.
 	/// </summary>
 	internal static unsafe ln* ConstructFlags(ln* b, [MarshalAs(UnmanagedType.U1)] bool flag0, [MarshalAs(UnmanagedType.U1)] bool flag1, [MarshalAs(UnmanagedType.U1)] bool flag2, [MarshalAs(UnmanagedType.U1)] bool flag3)
 	{
-		void* ptr = elg(4u);
+		void* ptr = AllocateMemory(4u);
 		*(int*)b = (int)ptr;
 		*(bool*)ptr = flag0;
 		*(bool*)((nint)ptr + 1) = flag1;
@@ -21,7 +21,7 @@ internal partial class Module1
 
 	internal static unsafe void DestroyFlags(ln* b)
 	{
-		eji(*(int*)b);
+		FreeMemory(*(int*)b);
 	}
 
 	internal static unsafe void DestroyStringVector(std.rs* b)
@@ -73,11 +73,11 @@ internal partial class Module1
 			// This is the element index, not a byte offset. For example, _Val 760 bytes past begin
 			// gives index 2.
 			nint index = ((nint)_Val - *(int*)b) / 380;
-			// The buffer is full when last equals the end of capacity (offset 8). dgl is asked for
+			// The buffer is full when last equals the end of capacity (offset 8). ExpertPlayVectorReserve is asked for
 			// room for one more before any write.
 			if ((int)last == *(int*)((nint)b + 8))
 			{
-				dgl(b, 1u);
+				ExpertPlayVectorReserve(b, 1u);
 			}
 			// The source address is rebuilt from the saved index against the begin pointer read
 			// after growth, so a moved buffer is still read at the right element.
@@ -91,9 +91,9 @@ internal partial class Module1
 			{
 				if (ptr != null)
 				{
-					dbr(ptr, source);
+					ConstructExpertPlayRecord(ptr, source);
 				}
-				// The flag is set only after dbr returns. The finally block can then tell a
+				// The flag is set only after ConstructExpertPlayRecord returns. The finally block can then tell a
 				// completed copy from one that threw.
 				flag = true;
 			}
@@ -112,7 +112,7 @@ internal partial class Module1
 			// directly.
 			if ((int)last == *(int*)((nint)b + 8))
 			{
-				dgl(b, 1u);
+				ExpertPlayVectorReserve(b, 1u);
 			}
 			sExpertPlay* ptr = (sExpertPlay*)*(int*)((nint)b + 4);
 			sExpertPlay* ptr2 = ptr;
@@ -121,7 +121,7 @@ internal partial class Module1
 			{
 				if (ptr != null)
 				{
-					dbr(ptr, _Val);
+					ConstructExpertPlayRecord(ptr, _Val);
 				}
 				flag = true;
 			}
@@ -152,12 +152,12 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Replaces the contents of b with _Newstr. btg runs first on b, and the character data is then
-	/// handed to bvj with the length read from offset 16.
+	/// Replaces the contents of b with _Newstr. TidyStringBuffer runs first on b, and the character data is then
+	/// handed to InitializeStringBuffer with the length read from offset 16.
 	/// </summary>
 	internal static unsafe void AssignString(std.je* b, std.bo* _Newstr)
 	{
-		btg(b);
+		TidyStringBuffer(b);
 		sbyte* text;
 		uint length = (uint)(*(int*)((nint)_Newstr + 16));
 		// Capacity at offset 20 decides where the characters live. At 16 or more they sit in a
@@ -171,7 +171,7 @@ internal partial class Module1
 		{
 			text = (sbyte*)_Newstr;
 		}
-		bvj(b, text, length, *(int*)((nint)b + 60));
+		InitializeStringBuffer(b, text, length, *(int*)((nint)b + 60));
 	}
 
 	internal static unsafe std.rl* CMeaningVectorBegin(std.hv* b, std.rl* p)
@@ -200,7 +200,7 @@ internal partial class Module1
 		{
 			do
 			{
-				dbc(ptr);
+				DestroyCMeaning(ptr);
 				ptr = (CMeaning*)((nint)ptr + 112);
 			}
 			while (ptr != _Last);
@@ -208,7 +208,7 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Runs ejs and destroys each element before the single block is freed. Afterwards all three
+	/// Runs OrphanAllIterators and destroys each element before the single block is freed. Afterwards all three
 	/// pointers are zeroed, so a second call or a later size query sees an empty vector. A null
 	/// begin pointer is treated as already empty.
 	/// </summary>
@@ -216,7 +216,7 @@ internal partial class Module1
 	{
 		if (*(int*)b != 0)
 		{
-			ejs((std._Container_base0*)b);
+			OrphanAllIterators((std._Container_base0*)b);
 			DestroyCMeaningVectorRange(b, (CMeaning*)*(int*)b, (CMeaning*)*(int*)((nint)b + 4));
 			delete(*(int*)b);
 			*(int*)b = 0;
@@ -269,7 +269,7 @@ internal partial class Module1
 	{
 		if (*(int*)b != 0)
 		{
-			ejs((std._Container_base0*)b);
+			OrphanAllIterators((std._Container_base0*)b);
 			DestroyStringVectorRange(b, (std.bo*)*(int*)b, (std.bo*)*(int*)((nint)b + 4));
 			delete(*(int*)b);
 			*(int*)b = 0;
@@ -317,7 +317,7 @@ internal partial class Module1
 	{
 		if (*(int*)b != 0)
 		{
-			ejs((std._Container_base0*)b);
+			OrphanAllIterators((std._Container_base0*)b);
 			DestroyScreenElementVectorRange(b, (sScreenElement*)*(int*)b, (sScreenElement*)*(int*)((nint)b + 4));
 			delete(*(int*)b);
 			*(int*)b = 0;
@@ -365,7 +365,7 @@ internal partial class Module1
 	{
 		if (*(int*)b != 0)
 		{
-			ejs((std._Container_base0*)b);
+			OrphanAllIterators((std._Container_base0*)b);
 			DestroyPairScoreTableRange(b, (std.rq*)*(int*)b, (std.rq*)*(int*)((nint)b + 4));
 			delete(*(int*)b);
 			*(int*)b = 0;
@@ -411,7 +411,7 @@ internal partial class Module1
 	{
 		if (*(int*)b != 0)
 		{
-			ejs((std._Container_base0*)b);
+			OrphanAllIterators((std._Container_base0*)b);
 			delete(*(int*)b);
 			*(int*)b = 0;
 			*(int*)((nint)b + 4) = 0;
@@ -450,7 +450,7 @@ internal partial class Module1
 	{
 		if (*(int*)b != 0)
 		{
-			ejs((std._Container_base0*)b);
+			OrphanAllIterators((std._Container_base0*)b);
 			delete(*(int*)b);
 			*(int*)b = 0;
 			*(int*)((nint)b + 4) = 0;
@@ -513,7 +513,7 @@ internal partial class Module1
 			}
 			if (ptr == null)
 			{
-				ejp();
+				ThrowOutOfMemory();
 				return null;
 			}
 		}
@@ -545,7 +545,7 @@ internal partial class Module1
 		{
 			do
 			{
-				bhu(ptr, true, 0u);
+				TidyString(ptr, true, 0u);
 				ptr = (std.bo*)((nint)ptr + 24);
 			}
 			while (ptr != _Last);
@@ -577,7 +577,7 @@ internal partial class Module1
 			}
 			if (ptr == null)
 			{
-				ejp();
+				ThrowOutOfMemory();
 				return null;
 			}
 		}
@@ -614,7 +614,7 @@ internal partial class Module1
 		{
 			do
 			{
-				dbj(ptr);
+				DestroyScreenElement(ptr);
 				ptr = (sScreenElement*)((nint)ptr + 84);
 			}
 			while (ptr != _Last);
@@ -646,7 +646,7 @@ internal partial class Module1
 			}
 			if (ptr == null)
 			{
-				ejp();
+				ThrowOutOfMemory();
 				return null;
 			}
 		}
@@ -718,7 +718,7 @@ internal partial class Module1
 			}
 			if (ptr == null)
 			{
-				ejp();
+				ThrowOutOfMemory();
 				return null;
 			}
 		}
@@ -773,7 +773,7 @@ internal partial class Module1
 			}
 			if (ptr == null)
 			{
-				ejp();
+				ThrowOutOfMemory();
 				return null;
 			}
 		}
@@ -905,7 +905,7 @@ internal partial class Module1
 			}
 			if (ptr == null)
 			{
-				ejp();
+				ThrowOutOfMemory();
 				return null;
 			}
 		}
@@ -949,7 +949,7 @@ internal partial class Module1
 			}
 			if (ptr == null)
 			{
-				ejp();
+				ThrowOutOfMemory();
 				return null;
 			}
 		}
@@ -993,7 +993,7 @@ internal partial class Module1
 			}
 			if (ptr == null)
 			{
-				ejp();
+				ThrowOutOfMemory();
 				return null;
 			}
 		}
@@ -1037,7 +1037,7 @@ internal partial class Module1
 			}
 			if (ptr == null)
 			{
-				ejp();
+				ThrowOutOfMemory();
 				return null;
 			}
 		}
@@ -1081,7 +1081,7 @@ internal partial class Module1
 			}
 			if (ptr == null)
 			{
-				ejp();
+				ThrowOutOfMemory();
 				return null;
 			}
 		}
@@ -1117,7 +1117,7 @@ internal partial class Module1
 			}
 			if (ptr == null)
 			{
-				ejp();
+				ThrowOutOfMemory();
 				return null;
 			}
 		}
@@ -1165,7 +1165,7 @@ internal partial class Module1
 			}
 			if (ptr == null)
 			{
-				ejp();
+				ThrowOutOfMemory();
 				return null;
 			}
 		}
@@ -1243,7 +1243,7 @@ internal partial class Module1
 
 	/// <summary>
 	/// Copy-constructs *_V0 into the slot at _Ptr, and does nothing when _Ptr is null. The flag
-	/// separates a completed copy from a throw inside dbr.
+	/// separates a completed copy from a throw inside ConstructExpertPlayRecord.
 	/// </summary>
 	internal static unsafe void ConstructExpertPlay(std.su* b, sExpertPlay* _Ptr, sExpertPlay* _V0)
 	{
@@ -1253,7 +1253,7 @@ internal partial class Module1
 		{
 			if (_Ptr != null)
 			{
-				dbr(_Ptr, _V0);
+				ConstructExpertPlayRecord(_Ptr, _V0);
 			}
 			flag = true;
 		}
@@ -1273,7 +1273,7 @@ internal partial class Module1
 		{
 			do
 			{
-				dbc(ptr);
+				DestroyCMeaning(ptr);
 				ptr = (CMeaning*)((nint)ptr + 112);
 			}
 			while (ptr != _Last);
@@ -1287,7 +1287,7 @@ internal partial class Module1
 		{
 			do
 			{
-				bhu(ptr, true, 0u);
+				TidyString(ptr, true, 0u);
 				ptr = (std.bo*)((nint)ptr + 24);
 			}
 			while (ptr != _Last);
@@ -1301,7 +1301,7 @@ internal partial class Module1
 		{
 			do
 			{
-				dbj(ptr);
+				DestroyScreenElement(ptr);
 				ptr = (sScreenElement*)((nint)ptr + 84);
 			}
 			while (ptr != _Last);
@@ -1341,7 +1341,7 @@ internal partial class Module1
 			}
 			if (ptr == null)
 			{
-				ejp();
+				ThrowOutOfMemory();
 				return null;
 			}
 		}
@@ -1359,7 +1359,7 @@ internal partial class Module1
 			}
 			if (ptr == null)
 			{
-				ejp();
+				ThrowOutOfMemory();
 				return null;
 			}
 		}
@@ -1377,7 +1377,7 @@ internal partial class Module1
 			}
 			if (ptr == null)
 			{
-				ejp();
+				ThrowOutOfMemory();
 				return null;
 			}
 		}
@@ -1395,7 +1395,7 @@ internal partial class Module1
 			}
 			if (ptr == null)
 			{
-				ejp();
+				ThrowOutOfMemory();
 				return null;
 			}
 		}
@@ -1413,7 +1413,7 @@ internal partial class Module1
 			}
 			if (ptr == null)
 			{
-				ejp();
+				ThrowOutOfMemory();
 				return null;
 			}
 		}

@@ -1,5 +1,5 @@
 internal partial class Module1 {
-    internal static unsafe std.exception_ptr* bfg ( std.exception_ptr* target, std.exception_ptr* _Rhs ) {
+    internal static unsafe std.exception_ptr* CopyExceptionPtr ( std.exception_ptr* target, std.exception_ptr* _Rhs ) {
         __ExceptionPtrCopy( ( void* ) ( target ), ( void* ) ( _Rhs ) );
         return target;
     }
@@ -15,7 +15,7 @@ internal partial class Module1 {
     /// Counts the bytes before the first zero byte. An empty string returns 0 without moving the
     /// pointer. The pointer must not be null.
     /// </summary>
-    internal static unsafe uint bfh ( sbyte* _First ) {       // strlen
+    internal static unsafe uint StringLength ( sbyte* _First ) {       // strlen
         sbyte* end;
         uint length;
         if ( *_First == 0 ) {
@@ -36,7 +36,7 @@ internal partial class Module1 {
     /// Copies with memmove, so overlapping source and target ranges are allowed. A zero count skips
     /// the call and returns the target unchanged.
     /// </summary>
-    internal static unsafe sbyte* bfj ( sbyte* _First1, sbyte* _First2, uint _Count ) {
+    internal static unsafe sbyte* MoveChars ( sbyte* _First1, sbyte* _First2, uint _Count ) {
         sbyte* result;
         if ( _Count == 0 ) {
             result = _First1;
@@ -46,102 +46,102 @@ internal partial class Module1 {
         return result;
     }
     
-    internal static unsafe void bfk ( sbyte* _Left, sbyte* _Right ) {
+    internal static unsafe void AssignChar ( sbyte* _Left, sbyte* _Right ) {
         *_Left = *_Right;
     }
     
-    internal static unsafe std._Iterator_base12* bfl ( std._Iterator_base12* self, std._Iterator_base12* _Right ) {
+    internal static unsafe std._Iterator_base12* ConstructIteratorBase ( std._Iterator_base12* self, std._Iterator_base12* _Right ) {
         *( ( int* ) ( self ) ) = 0;
         *( ( int* ) ( ( ( nint ) ( self ) ) + 4 ) ) = 0;
-        bfm( self, _Right );
+        CopyIteratorProxy( self, _Right );
         return self;
     }
     
-    internal static unsafe void bfo ( std._Iterator_base12* self ) {
+    internal static unsafe void DestroyIteratorBase ( std._Iterator_base12* self ) {
     }
     
     internal static unsafe std.bn* bfp ( std.bn* self, std.bn* other ) {
         return self;
     }
     
-    internal static unsafe void bfs ( std.logic_error* self ) {
-        ejo( ( std.exception* ) ( self ) );
+    internal static unsafe void DestroyLogicError ( std.logic_error* self ) {
+        DestroyException( ( std.exception* ) ( self ) );
     }
     
-    internal static unsafe void bfv ( std.out_of_range* self ) {
-        ejo( ( std.exception* ) ( self ) );
+    internal static unsafe void DestroyOutOfRange ( std.out_of_range* self ) {
+        DestroyException( ( std.exception* ) ( self ) );
     }
     
-    internal static unsafe void bfx ( std.runtime_error* self ) {
-        ejo( ( std.exception* ) ( self ) );
+    internal static unsafe void DestroyRuntimeError ( std.runtime_error* self ) {
+        DestroyException( ( std.exception* ) ( self ) );
     }
     
-    internal static unsafe bool bgc ( std.error_category* self, std.error_category* _Right ) {
+    internal static unsafe bool ErrorCategoriesEqual ( std.error_category* self, std.error_category* _Right ) {
         return self == _Right;
     }
     
-    internal static unsafe int bge ( std.error_code* self ) {
+    internal static unsafe int ErrorCodeValue ( std.error_code* self ) {
         return *( ( int* ) ( self ) );
     }
     
-    internal static unsafe std.error_category* bgf ( std.error_code* self ) {
+    internal static unsafe std.error_category* ErrorCodeCategory ( std.error_code* self ) {
         return ( std.error_category* ) ( *( ( int* ) ( ( ( nint ) ( self ) ) + 4 ) ) );
     }
     
-    internal static unsafe std.error_condition* bgg ( std.error_condition* self, int _Val, std.error_category* _Cat ) {
+    internal static unsafe std.error_condition* ConstructErrorCondition ( std.error_condition* self, int _Val, std.error_category* _Cat ) {
         *( ( int* ) ( self ) ) = _Val;
         *( ( int* ) ( ( ( nint ) ( self ) ) + 4 ) ) = ( ( int ) ( _Cat ) );
         return self;
     }
     
-    internal static unsafe int bgh ( std.error_condition* self ) {
+    internal static unsafe int ErrorConditionValue ( std.error_condition* self ) {
         return *( ( int* ) ( self ) );
     }
     
-    internal static unsafe std.error_category* bgi ( std.error_condition* self ) {
+    internal static unsafe std.error_category* ErrorConditionCategory ( std.error_condition* self ) {
         return ( std.error_category* ) ( *( ( int* ) ( ( ( nint ) ( self ) ) + 4 ) ) );
     }
     
-    internal static unsafe bool bgj ( std.error_condition* self, std.error_condition* _Right ) {
+    internal static unsafe bool ErrorConditionsEqual ( std.error_condition* self, std.error_condition* _Right ) {
         return *( ( int* ) ( ( ( nint ) ( self ) ) + 4 ) ) == *( ( int* ) ( ( ( nint ) ( _Right ) ) + 4 ) ) && *( ( int* ) ( self ) ) == *( ( int* ) ( _Right ) );
     }
     
-    internal static unsafe std.error_condition* bgk ( std.error_category* self, std.error_condition* condition, int _Errval ) {
+    internal static unsafe std.error_condition* DefaultErrorCondition ( std.error_category* self, std.error_condition* condition, int _Errval ) {
         *( ( int* ) ( condition ) ) = _Errval;
         *( ( int* ) ( ( ( nint ) ( condition ) ) + 4 ) ) = ( ( int ) ( self ) );
         return condition;
     }
     
-    internal static unsafe bool bgl ( std.error_category* self, std.error_code* _Code, int _Errval ) {
+    internal static unsafe bool ErrorCategoryMatchesCode ( std.error_category* self, std.error_code* _Code, int _Errval ) {
         return ( nint ) ( self ) == *( ( int* ) ( ( ( nint ) ( _Code ) ) + 4 ) ) && *( ( int* ) ( _Code ) ) == _Errval;
     }
     
-    internal static unsafe void bgn ( std.system_error* self ) {
-        ejo( ( std.exception* ) ( self ) );
+    internal static unsafe void DestroySystemError ( std.system_error* self ) {
+        DestroyException( ( std.exception* ) ( self ) );
     }
     
-    internal static unsafe void bhh ( std.ios_base.failure* self ) {
-        ejo( ( std.exception* ) ( self ) );
+    internal static unsafe void DestroyIosFailure ( std.ios_base.failure* self ) {
+        DestroyException( ( std.exception* ) ( self ) );
     }
     
     /// <summary>
     /// Every string constructor first sets the length (offset 16) and the capacity (offset 20) to
-    /// 0. It then calls bhu to put the object into its empty inline state, and only after that
+    /// 0. It then calls TidyString to put the object into its empty inline state, and only after that
     /// assigns content. Assigning before that reset would run on uninitialized fields.
     /// </summary>
-    internal static unsafe std.bo* bhm ( std.bo* self, std.bo* _Right ) {
+    internal static unsafe std.bo* ConstructString ( std.bo* self, std.bo* _Right ) {
         *( ( int* ) ( ( ( nint ) ( self ) ) + 16 ) ) = 0;
         *( ( int* ) ( ( ( nint ) ( self ) ) + 20 ) ) = 0;
-        bhu( self, false, 0 );
+        TidyString( self, false, 0 );
         // uint.MaxValue as the count means "copy through to the end of _Right".
-        bhs( self, _Right, 0, uint.MaxValue );
+        AssignToString( self, _Right, 0, uint.MaxValue );
         return self;
     }
     
-    internal static unsafe std.bo* bhm ( std.bo* self, sbyte* _Ptr ) {
+    internal static unsafe std.bo* ConstructString ( std.bo* self, sbyte* _Ptr ) {
         *( ( int* ) ( ( ( nint ) ( self ) ) + 16 ) ) = 0;
         *( ( int* ) ( ( ( nint ) ( self ) ) + 20 ) ) = 0;
-        bhu( self, false, 0 );
+        TidyString( self, false, 0 );
         sbyte* end;
         uint length;
         if ( *_Ptr == 0 ) {
@@ -153,19 +153,19 @@ internal partial class Module1 {
             } while ( *end != 0 );
             length = ( ( uint ) ( ( int ) ( ( ( nint ) ( end ) ) - ( ( nint ) ( _Ptr ) ) ) ) );
         }
-        bhs( self, _Ptr, length );
+        AssignToString( self, _Ptr, length );
         return self;
     }
     
-    internal static unsafe void bhn ( std.bo* self ) {
-        bhu( self, true, 0 );
+    internal static unsafe void DestroyString ( std.bo* self ) {
+        TidyString( self, true, 0 );
     }
     
     internal static unsafe bool bhr ( std.de* self ) {
         return *( ( int* ) ( ( ( nint ) ( self ) ) + 4 ) ) == 0;
     }
     
-    internal static unsafe std.bo* bhs ( std.bo* self, sbyte* _Ptr ) {
+    internal static unsafe std.bo* AssignToString ( std.bo* self, sbyte* _Ptr ) {
         sbyte* end;
         uint length;
         if ( *_Ptr == 0 ) {
@@ -177,54 +177,54 @@ internal partial class Module1 {
             } while ( *end != 0 );
             length = ( ( uint ) ( ( int ) ( ( ( nint ) ( end ) ) - ( ( nint ) ( _Ptr ) ) ) ) );
         }
-        return bhs( self, _Ptr, length );
+        return AssignToString( self, _Ptr, length );
     }
     
-    internal static unsafe uint bht ( std.bo* self ) {
+    internal static unsafe uint StringSize ( std.bo* self ) {
         return ( uint )( *( ( int* ) ( ( ( nint ) ( self ) ) + 16 ) ) );
     }
     
-    internal static unsafe std.df* bhv ( std.df* self ) {
+    internal static unsafe std.df* ConstructCharBaseAllocator ( std.df* self ) {
         return self;
     }
     
-    internal static unsafe std.dg* bhw ( std.dg* self, std.df* allocator ) {
+    internal static unsafe std.dg* ConstructCharStorage ( std.dg* self, std.df* allocator ) {
         *( ( int* ) ( ( ( nint ) ( self ) ) + 16 ) ) = 0;
         *( ( int* ) ( ( ( nint ) ( self ) ) + 20 ) ) = 0;
         return self;
     }
     
-    internal static unsafe std.dh* bhx ( std.dg* self, std.dh* data ) {
+    internal static unsafe std.dh* CharStorageAllocator ( std.dg* self, std.dh* data ) {
         return data;
     }
     
-    internal static unsafe std.dh* bhy ( std.dh* self, std.dh* data ) {
+    internal static unsafe std.dh* CopyCharAllocator ( std.dh* self, std.dh* data ) {
         return data;
     }
     
-    internal static unsafe std.dh* bie ( std.dh* self ) {
+    internal static unsafe std.dh* ConstructCharAllocator ( std.dh* self ) {
         return self;
     }
     
-    internal static unsafe std.dh* bie ( std.dh* self, std.df* _Right ) {
+    internal static unsafe std.dh* ConstructCharAllocator ( std.dh* self, std.df* _Right ) {
         return self;
     }
     
-    internal static unsafe void bif ( std.dh* self, sbyte* _Ptr, uint _Count ) {
+    internal static unsafe void DeallocateChars ( std.dh* self, sbyte* _Ptr, uint _Count ) {
         delete( ( void* ) ( _Ptr ) );
     }
     
-    internal static unsafe std.df* big ( std.df* self, std.df* _Al ) {
+    internal static unsafe std.df* RebindCharAllocator ( std.df* self, std.df* _Al ) {
         return self;
     }
     
-    internal static unsafe std.dk* bih ( std.dk* self ) {
+    internal static unsafe std.dk* ConstructCharVal ( std.dk* self ) {
         *( ( int* ) ( ( ( nint ) ( self ) ) + 16 ) ) = 0;
         *( ( int* ) ( ( ( nint ) ( self ) ) + 20 ) ) = 0;
         return self;
     }
     
-    internal static unsafe uint bii ( std.bo* self ) {
+    internal static unsafe uint StringMaxLength ( std.bo* self ) {
         return 4294967294;
     }
     
@@ -233,7 +233,7 @@ internal partial class Module1 {
     /// not including, the start plus the length. A null pointer returns false. Callers can use this
     /// to spot a source that overlaps the target before they overwrite it.
     /// </summary>
-    internal static unsafe bool bik ( std.bo* self, sbyte* _Ptr ) {
+    internal static unsafe bool StringInside ( std.bo* self, sbyte* _Ptr ) {
         if ( _Ptr != null ) {
             sbyte* data;
             sbyte* start;
@@ -262,15 +262,15 @@ internal partial class Module1 {
         return false;
     }
     
-    internal static unsafe std.df* bim ( std.df* self, std.df* allocator ) {
+    internal static unsafe std.df* SelectCharAllocator ( std.df* self, std.df* allocator ) {
         return allocator;
     }
     
-    internal static unsafe std.df* bhv ( std.df* self, std.df* other ) {
+    internal static unsafe std.df* ConstructCharBaseAllocator ( std.df* self, std.df* other ) {
         return self;
     }
     
-    internal static unsafe void bin ( std.df* self, sbyte* _Ptr, uint count ) {
+    internal static unsafe void ReleaseChars ( std.df* self, sbyte* _Ptr, uint count ) {
         delete( ( void* ) ( _Ptr ) );
     }
     
@@ -280,41 +280,41 @@ internal partial class Module1 {
     
     /// <summary>
     /// Allocates _Count bytes. A zero count returns null without allocating. If the allocation
-    /// fails, ejp is called and null is returned.
+    /// fails, ThrowOutOfMemory is called and null is returned.
     /// </summary>
-    internal static unsafe sbyte* bip ( std.dh* self, uint _Count ) {
+    internal static unsafe sbyte* AllocateChars ( std.dh* self, uint _Count ) {
         void* block = null;
         if ( _Count != 0 ) {
             if ( uint.MaxValue >= _Count ) {
                 block = ( ( void* ) ( @new( _Count ) ) );
             }
             if ( block == null ) {
-                ejp();
+                ThrowOutOfMemory();
                 return null;
             }
         }
         return ( ( sbyte* ) ( block ) );
     }
     
-    internal static unsafe uint biq ( std.dh* self ) {
+    internal static unsafe uint CharAllocatorMaxSize ( std.dh* self ) {
         return uint.MaxValue;
     }
     
-    internal static unsafe sbyte* bir ( std.df* self, uint _Count ) {
+    internal static unsafe sbyte* AllocateCharsBase ( std.df* self, uint _Count ) {
         void* block = null;
         if ( _Count != 0 ) {
             if ( uint.MaxValue >= _Count ) {
                 block = ( ( void* ) ( @new( _Count ) ) );
             }
             if ( block == null ) {
-                ejp();
+                ThrowOutOfMemory();
                 return null;
             }
         }
         return ( ( sbyte* ) ( block ) );
     }
     
-    internal static unsafe uint bis ( std.df* _Al ) {
+    internal static unsafe uint CharMaxCount ( std.df* _Al ) {
         return uint.MaxValue;
     }
     
@@ -326,7 +326,7 @@ internal partial class Module1 {
     /// Stores a pointer value in place. If the store throws, the placement delete is called, which
     /// does nothing, so no memory is released here.
     /// </summary>
-    internal static unsafe void bix ( std.dh* self, sbyte** _Ptr, sbyte** _V0 ) {
+    internal static unsafe void ConstructCharPointer ( std.dh* self, sbyte** _Ptr, sbyte** _V0 ) {
         sbyte** place = _Ptr;
         bool done = false;
         try {
@@ -341,32 +341,32 @@ internal partial class Module1 {
         }
     }
     
-    internal static unsafe void biy ( std.dh* self, sbyte** _Ptr ) {
+    internal static unsafe void DestroyCharPointer ( std.dh* self, sbyte** _Ptr ) {
     }
     
-    internal static unsafe sbyte* biz ( sbyte* _Val ) {
+    internal static unsafe sbyte* ForwardChar ( sbyte* _Val ) {
         return _Val;
     }
     
-    internal static unsafe sbyte* bja ( uint _Count, sbyte* hint ) {
+    internal static unsafe sbyte* AllocateCharBuffer ( uint _Count, sbyte* hint ) {
         void* block = null;
         if ( _Count != 0 ) {
             if ( uint.MaxValue >= _Count ) {
                 block = ( ( void* ) ( @new( _Count ) ) );
             }
             if ( block == null ) {
-                ejp();
+                ThrowOutOfMemory();
                 return null;
             }
         }
         return ( ( sbyte* ) ( block ) );
     }
     
-    internal static unsafe sbyte** bjg ( sbyte** _Arg ) {
+    internal static unsafe sbyte** CharPointerAddress ( sbyte** _Arg ) {
         return _Arg;
     }
     
-    internal static unsafe void bjh ( std.df* _Al, sbyte** _Ptr, sbyte** _V0 ) {
+    internal static unsafe void AllocatorConstructCharPointer ( std.df* _Al, sbyte** _Ptr, sbyte** _V0 ) {
         sbyte** place = _Ptr;
         bool done = false;
         try {
@@ -381,10 +381,10 @@ internal partial class Module1 {
         }
     }
     
-    internal static unsafe void bji ( std.df* _Al, sbyte** _Ptr ) {
+    internal static unsafe void AllocatorDestroyCharPointer ( std.df* _Al, sbyte** _Ptr ) {
     }
     
-    internal static unsafe void bjj ( std.df* self, sbyte** _Ptr, sbyte** _V0 ) {
+    internal static unsafe void ConstructCharPointerBase ( std.df* self, sbyte** _Ptr, sbyte** _V0 ) {
         sbyte** place = _Ptr;
         bool done = false;
         try {
@@ -399,7 +399,7 @@ internal partial class Module1 {
         }
     }
     
-    internal static unsafe void bjk ( std.df* self, sbyte** _Ptr ) {
+    internal static unsafe void DestroyCharPointerBase ( std.df* self, sbyte** _Ptr ) {
     }
     
     internal static unsafe char* wmemmove ( char* _S1, char* _S2, uint _N ) {
@@ -410,7 +410,7 @@ internal partial class Module1 {
     /// The count is in two-byte characters, so the byte count passed to memmove is doubled: 5
     /// characters means 10 bytes.
     /// </summary>
-    internal static unsafe char* bjm ( char* _First1, char* _First2, uint _Count ) {
+    internal static unsafe char* MoveWideChars ( char* _First1, char* _First2, uint _Count ) {
         char* result;
         if ( _Count == 0 ) {
             result = _First1;
@@ -420,31 +420,31 @@ internal partial class Module1 {
         return result;
     }
     
-    internal static unsafe void bjn ( char* _Left, char* _Right ) {
+    internal static unsafe void AssignWideChar ( char* _Left, char* _Right ) {
         *( ( ushort* ) ( _Left ) ) = *( ( ushort* ) ( _Right ) );
     }
     
-    internal static unsafe bool bjo ( sbyte* _Left, sbyte* _Right ) {
+    internal static unsafe bool CharsEqual ( sbyte* _Left, sbyte* _Right ) {
         return *_Left == *_Right;
     }
     
-    internal static unsafe sbyte bjp ( int* _Meta ) {
+    internal static unsafe sbyte ToCharType ( int* _Meta ) {
         return ( ( sbyte ) ( *_Meta ) );
     }
     
-    internal static unsafe int bjq ( sbyte* _Ch ) {
+    internal static unsafe int ToIntType ( sbyte* _Ch ) {
         return ( ( byte ) ( *_Ch ) );
     }
     
-    internal static unsafe bool bjr ( int* _Left, int* _Right ) {
+    internal static unsafe bool IntTypesEqual ( int* _Left, int* _Right ) {
         return *_Left == *_Right;
     }
     
     /// <summary>
     /// Turns the end-of-file marker -1 into 0 and passes every other value through unchanged. It
-    /// has the same shape as the success result of boa.
+    /// has the same shape as the success result of PutBackStringBufChar.
     /// </summary>
-    internal static unsafe int bjs ( int* _Meta ) {
+    internal static unsafe int NotEndOfFile ( int* _Meta ) {
         int meta = *_Meta;
         int result;
         if ( meta == -1 ) {
@@ -455,14 +455,14 @@ internal partial class Module1 {
         return result;
     }
     
-    internal static int bjt () {
+    internal static int EndOfFileValue () {
         return -1;
     }
     
-    internal static unsafe void bju ( std._Iterator_base0* self, void* container ) {
+    internal static unsafe void AdoptContainer ( std._Iterator_base0* self, void* container ) {
     }
     
-    internal static unsafe std._Container_base0* bjv ( std._Iterator_base0* self ) {
+    internal static unsafe std._Container_base0* IteratorContainer ( std._Iterator_base0* self ) {
         return null;
     }
     
@@ -474,11 +474,11 @@ internal partial class Module1 {
         return ( ( ePartnership ) ( *( ( int* ) ( p ) ) % 2 ) );
     }
     
-    internal static unsafe sLeadConvention* bjw ( sLeadConvention* self ) {
+    internal static unsafe sLeadConvention* ConstructLeadConvention ( sLeadConvention* self ) {
         return self;
     }
     
-    internal static unsafe sLeadConvention* bjw ( sLeadConvention* self, eLeadConventionType in_type, int in_ranksHeld, int in_rankMask, int in_exactNumHonors, int in_minimumLength, int in_maximumLength ) {
+    internal static unsafe sLeadConvention* ConstructLeadConvention ( sLeadConvention* self, eLeadConventionType in_type, int in_ranksHeld, int in_rankMask, int in_exactNumHonors, int in_minimumLength, int in_maximumLength ) {
         *( ( int* ) ( self ) ) = ( ( int ) ( in_type ) );
         *( ( int* ) ( ( ( nint ) ( self ) ) + 4 ) ) = in_ranksHeld;
         *( ( int* ) ( ( ( nint ) ( self ) ) + 8 ) ) = in_rankMask;
@@ -488,26 +488,26 @@ internal partial class Module1 {
         return self;
     }
     
-    internal static unsafe void bkr ( std.hu* self ) {
+    internal static unsafe void DestroyStreamBase ( std.hu* self ) {
         std.hu* inner = ( ( std.hu* ) ( ( ( nint ) ( self ) ) + 80 ) );
-        bnw( inner );
-        ejx( ( std.cr* ) ( inner ) );
+        DestroyStream( inner );
+        DestroyIos( ( std.cr* ) ( inner ) );
     }
     
-    internal static unsafe void bks ( sPlayingLevel* self ) {
-        eji( *( ( int* ) ( ( ( nint ) ( self ) ) + 8 ) ) );
+    internal static unsafe void DestroyPlayingLevel ( sPlayingLevel* self ) {
+        FreeMemory( *( ( int* ) ( ( ( nint ) ( self ) ) + 8 ) ) );
     }
     
     /// <summary>
     /// A default range spans 0 to 99 inclusive.
     /// </summary>
-    internal static unsafe sRange* bkt ( sRange* self ) {
+    internal static unsafe sRange* ConstructRange ( sRange* self ) {
         *( ( int* ) ( self ) ) = 0;
         *( ( int* ) ( ( ( nint ) ( self ) ) + 4 ) ) = 99;
         return self;
     }
     
-    internal static unsafe sRange* bkt ( sRange* self, sRange* operand ) {
+    internal static unsafe sRange* ConstructRange ( sRange* self, sRange* operand ) {
         *( ( int* ) ( self ) ) = *( ( int* ) ( operand ) );
         *( ( int* ) ( ( ( nint ) ( self ) ) + 4 ) ) = *( ( int* ) ( ( ( nint ) ( operand ) ) + 4 ) );
         return self;
@@ -516,13 +516,13 @@ internal partial class Module1 {
     /// <summary>
     /// A default stopper range spans 0 to 3.
     /// </summary>
-    internal static unsafe sStopperRange* bku ( sStopperRange* self ) {
+    internal static unsafe sStopperRange* ConstructStopperRange ( sStopperRange* self ) {
         *( ( int* ) ( self ) ) = 0;
         *( ( int* ) ( ( ( nint ) ( self ) ) + 4 ) ) = 3;
         return self;
     }
     
-    internal static unsafe sStopperRange* bku ( sStopperRange* self, sStopperRange* operand ) {
+    internal static unsafe sStopperRange* ConstructStopperRange ( sStopperRange* self, sStopperRange* operand ) {
         *( ( int* ) ( self ) ) = *( ( int* ) ( operand ) );
         *( ( int* ) ( ( ( nint ) ( self ) ) + 4 ) ) = *( ( int* ) ( ( ( nint ) ( operand ) ) + 4 ) );
         return self;
@@ -533,97 +533,97 @@ internal partial class Module1 {
     /// unique only while agx is never reset. There is no locking, so nodes built on several threads
     /// at once may receive the same number.
     /// </summary>
-    internal static unsafe sCriteriaListNode* bkx ( sCriteriaListNode* self ) {
+    internal static unsafe sCriteriaListNode* ConstructCriteriaListNode ( sCriteriaListNode* self ) {
         *( ( int* ) ( self ) ) = agx;
         agx = agx + 1;
         return self;
     }
     
-    internal static unsafe sKeyAndCriteriaListPtr* bky ( sKeyAndCriteriaListPtr* self ) {
+    internal static unsafe sKeyAndCriteriaListPtr* ConstructKeyAndCriteriaListPtr ( sKeyAndCriteriaListPtr* self ) {
         *( ( int* ) ( ( ( nint ) ( self ) ) + 8 ) ) = 0;
         return self;
     }
     
-    internal static unsafe sBelowLineEntry* bla ( sBelowLineEntry* self ) {
+    internal static unsafe sBelowLineEntry* ConstructBelowLineEntry ( sBelowLineEntry* self ) {
         *( ( int* ) ( self ) ) = 0;
         return self;
     }
     
     /// <summary>
     /// Returns the score of a played hand from the North-South point of view. Players with an even
-    /// value count as the North-South side, so their result from eli is returned as it stands. The
-    /// result is negated for the other side. For example, if eli yields 420 for a declarer with
-    /// value 1, this returns -420. A contract level of zero returns 0 before eli is ever called.
+    /// value count as the North-South side, so their result from DeclarerScore is returned as it stands. The
+    /// result is negated for the other side. For example, if DeclarerScore yields 420 for a declarer with
+    /// value 1, this returns -420. A contract level of zero returns 0 before DeclarerScore is ever called.
     /// </summary>
-    internal static unsafe int blb ( ePlayer* declarer, int* contractLevel, eSuit* trumpSuit, int* tricksTaken, eContractDoubling* contractDoubling, bool* NSVul, bool* EWVul ) {
+    internal static unsafe int NorthSouthScore ( ePlayer* declarer, int* contractLevel, eSuit* trumpSuit, int* tricksTaken, eContractDoubling* contractDoubling, bool* NSVul, bool* EWVul ) {
         if ( *contractLevel == 0 ) {
             return 0;
         }
         // Uses the same parity rule as PARTNERSHIP: an even player value gives the first
         // partnership, an odd one gives the second.
         if ( *( ( int* ) ( declarer ) ) % 2 == 0 ) {
-            return eli( declarer, contractLevel, trumpSuit, tricksTaken, contractDoubling, NSVul, EWVul );
+            return DeclarerScore( declarer, contractLevel, trumpSuit, tricksTaken, contractDoubling, NSVul, EWVul );
         }
-        return -eli( declarer, contractLevel, trumpSuit, tricksTaken, contractDoubling, NSVul, EWVul );
+        return -DeclarerScore( declarer, contractLevel, trumpSuit, tricksTaken, contractDoubling, NSVul, EWVul );
     }
     
-    internal static unsafe void bli ( CVectorOfDigits* self ) {
-        bsz( ( std.jd* ) ( self ) );
+    internal static unsafe void DestroyVectorOfDigits ( CVectorOfDigits* self ) {
+        TidyIntVector( ( std.jd* ) ( self ) );
     }
     
     /// <summary>
-    /// The hands array is released through bsc with flag 3, and only if it was ever allocated. A
+    /// The hands array is released through DeleteHandArray with flag 3, and only if it was ever allocated. A
     /// deal that was never filled in is skipped.
     /// </summary>
-    internal static unsafe void blj ( CDeal* self ) {
+    internal static unsafe void DestroyDeal ( CDeal* self ) {
         tHand* hands = ( tHand* ) ( *( ( int* ) ( self ) ) );
         if ( hands != null ) {
-            bsc( hands, 3 );
+            DeleteHandArray( hands, 3 );
         }
     }
     
-    internal static unsafe CVectorOfDigits* bln ( CVectorOfDigits* self, CVectorOfDigits* other ) {
-        bnr( ( std.jd* ) ( self ), ( std.jd* ) ( other ) );
+    internal static unsafe CVectorOfDigits* CopyVectorOfDigits ( CVectorOfDigits* self, CVectorOfDigits* other ) {
+        CopyConstructIntVector( ( std.jd* ) ( self ), ( std.jd* ) ( other ) );
         return self;
     }
     
-    internal static unsafe CTestMarks* blq ( CTestMarks* self, CTestMarks* other ) {
-        bnr( ( std.jd* ) ( self ), ( std.jd* ) ( other ) );
+    internal static unsafe CTestMarks* CopyTestMarks ( CTestMarks* self, CTestMarks* other ) {
+        CopyConstructIntVector( ( std.jd* ) ( self ), ( std.jd* ) ( other ) );
         return self;
     }
     
     /// <summary>
-    /// The first two fields are copied directly. The field at offset 8 is assigned through bog so
+    /// The first two fields are copied directly. The field at offset 8 is assigned through AssignBlockAddress so
     /// that its own copy rules apply.
     /// </summary>
-    internal static unsafe sPlayingLevel* bls ( sPlayingLevel* self, sPlayingLevel* other ) {
+    internal static unsafe sPlayingLevel* CopyPlayingLevel ( sPlayingLevel* self, sPlayingLevel* other ) {
         *( ( int* ) ( self ) ) = *( ( int* ) ( other ) );
         *( ( int* ) ( ( ( nint ) ( self ) ) + 4 ) ) = *( ( int* ) ( ( ( nint ) ( other ) ) + 4 ) );
-        bog( ( jg* ) ( ( ( nint ) ( self ) ) + 8 ), ( jg* ) ( ( ( nint ) ( other ) ) + 8 ) );
+        AssignBlockAddress( ( jg* ) ( ( ( nint ) ( self ) ) + 8 ), ( jg* ) ( ( ( nint ) ( other ) ) + 8 ) );
         return self;
     }
     
-    internal static unsafe int blt ( CBridgeMatch* self ) {
+    internal static unsafe int GetMatchNumberOfBoards ( CBridgeMatch* self ) {
         return *( ( int* ) ( self ) );
     }
     
-    internal static unsafe void blu ( CBridgeMatch* self, int value ) {
+    internal static unsafe void SetMatchNumberOfBoards ( CBridgeMatch* self, int value ) {
         *( ( int* ) ( self ) ) = value;
     }
     
-    internal static unsafe eMatchScoringType blv ( CBridgeMatch* self ) {
+    internal static unsafe eMatchScoringType GetMatchScoringType ( CBridgeMatch* self ) {
         return ( ( eMatchScoringType ) ( *( ( int* ) ( ( ( nint ) ( self ) ) + 28 ) ) ) );
     }
     
-    internal static unsafe void blw ( CBridgeMatch* self, eMatchScoringType value ) {
+    internal static unsafe void SetMatchScoringType ( CBridgeMatch* self, eMatchScoringType value ) {
         *( ( int* ) ( ( ( nint ) ( self ) ) + 28 ) ) = ( ( int ) ( value ) );
     }
     
-    internal static unsafe bool blx ( CBridgeMatch* self ) {
+    internal static unsafe bool GetMatchBatchReplay ( CBridgeMatch* self ) {
         return *( ( byte* ) ( ( ( nint ) ( self ) ) + 24 ) ) != 0;
     }
     
-    internal static unsafe void bly ( CBridgeMatch* self, bool value ) {
+    internal static unsafe void SetMatchBatchReplay ( CBridgeMatch* self, bool value ) {
         *( ( bool* ) ( ( ( nint ) ( self ) ) + 24 ) ) = value;
     }
     
@@ -632,7 +632,7 @@ internal partial class Module1 {
     /// the record size of 52. The value stored at offset 4 is only used when the two already agree.
     /// For example, a span of 208 bytes gives 4, whatever value is stored.
     /// </summary>
-    internal static unsafe int bma ( CBridgeMatch* self ) {
+    internal static unsafe int GetMatchNumberOfPlayers ( CBridgeMatch* self ) {
         int count = ( *( ( int* ) ( ( ( nint ) ( self ) ) + 56 + 4 ) ) - *( ( int* ) ( ( ( nint ) ( self ) ) + 56 ) ) ) / 52;
         uint stored = ( ( uint ) ( *( ( int* ) ( ( ( nint ) ( self ) ) + 4 ) ) ) );
         uint result;
@@ -644,96 +644,96 @@ internal partial class Module1 {
         return ( ( int ) ( result ) );
     }
     
-    internal static unsafe int bmb ( CBridgeMatch* self ) {
+    internal static unsafe int GetMatchShortDealNumber ( CBridgeMatch* self ) {
         return *( ( int* ) ( ( ( nint ) ( self ) ) + 8 ) );
     }
     
     /// <summary>
-    /// Destroys the match through eky. The memory is freed only when bit 1 of flags is set, so
+    /// Destroys the match through DestroyMatch. The memory is freed only when bit 1 of flags is set, so
     /// objects that were not allocated on the heap can be destroyed in place.
     /// </summary>
-    internal static unsafe void* bmk ( CBridgeMatch* self, uint flags ) {
-        eky( self );
+    internal static unsafe void* DeleteBridgeMatch ( CBridgeMatch* self, uint flags ) {
+        DestroyMatch( self );
         if ( ( flags & 1 ) != 0 ) {
             delete( ( void* ) ( self ) );
         }
         return ( ( void* ) ( self ) );
     }
     
-    internal static unsafe std.bo* bhm ( std.bo* self ) {
+    internal static unsafe std.bo* ConstructString ( std.bo* self ) {
         *( ( int* ) ( ( ( nint ) ( self ) ) + 16 ) ) = 0;
         *( ( int* ) ( ( ( nint ) ( self ) ) + 20 ) ) = 0;
-        bhu( self, false, 0 );
+        TidyString( self, false, 0 );
         return self;
     }
     
-    internal static unsafe std.bo* epw ( std.bo* self, std.bo* _Right ) {
+    internal static unsafe std.bo* MoveConstructString ( std.bo* self, std.bo* _Right ) {
         *( ( int* ) ( ( ( nint ) ( self ) ) + 16 ) ) = 0;
         *( ( int* ) ( ( ( nint ) ( self ) ) + 20 ) ) = 0;
-        bhu( self, false, 0 );
-        bsk( self, _Right );
+        TidyString( self, false, 0 );
+        TakeStringContents( self, _Right );
         return self;
     }
     
-    internal static unsafe std.bo* bml ( std.bo* self, std.bo* _Right ) {
+    internal static unsafe std.bo* CopyAssignString ( std.bo* self, std.bo* _Right ) {
         // Self-assignment is skipped, so the source is never read while it is being overwritten.
         if ( self != _Right ) {
-            bhs( self, _Right, 0, uint.MaxValue );
+            AssignToString( self, _Right, 0, uint.MaxValue );
         }
         return self;
     }
     
-    internal static unsafe void bmm ( std.ca* self ) {
-        bso( self, true, 0 );
+    internal static unsafe void DestroyWideString ( std.ca* self ) {
+        TidyWideString( self, true, 0 );
     }
     
     internal static unsafe io* bmn ( io* self ) {
-        *( ( int* ) ( self ) ) = elg( 13 );
+        *( ( int* ) ( self ) ) = AllocateMemory( 13 );
         return self;
     }
     
     internal static unsafe void bmo ( io* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe void bmr ( ip* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe void bmt ( iq* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe void bmv ( ir* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe void bmy ( it* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe void bna ( iu* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe void bnc ( iv* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe void bne ( iw* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe void bng ( ix* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe void bni ( dc* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe void bnk ( iy* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe void bnm ( dd* self ) {
@@ -751,42 +751,42 @@ internal partial class Module1 {
     }
     
     internal static unsafe jc* bnp ( jc* self ) {
-        *( ( int* ) ( self ) ) = elg( 16 );
+        *( ( int* ) ( self ) ) = AllocateMemory( 16 );
         return self;
     }
     
     internal static unsafe void bnq ( jc* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
-    internal static unsafe void bns ( std.jd* self ) {
-        bsz( self );
+    internal static unsafe void DestroyIntVector ( std.jd* self ) {
+        TidyIntVector( self );
     }
     
-    internal static unsafe uint bnt ( std.jd* self ) {
+    internal static unsafe uint IntVectorSize ( std.jd* self ) {
         // The element count is the byte span shifted right by 2, since each element is 4 bytes. A
         // span of 40 bytes gives 10 elements.
         return ( ( uint ) ( ( *( ( int* ) ( ( ( nint ) ( self ) ) + 4 ) ) - *( ( int* ) ( self ) ) ) >> 2 ) );
     }
     
     /// <summary>
-    /// There is no bounds check. _Pos must be below the count returned by bnt.
+    /// There is no bounds check. _Pos must be below the count returned by IntVectorSize.
     /// </summary>
-    internal static unsafe int* bnu ( std.jd* self, uint _Pos ) {
+    internal static unsafe int* IntVectorAt ( std.jd* self, uint _Pos ) {
         return ( ( int* ) ( ( int ) ( _Pos * 4 ) + *( ( int* ) ( self ) ) ) );
     }
     
     /// <summary>
-    /// Puts a character back into the read buffer. This only works when the current position (ekh)
-    /// is past the buffer start (ekg). If it is not, or if there is no buffer, the method returns
+    /// Puts a character back into the read buffer. This only works when the current position (StreamBufferReadPosition)
+    /// is past the buffer start (StreamBufferReadStart). If it is not, or if there is no buffer, the method returns
     /// -1 and nothing changes.
     /// </summary>
-    internal static unsafe int boa ( std.je* self, int _Meta ) {
-        if ( ekh( ( std.ci* ) ( self ) ) != null && ( ( nuint ) ( ( nint ) ( ekh( ( std.ci* ) ( self ) ) ) ) ) > ( ( nuint ) ( ( nint ) ( ekg( ( std.ci* ) ( self ) ) ) ) ) ) {
+    internal static unsafe int PutBackStringBufChar ( std.je* self, int _Meta ) {
+        if ( StreamBufferReadPosition( ( std.ci* ) ( self ) ) != null && ( ( nuint ) ( ( nint ) ( StreamBufferReadPosition( ( std.ci* ) ( self ) ) ) ) ) > ( ( nuint ) ( ( nint ) ( StreamBufferReadStart( ( std.ci* ) ( self ) ) ) ) ) ) {
             // -1 is the end-of-file marker. Putting it back only steps the position back by one
             // and leaves the byte in the buffer alone.
             if ( _Meta != -1 ) {
-                sbyte* previous = ( ( sbyte* ) ( ( ( nint ) ( ekh( ( std.ci* ) ( self ) ) ) ) - 1 ) );
+                sbyte* previous = ( ( sbyte* ) ( ( ( nint ) ( StreamBufferReadPosition( ( std.ci* ) ( self ) ) ) ) - 1 ) );
                 // When the mode word at offset 60 has bit 2 set, a different character may not
                 // overwrite what is already there. Putting back the same character is always
                 // allowed.
@@ -796,9 +796,9 @@ internal partial class Module1 {
             }
             // The position has to step back before the write, so that the character lands in the
             // slot that was just given up.
-            ekl( ( std.ci* ) ( self ), -1 );
+            StreamBufferMoveReadPosition( ( std.ci* ) ( self ), -1 );
             if ( _Meta != -1 ) {
-                *ekh( ( std.ci* ) ( self ) ) = ( ( sbyte ) ( _Meta ) );
+                *StreamBufferReadPosition( ( std.ci* ) ( self ) ) = ( ( sbyte ) ( _Meta ) );
             }
             // The result is never -1 on success. An end-of-file put-back reports 0, so callers can
             // tell it apart from a failure.
@@ -818,198 +818,198 @@ internal partial class Module1 {
     /// byte is widened through byte, so a value such as 0xE9 comes back as 233 and never clashes
     /// with -1.
     /// </summary>
-    internal static unsafe int bob ( std.je* self ) {
-        if ( ekh( ( std.ci* ) ( self ) ) == null ) {
+    internal static unsafe int PeekStringBufChar ( std.je* self ) {
+        if ( StreamBufferReadPosition( ( std.ci* ) ( self ) ) == null ) {
             return -1;
         }
-        if ( ( nuint ) ( ( nint ) ( ekh( ( std.ci* ) ( self ) ) ) ) < ( nuint ) ( ( nint ) ( ekk( ( std.ci* ) ( self ) ) ) ) ) {
-            return ( ( byte ) ( *ekh( ( std.ci* ) ( self ) ) ) );
+        if ( ( nuint ) ( ( nint ) ( StreamBufferReadPosition( ( std.ci* ) ( self ) ) ) ) < ( nuint ) ( ( nint ) ( StreamBufferReadEnd( ( std.ci* ) ( self ) ) ) ) ) {
+            return ( ( byte ) ( *StreamBufferReadPosition( ( std.ci* ) ( self ) ) ) );
         }
         // Refills are tried only when bit 4 of the mode word is clear and an extended end pointer
-        // (ekj) exists.
-        if ( ( *( ( int* ) ( ( ( nint ) ( self ) ) + 60 ) ) & 4 ) == 0 && ekj( ( std.ci* ) ( self ) ) != null ) {
-            if ( ( nuint ) ( ( nint ) ( ekj( ( std.ci* ) ( self ) ) ) ) > ( nuint ) ( ( nint ) ( ekh( ( std.ci* ) ( self ) ) ) ) || ( uint ) ( *( ( int* ) ( ( ( nint ) ( self ) ) + 56 ) ) ) > ( nuint ) ( ( nint ) ( ekh( ( std.ci* ) ( self ) ) ) ) ) {
-                // The high-water mark at offset 56 only ever grows. It is raised to ekj whenever
-                // ekj lies beyond it, and this marks how far valid data reaches.
-                if ( ( uint ) ( *( ( int* ) ( ( ( nint ) ( self ) ) + 56 ) ) ) < ( nuint ) ( ( nint ) ( ekj( ( std.ci* ) ( self ) ) ) ) ) {
-                    *( ( int* ) ( ( ( nint ) ( self ) ) + 56 ) ) = ( int ) ( ekj( ( std.ci* ) ( self ) ) );
+        // (StreamBufferWritePosition) exists.
+        if ( ( *( ( int* ) ( ( ( nint ) ( self ) ) + 60 ) ) & 4 ) == 0 && StreamBufferWritePosition( ( std.ci* ) ( self ) ) != null ) {
+            if ( ( nuint ) ( ( nint ) ( StreamBufferWritePosition( ( std.ci* ) ( self ) ) ) ) > ( nuint ) ( ( nint ) ( StreamBufferReadPosition( ( std.ci* ) ( self ) ) ) ) || ( uint ) ( *( ( int* ) ( ( ( nint ) ( self ) ) + 56 ) ) ) > ( nuint ) ( ( nint ) ( StreamBufferReadPosition( ( std.ci* ) ( self ) ) ) ) ) {
+                // The high-water mark at offset 56 only ever grows. It is raised to StreamBufferWritePosition whenever
+                // StreamBufferWritePosition lies beyond it, and this marks how far valid data reaches.
+                if ( ( uint ) ( *( ( int* ) ( ( ( nint ) ( self ) ) + 56 ) ) ) < ( nuint ) ( ( nint ) ( StreamBufferWritePosition( ( std.ci* ) ( self ) ) ) ) ) {
+                    *( ( int* ) ( ( ( nint ) ( self ) ) + 56 ) ) = ( int ) ( StreamBufferWritePosition( ( std.ci* ) ( self ) ) );
                 }
                 // The read window is widened to run from the buffer start up to the high-water
                 // mark, while the current position stays where it is.
-                ekm( ( std.ci* ) ( self ), ekg( ( std.ci* ) ( self ) ), ekh( ( std.ci* ) ( self ) ), *( ( int* ) ( ( ( nint ) ( self ) ) + 56 ) ) );
-                return ( ( byte ) ( *ekh( ( std.ci* ) ( self ) ) ) );
+                StreamBufferSetReadArea( ( std.ci* ) ( self ), StreamBufferReadStart( ( std.ci* ) ( self ) ), StreamBufferReadPosition( ( std.ci* ) ( self ) ), *( ( int* ) ( ( ( nint ) ( self ) ) + 56 ) ) );
+                return ( ( byte ) ( *StreamBufferReadPosition( ( std.ci* ) ( self ) ) ) );
             }
         }
         return -1;
     }
     
-    internal static unsafe void bof ( jf* self ) {
+    internal static unsafe void DestroyHandArray ( jf* self ) {
         tHand* hands = ( tHand* ) ( *( ( int* ) ( self ) ) );
         if ( hands != null ) {
-            bsc( hands, 3 );
+            DeleteHandArray( hands, 3 );
         }
     }
     
     internal static unsafe void boh ( jg* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe void boj ( jh* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe void bol ( ji* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe void bon ( jj* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe void bop ( jk* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe void bor ( jl* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe void bot ( jm* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe void bov ( jn* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe void box ( jo* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe void boz ( jp* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe void bpb ( jq* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe void bpd ( jr* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe void bpf ( js* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe void bph ( jt* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe void bpj ( ju* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe void bpl ( jv* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe void bpn ( jw* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe void bpp ( jx* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     /// <summary>
-    /// The size given to elg is the element count times the element size, and offset 4 keeps the
+    /// The size given to AllocateMemory is the element count times the element size, and offset 4 keeps the
     /// count of 36. For example, 144 bytes gives 36 elements of 4 bytes each, and 288 bytes gives
     /// 36 elements of 8 bytes each.
     /// </summary>
     internal static unsafe jy* bpq ( jy* self ) {
-        *( ( int* ) ( self ) ) = elg( 144 );
+        *( ( int* ) ( self ) ) = AllocateMemory( 144 );
         *( ( int* ) ( ( ( nint ) ( self ) ) + 4 ) ) = 36;
         return self;
     }
     
     internal static unsafe void bpr ( jy* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe jz* bpt ( jz* self ) {
-        *( ( int* ) ( self ) ) = elg( 36 );
+        *( ( int* ) ( self ) ) = AllocateMemory( 36 );
         *( ( int* ) ( ( ( nint ) ( self ) ) + 4 ) ) = 36;
         return self;
     }
     
     internal static unsafe void bpu ( jz* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe ka* bpw ( ka* self ) {
-        *( ( int* ) ( self ) ) = elg( 288 );
+        *( ( int* ) ( self ) ) = AllocateMemory( 288 );
         *( ( int* ) ( ( ( nint ) ( self ) ) + 4 ) ) = 36;
         return self;
     }
     
     internal static unsafe void bpx ( ka* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe kb* bpz ( kb* self ) {
-        *( ( int* ) ( self ) ) = elg( 104 );
+        *( ( int* ) ( self ) ) = AllocateMemory( 104 );
         return self;
     }
     
     internal static unsafe void bqa ( kb* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe kc* bqc ( kc* self ) {
-        *( ( int* ) ( self ) ) = elg( 52 );
+        *( ( int* ) ( self ) ) = AllocateMemory( 52 );
         return self;
     }
     
     internal static unsafe void bqd ( kc* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe kd* bqf ( kd* self ) {
-        *( ( int* ) ( self ) ) = elg( 104 );
+        *( ( int* ) ( self ) ) = AllocateMemory( 104 );
         return self;
     }
     
     internal static unsafe void bqg ( kd* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe void bqj ( kg* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe void bql ( kh* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe void bqn ( ki* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe void bqp ( kj* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe void bqr ( kk* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe void bqu ( kn* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe void bqx ( ko* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe void bra ( ky* self ) {
@@ -1027,20 +1027,20 @@ internal partial class Module1 {
     }
     
     internal static unsafe void bre ( lc* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe le* brf ( le* self ) {
-        *( ( int* ) ( self ) ) = elg( 8 );
+        *( ( int* ) ( self ) ) = AllocateMemory( 8 );
         return self;
     }
     
     internal static unsafe void brg ( le* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe void brj ( lf* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     /// <summary>
@@ -1048,7 +1048,7 @@ internal partial class Module1 {
     /// pointer at offset 4. The list header holds the head at 0, the tail at 4 and the count at 8.
     /// An empty source gives all three fields as zero.
     /// </summary>
-    internal static unsafe li* brk ( li* self, li* source ) {
+    internal static unsafe li* CopyLinkedList ( li* self, li* source ) {
         mh* sourceNode, firstAllocated, first, last;
         int count = *( ( int* ) ( ( ( nint ) ( source ) ) + 8 ) );
         if ( count == 0 ) {
@@ -1113,23 +1113,23 @@ internal partial class Module1 {
     }
     
     /// <summary>
-    /// Pops nodes through bto until the count reaches zero. The count at offset 8 must therefore go
+    /// Pops nodes through PopListFront until the count reaches zero. The count at offset 8 must therefore go
     /// down by one on each call, or this loop never ends.
     /// </summary>
-    internal static unsafe void brl ( li* self ) {
+    internal static unsafe void ClearLinkedList ( li* self ) {
         if ( *( ( int* ) ( ( ( nint ) ( self ) ) + 8 ) ) != 0 ) {
             do {
-                bto( self );
+                PopListFront( self );
             } while ( *( ( int* ) ( ( ( nint ) ( self ) ) + 8 ) ) != 0 );
         }
     }
     
     internal static unsafe void brp ( lk* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe void brr ( ll* self ) {
-        eji( *( ( int* ) ( self ) ) );
+        FreeMemory( *( ( int* ) ( self ) ) );
     }
     
     internal static unsafe void brt ( std.lo* self ) {
@@ -1143,26 +1143,26 @@ internal partial class Module1 {
     /// <summary>
     /// Each deal record is 268 bytes, and the index is not checked against the vector size.
     /// </summary>
-    internal static unsafe sDealRecord* brw ( std.lp* self, uint _Pos ) {
+    internal static unsafe sDealRecord* DealRecordVectorAt ( std.lp* self, uint _Pos ) {
         return ( ( sDealRecord* ) ( ( int ) ( _Pos * 268 ) + *( ( int* ) ( self ) ) ) );
     }
     
-    internal static unsafe uint brx ( std.lq* self ) {
+    internal static unsafe uint MatchPlayerInfoVectorSize ( std.lq* self ) {
         return ( ( uint )( ( ( *( ( int* ) ( ( ( nint ) ( self ) ) + 4 ) ) - *( ( int* ) ( self ) ) ) / 52 ) ) );
     }
     
     /// <summary>
-    /// Each player record is 52 bytes, the same size bma divides by.
+    /// Each player record is 52 bytes, the same size GetMatchNumberOfPlayers divides by.
     /// </summary>
-    internal static unsafe sMatchPlayerInfo* bry ( std.lq* self, uint _Pos ) {
+    internal static unsafe sMatchPlayerInfo* MatchPlayerInfoVectorAt ( std.lq* self, uint _Pos ) {
         return ( ( sMatchPlayerInfo* ) ( ( int ) ( _Pos * 52 ) + *( ( int* ) ( self ) ) ) );
     }
     
-    internal static unsafe std.bo* bhm ( std.bo* self, sbyte* _Ptr, uint _Count ) {
+    internal static unsafe std.bo* ConstructString ( std.bo* self, sbyte* _Ptr, uint _Count ) {
         *( ( int* ) ( ( ( nint ) ( self ) ) + 16 ) ) = 0;
         *( ( int* ) ( ( ( nint ) ( self ) ) + 20 ) ) = 0;
-        bhu( self, false, 0 );
-        bhs( self, _Ptr, _Count );
+        TidyString( self, false, 0 );
+        AssignToString( self, _Ptr, _Count );
         return self;
     }
     
@@ -1172,7 +1172,7 @@ internal partial class Module1 {
     /// added. If it uses heap storage, only the pointer is taken over and _Right's pointer is
     /// cleared, so the block has a single owner.
     /// </summary>
-    internal static unsafe void bsk ( std.bo* self, std.bo* _Right ) {
+    internal static unsafe void TakeStringContents ( std.bo* self, std.bo* _Right ) {
         if ( ( uint )( *( ( int* ) ( ( ( nint ) ( _Right ) ) + 20 ) ) ) < 16 ) {
             uint length = ( ( uint )( *( ( int* ) ( ( ( nint ) ( _Right ) ) + 16 ) ) + 1 ) );
             if ( length != 0 ) {
@@ -1197,11 +1197,11 @@ internal partial class Module1 {
         *( ( int* ) ( ( ( nint ) ( self ) ) + 20 ) ) = *( ( int* ) ( ( ( nint ) ( _Right ) ) + 20 ) );
         // _Right is reset to an empty inline string afterwards. Destroying it then frees nothing
         // that self now owns.
-        bhu( _Right, false, 0 );
+        TidyString( _Right, false, 0 );
     }
     
-    internal static unsafe std.bo* bhs ( std.bo* self, std.bo* _Right ) {
-        return bhs( self, _Right, 0, uint.MaxValue );
+    internal static unsafe std.bo* AssignToString ( std.bo* self, std.bo* _Right ) {
+        return AssignToString( self, _Right, 0, uint.MaxValue );
     }
     
     internal static unsafe void bsl ( std.dg* self, std.dh* allocator ) {

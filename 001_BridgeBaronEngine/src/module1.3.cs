@@ -6,10 +6,10 @@ internal partial class Module1
 {
 	/// <summary>
 	/// Allocates raw storage for _Count sExpertPlay records of 380 bytes each. A zero count returns
-	/// null without allocating; too large a count or a failed allocation goes through ejp and
+	/// null without allocating; too large a count or a failed allocation goes through ThrowOutOfMemory and
 	/// returns null.
 	/// </summary>
-	internal unsafe static sExpertPlay* dli(uint _Count, sExpertPlay* __unnamed001)
+	internal unsafe static sExpertPlay* AllocateExpertPlayBuffer(uint _Count, sExpertPlay* __unnamed001)
 	{
 		void* ptr = null;
 		if (_Count != 0u)
@@ -18,14 +18,14 @@ internal partial class Module1
 			// cannot wrap; any larger count is refused before multiplying.
 			if (_Count > 11302545u)
 			{
-				Module1.ejp();
+				Module1.ThrowOutOfMemory();
 				return null;
 			}
 			// Memory is left unconstructed; callers build each element in place afterwards.
 			ptr = Module1.@new(_Count * 380u);
 			if (ptr == null)
 			{
-				Module1.ejp();
+				Module1.ThrowOutOfMemory();
 				return null;
 			}
 		}
@@ -33,7 +33,7 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool dlo(std.lt* _Left, std.lt* _Right)
+	internal unsafe static bool IntAllocatorsEqual(std.lt* _Left, std.lt* _Right)
 	{
 		return true;
 	}
@@ -42,7 +42,7 @@ internal partial class Module1
 	/// Bulk copy for plain ints, chosen by the scalar iterator tag because ints need no per-element
 	/// constructor.
 	/// </summary>
-	internal unsafe static int* dkm(int* _First, int* _Last, int* _Dest, std._Scalar_ptr_iterator_tag __unnamed003)
+	internal unsafe static int* CopyIntsBulk(int* _First, int* _Last, int* _Dest, std._Scalar_ptr_iterator_tag __unnamed003)
 	{
 		// Byte count is the element distance times 4 bytes per int, truncated to 32 bits. For
 		// example, 10 ints give 40 bytes.
@@ -53,75 +53,75 @@ internal partial class Module1
 		return (int*)((ulong)num + (ulong)((long)_Dest));
 	}
 
-	internal unsafe static int* dlp(int* _First, int* _Last, int* _Dest, std.lt* _Al)
+	internal unsafe static int* UninitializedCopyInts(int* _First, int* _Last, int* _Dest, std.lt* _Al)
 	{
 		uint num = (uint)((int)(_Last - _First) * 4);
 		return (int*)((byte*)Module1.memmove((void*)_Dest, (void*)_First, num) + num);
 	}
 
 	/// <summary>
-	/// Copies a range of CMeaning records into raw storage. The nonscalar tag sends it through dmg,
+	/// Copies a range of CMeaning records into raw storage. The nonscalar tag sends it through CopyConstructCMeaningRange,
 	/// which constructs each element rather than copying bytes.
 	/// </summary>
-	internal unsafe static CMeaning* dlq(std.rl _First, std.rl _Last, CMeaning* _Dest, std.lx* _Al)
+	internal unsafe static CMeaning* UninitializedCopyCMeanings(std.rl _First, std.rl _Last, CMeaning* _Dest, std.lx* _Al)
 	{
 		std._Nonscalar_ptr_iterator_tag _Nonscalar_ptr_iterator_tag;
 		std._Nonscalar_ptr_iterator_tag dEST_ITEM_HAS_CONSTRUCTOR;
 		_Nonscalar_ptr_iterator_tag = dEST_ITEM_HAS_CONSTRUCTOR;
-		return Module1.dmg(_First, _Last, _Dest, _Al, _Nonscalar_ptr_iterator_tag);
+		return Module1.CopyConstructCMeaningRange(_First, _Last, _Dest, _Al, _Nonscalar_ptr_iterator_tag);
 	}
 
-	internal unsafe static std._Nonscalar_ptr_iterator_tag dlr(CMeaning* __unnamed000, CMeaning* __unnamed001)
+	internal unsafe static std._Nonscalar_ptr_iterator_tag CMeaningPointerCategory(CMeaning* __unnamed000, CMeaning* __unnamed001)
 	{
 		std._Nonscalar_ptr_iterator_tag result;
 		return result;
 	}
 
-	internal unsafe static std.bo* dls(std.rm _First, std.rm _Last, std.bo* _Dest, std.rz* _Al)
+	internal unsafe static std.bo* UninitializedCopyStrings(std.rm _First, std.rm _Last, std.bo* _Dest, std.rz* _Al)
 	{
 		std._Nonscalar_ptr_iterator_tag _Nonscalar_ptr_iterator_tag;
 		std._Nonscalar_ptr_iterator_tag dEST_ITEM_HAS_CONSTRUCTOR;
 		_Nonscalar_ptr_iterator_tag = dEST_ITEM_HAS_CONSTRUCTOR;
-		return Module1.dmi(_First, _Last, _Dest, _Al, _Nonscalar_ptr_iterator_tag);
+		return Module1.CopyConstructStringRange(_First, _Last, _Dest, _Al, _Nonscalar_ptr_iterator_tag);
 	}
 
-	internal unsafe static sScreenElement* dlt(std.rn _First, std.rn _Last, sScreenElement* _Dest, std.se* _Al)
+	internal unsafe static sScreenElement* UninitializedCopyScreenElements(std.rn _First, std.rn _Last, sScreenElement* _Dest, std.se* _Al)
 	{
 		std._Nonscalar_ptr_iterator_tag _Nonscalar_ptr_iterator_tag;
 		std._Nonscalar_ptr_iterator_tag dEST_ITEM_HAS_CONSTRUCTOR;
 		_Nonscalar_ptr_iterator_tag = dEST_ITEM_HAS_CONSTRUCTOR;
-		return Module1.dmk(_First, _Last, _Dest, _Al, _Nonscalar_ptr_iterator_tag);
+		return Module1.CopyConstructScreenElementRange(_First, _Last, _Dest, _Al, _Nonscalar_ptr_iterator_tag);
 	}
 
-	internal unsafe static std.rq* dlu(std.ro _First, std.ro _Last, std.rq* _Dest, std.sj* _Al)
+	internal unsafe static std.rq* UninitializedCopyPairScoreRows(std.ro _First, std.ro _Last, std.rq* _Dest, std.sj* _Al)
 	{
 		std._Nonscalar_ptr_iterator_tag _Nonscalar_ptr_iterator_tag;
 		std._Nonscalar_ptr_iterator_tag dEST_ITEM_HAS_CONSTRUCTOR;
 		_Nonscalar_ptr_iterator_tag = dEST_ITEM_HAS_CONSTRUCTOR;
-		return Module1.dmm(_First, _Last, _Dest, _Al, _Nonscalar_ptr_iterator_tag);
+		return Module1.CopyConstructPairScoreRowRange(_First, _Last, _Dest, _Al, _Nonscalar_ptr_iterator_tag);
 	}
 
-	internal unsafe static sPairNumberAndScore* dlv(std.rp _First, std.rp _Last, sPairNumberAndScore* _Dest, std.so* _Al)
+	internal unsafe static sPairNumberAndScore* UninitializedCopyPairScores(std.rp _First, std.rp _Last, sPairNumberAndScore* _Dest, std.so* _Al)
 	{
 		std._Nonscalar_ptr_iterator_tag _Nonscalar_ptr_iterator_tag;
 		std._Nonscalar_ptr_iterator_tag dEST_ITEM_HAS_CONSTRUCTOR;
 		_Nonscalar_ptr_iterator_tag = dEST_ITEM_HAS_CONSTRUCTOR;
-		return Module1.dmo(_First, _Last, _Dest, _Al, _Nonscalar_ptr_iterator_tag);
+		return Module1.CopyConstructPairScoreRange(_First, _Last, _Dest, _Al, _Nonscalar_ptr_iterator_tag);
 	}
 
 	/// <summary>
-	/// Copy-constructs one sExpertPlay at _Ptr from _V0. If dbr throws, the finally block frees the
+	/// Copy-constructs one sExpertPlay at _Ptr from _V0. If ConstructExpertPlayRecord throws, the finally block frees the
 	/// slot so no half-built record is left behind. A null _Ptr is skipped and still counts as
 	/// constructed.
 	/// </summary>
-	internal unsafe static void dlw(std.sr* _Al, sExpertPlay* _Ptr, sExpertPlay* _V0)
+	internal unsafe static void ConstructExpertPlayWithAllocator(std.sr* _Al, sExpertPlay* _Ptr, sExpertPlay* _V0)
 	{
 		bool constructed = false;
 		try
 		{
 			if (_Ptr != null)
 			{
-				Module1.dbr(_Ptr, _V0);
+				Module1.ConstructExpertPlayRecord(_Ptr, _V0);
 			}
 			constructed = true;
 		}
@@ -135,65 +135,65 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Destroys each CMeaning in [_First, _Last) with dbc. The stride is 112 bytes, matching the
-	/// iterator step in dmz, and an empty range does nothing.
+	/// Destroys each CMeaning in [_First, _Last) with DestroyCMeaning. The stride is 112 bytes, matching the
+	/// iterator step in AdvanceCMeaningIterator, and an empty range does nothing.
 	/// </summary>
-	internal unsafe static void dkw(CMeaning* _First, CMeaning* _Last, std.lx* _Al, std._Nonscalar_ptr_iterator_tag __unnamed003)
+	internal unsafe static void DestroyEachCMeaning(CMeaning* _First, CMeaning* _Last, std.lx* _Al, std._Nonscalar_ptr_iterator_tag __unnamed003)
 	{
 		if (_First != _Last)
 		{
 			do
 			{
-				Module1.dbc(_First);
+				Module1.DestroyCMeaning(_First);
 				_First += 112 / sizeof(CMeaning);
 			}
 			while (_First != _Last);
 		}
 	}
 
-	internal unsafe static std._Nonscalar_ptr_iterator_tag dlx(std.bo* __unnamed000, std.bo* __unnamed001)
+	internal unsafe static std._Nonscalar_ptr_iterator_tag StringPointerCategory(std.bo* __unnamed000, std.bo* __unnamed001)
 	{
 		std._Nonscalar_ptr_iterator_tag result;
 		return result;
 	}
 
 	/// <summary>
-	/// Destroys each std.bo with a 24-byte stride. The true argument passed to bhu is the release
-	/// flag for the destroy path, as opposed to the false used in dpd.
+	/// Destroys each std.bo with a 24-byte stride. The true argument passed to TidyString is the release
+	/// flag for the destroy path, as opposed to the false used in ConstructStringBase.
 	/// </summary>
-	internal unsafe static void dkx(std.bo* _First, std.bo* _Last, std.rz* _Al, std._Nonscalar_ptr_iterator_tag __unnamed003)
+	internal unsafe static void DestroyEachString(std.bo* _First, std.bo* _Last, std.rz* _Al, std._Nonscalar_ptr_iterator_tag __unnamed003)
 	{
 		if (_First != _Last)
 		{
 			do
 			{
-				Module1.bhu(_First, true, default(uint));
+				Module1.TidyString(_First, true, default(uint));
 				_First += 24 / sizeof(std.bo);
 			}
 			while (_First != _Last);
 		}
 	}
 
-	internal unsafe static std._Nonscalar_ptr_iterator_tag dly(sScreenElement* __unnamed000, sScreenElement* __unnamed001)
+	internal unsafe static std._Nonscalar_ptr_iterator_tag ScreenElementPointerCategory(sScreenElement* __unnamed000, sScreenElement* __unnamed001)
 	{
 		std._Nonscalar_ptr_iterator_tag result;
 		return result;
 	}
 
-	internal unsafe static void dky(sScreenElement* _First, sScreenElement* _Last, std.se* _Al, std._Nonscalar_ptr_iterator_tag __unnamed003)
+	internal unsafe static void DestroyEachScreenElement(sScreenElement* _First, sScreenElement* _Last, std.se* _Al, std._Nonscalar_ptr_iterator_tag __unnamed003)
 	{
 		if (_First != _Last)
 		{
 			do
 			{
-				Module1.dbj(_First);
+				Module1.DestroyScreenElement(_First);
 				_First += 84 / sizeof(sScreenElement);
 			}
 			while (_First != _Last);
 		}
 	}
 
-	internal unsafe static std._Nonscalar_ptr_iterator_tag dlz(std.rq* __unnamed000, std.rq* __unnamed001)
+	internal unsafe static std._Nonscalar_ptr_iterator_tag PairScoreRowPointerCategory(std.rq* __unnamed000, std.rq* __unnamed001)
 	{
 		std._Nonscalar_ptr_iterator_tag result;
 		return result;
@@ -202,20 +202,20 @@ internal partial class Module1
 	/// <summary>
 	/// Destroys each std.rq with a 12-byte stride.
 	/// </summary>
-	internal unsafe static void dkz(std.rq* _First, std.rq* _Last, std.sj* _Al, std._Nonscalar_ptr_iterator_tag __unnamed003)
+	internal unsafe static void DestroyEachPairScoreRow(std.rq* _First, std.rq* _Last, std.sj* _Al, std._Nonscalar_ptr_iterator_tag __unnamed003)
 	{
 		if (_First != _Last)
 		{
 			do
 			{
-				Module1.dgf(_First);
+				Module1.DestroyPairScoreRow(_First);
 				_First += 12 / sizeof(std.rq);
 			}
 			while (_First != _Last);
 		}
 	}
 
-	internal unsafe static std._Nonscalar_ptr_iterator_tag dma(sPairNumberAndScore* __unnamed000, sPairNumberAndScore* __unnamed001)
+	internal unsafe static std._Nonscalar_ptr_iterator_tag PairScorePointerCategory(sPairNumberAndScore* __unnamed000, sPairNumberAndScore* __unnamed001)
 	{
 		std._Nonscalar_ptr_iterator_tag result;
 		return result;
@@ -224,29 +224,29 @@ internal partial class Module1
 	/// <summary>
 	/// sPairNumberAndScore needs no per-element destruction, so this range destroy does nothing.
 	/// </summary>
-	internal unsafe static void dla(sPairNumberAndScore* _First, sPairNumberAndScore* _Last, std.so* _Al, std._Nonscalar_ptr_iterator_tag __unnamed003)
+	internal unsafe static void DestroyEachPairScore(sPairNumberAndScore* _First, sPairNumberAndScore* _Last, std.so* _Al, std._Nonscalar_ptr_iterator_tag __unnamed003)
 	{
 	}
 
-	internal unsafe static std._Nonscalar_ptr_iterator_tag dmb(sExpertPlay* __unnamed000, sExpertPlay* __unnamed001)
+	internal unsafe static std._Nonscalar_ptr_iterator_tag ExpertPlayPointerCategory(sExpertPlay* __unnamed000, sExpertPlay* __unnamed001)
 	{
 		std._Nonscalar_ptr_iterator_tag result;
 		return result;
 	}
 
-	internal unsafe static void dlb(sExpertPlay* _First, sExpertPlay* _Last, std.su* _Al, std._Nonscalar_ptr_iterator_tag __unnamed003)
+	internal unsafe static void DestroyEachExpertPlay(sExpertPlay* _First, sExpertPlay* _Last, std.su* _Al, std._Nonscalar_ptr_iterator_tag __unnamed003)
 	{
 	}
 
 	/// <summary>
-	/// Copies sExpertPlay records element by element through dmx, with the fixed argument 0.
+	/// Copies sExpertPlay records element by element through CopyConstructExpertPlayRange, with the fixed argument 0.
 	/// </summary>
-	internal unsafe static sExpertPlay* dmc(sExpertPlay* _First, sExpertPlay* _Last, sExpertPlay* _Dest, std.su* _Al)
+	internal unsafe static sExpertPlay* UninitializedCopyExpertPlays(sExpertPlay* _First, sExpertPlay* _Last, sExpertPlay* _Dest, std.su* _Al)
 	{
 		std._Nonscalar_ptr_iterator_tag _Nonscalar_ptr_iterator_tag;
 		std._Nonscalar_ptr_iterator_tag dEST_ITEM_HAS_CONSTRUCTOR;
 		_Nonscalar_ptr_iterator_tag = dEST_ITEM_HAS_CONSTRUCTOR;
-		return Module1.dmx(_First, _Last, _Dest, _Al, 0, _Nonscalar_ptr_iterator_tag);
+		return Module1.CopyConstructExpertPlayRange(_First, _Last, _Dest, _Al, 0, _Nonscalar_ptr_iterator_tag);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -255,50 +255,50 @@ internal partial class Module1
 		return true;
 	}
 
-	internal unsafe static int* dme(int* _First, int* _Last, int* _Dest, std.lt* __unnamed003, std._Scalar_ptr_iterator_tag __unnamed004)
+	internal unsafe static int* UninitializedCopyIntsBulk(int* _First, int* _Last, int* _Dest, std.lt* __unnamed003, std._Scalar_ptr_iterator_tag __unnamed004)
 	{
 		uint num = (uint)((int)(_Last - _First) * 4);
 		return (int*)((ulong)num + (ulong)Module1.memmove((void*)_Dest, (void*)_First, num));
 	}
 
-	internal unsafe static std._Nonscalar_ptr_iterator_tag dmf(std.rl* __unnamed000, CMeaning** __unnamed001)
+	internal unsafe static std._Nonscalar_ptr_iterator_tag CMeaningIteratorPointerCategory(std.rl* __unnamed000, CMeaning** __unnamed001)
 	{
 		std._Nonscalar_ptr_iterator_tag result;
 		return result;
 	}
 
-	internal unsafe static std._Nonscalar_ptr_iterator_tag dmh(std.rm* __unnamed000, std.bo** __unnamed001)
+	internal unsafe static std._Nonscalar_ptr_iterator_tag StringIteratorPointerCategory(std.rm* __unnamed000, std.bo** __unnamed001)
 	{
 		std._Nonscalar_ptr_iterator_tag result;
 		return result;
 	}
 
-	internal unsafe static std._Nonscalar_ptr_iterator_tag dmj(std.rn* __unnamed000, sScreenElement** __unnamed001)
+	internal unsafe static std._Nonscalar_ptr_iterator_tag ScreenElementIteratorPointerCategory(std.rn* __unnamed000, sScreenElement** __unnamed001)
 	{
 		std._Nonscalar_ptr_iterator_tag result;
 		return result;
 	}
 
-	internal unsafe static std._Nonscalar_ptr_iterator_tag dml(std.ro* __unnamed000, std.rq** __unnamed001)
+	internal unsafe static std._Nonscalar_ptr_iterator_tag PairScoreTableIteratorPointerCategory(std.ro* __unnamed000, std.rq** __unnamed001)
 	{
 		std._Nonscalar_ptr_iterator_tag result;
 		return result;
 	}
 
-	internal unsafe static std._Nonscalar_ptr_iterator_tag dmn(std.rp* __unnamed000, sPairNumberAndScore** __unnamed001)
+	internal unsafe static std._Nonscalar_ptr_iterator_tag PairScoreIteratorPointerCategory(std.rp* __unnamed000, sPairNumberAndScore** __unnamed001)
 	{
 		std._Nonscalar_ptr_iterator_tag result;
 		return result;
 	}
 
-	internal unsafe static void dmp(std.sr* b, sExpertPlay* _Ptr, sExpertPlay* _V0)
+	internal unsafe static void ConstructExpertPlayBase(std.sr* b, sExpertPlay* _Ptr, sExpertPlay* _V0)
 	{
 		bool constructed = false;
 		try
 		{
 			if (_Ptr != null)
 			{
-				Module1.dbr(_Ptr, _V0);
+				Module1.ConstructExpertPlayRecord(_Ptr, _V0);
 			}
 			constructed = true;
 		}
@@ -311,31 +311,31 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void dmq(std.lx* b, CMeaning* _Ptr)
+	internal unsafe static void AllocatorDestroyCMeaning(std.lx* b, CMeaning* _Ptr)
 	{
-		Module1.dbc(_Ptr);
+		Module1.DestroyCMeaning(_Ptr);
 	}
 
-	internal unsafe static void dmr(std.rz* b, std.bo* _Ptr)
+	internal unsafe static void AllocatorDestroyString(std.rz* b, std.bo* _Ptr)
 	{
-		Module1.bhu(_Ptr, true, default(uint));
+		Module1.TidyString(_Ptr, true, default(uint));
 	}
 
-	internal unsafe static void dms(std.se* b, sScreenElement* _Ptr)
+	internal unsafe static void AllocatorDestroyScreenElement(std.se* b, sScreenElement* _Ptr)
 	{
-		Module1.dbj(_Ptr);
+		Module1.DestroyScreenElement(_Ptr);
 	}
 
-	internal unsafe static void dmt(std.sj* b, std.rq* _Ptr)
+	internal unsafe static void AllocatorDestroyPairScoreRow(std.sj* b, std.rq* _Ptr)
 	{
-		Module1.dgf(_Ptr);
+		Module1.DestroyPairScoreRow(_Ptr);
 	}
 
-	internal unsafe static void dmu(std.so* b, sPairNumberAndScore* _Ptr)
+	internal unsafe static void AllocatorDestroyPairScore(std.so* b, sPairNumberAndScore* _Ptr)
 	{
 	}
 
-	internal unsafe static void dmv(std.su* b, sExpertPlay* _Ptr)
+	internal unsafe static void AllocatorDestroyExpertPlay(std.su* b, sExpertPlay* _Ptr)
 	{
 	}
 
@@ -347,7 +347,7 @@ internal partial class Module1
 	/// <summary>
 	/// Dereferences the iterator; its first word is the current element pointer.
 	/// </summary>
-	internal unsafe static CMeaning* dmy(std.rl* b)
+	internal unsafe static CMeaning* DereferenceCMeaningIterator(std.rl* b)
 	{
 		return *(CMeaning**)b;
 	}
@@ -356,20 +356,20 @@ internal partial class Module1
 	/// Advances by one CMeaning, 112 bytes. The pointer is treated as a 32-bit int, so this holds
 	/// only in a 32-bit process.
 	/// </summary>
-	internal unsafe static std.rl* dmz(std.rl* b)
+	internal unsafe static std.rl* AdvanceCMeaningIterator(std.rl* b)
 	{
 		*(int*)b += 112;
 		return b;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool dna(std.rl* b, std.rl* _Right)
+	internal unsafe static bool CMeaningIteratorsDiffer(std.rl* b, std.rl* _Right)
 	{
 		// Iterators are compared by their stored 32-bit address only.
 		return *(int*)b != *(int*)_Right;
 	}
 
-	internal unsafe static std.bo* dnb(std.rm* b)
+	internal unsafe static std.bo* DereferenceStringIterator(std.rm* b)
 	{
 		return *(std.bo**)b;
 	}
@@ -377,19 +377,19 @@ internal partial class Module1
 	/// <summary>
 	/// Steps one std.bo, 24 bytes.
 	/// </summary>
-	internal unsafe static std.rm* dnc(std.rm* b)
+	internal unsafe static std.rm* AdvanceStringIterator(std.rm* b)
 	{
 		*(int*)b += 24;
 		return b;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool dnd(std.rm* b, std.rm* _Right)
+	internal unsafe static bool StringIteratorsDiffer(std.rm* b, std.rm* _Right)
 	{
 		return *(int*)b != *(int*)_Right;
 	}
 
-	internal unsafe static sScreenElement* dne(std.rn* b)
+	internal unsafe static sScreenElement* DereferenceScreenElementIterator(std.rn* b)
 	{
 		return *(sScreenElement**)b;
 	}
@@ -397,19 +397,19 @@ internal partial class Module1
 	/// <summary>
 	/// Steps one sScreenElement, 84 bytes.
 	/// </summary>
-	internal unsafe static std.rn* dnf(std.rn* b)
+	internal unsafe static std.rn* AdvanceScreenElementIterator(std.rn* b)
 	{
 		*(int*)b += 84;
 		return b;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool dng(std.rn* b, std.rn* _Right)
+	internal unsafe static bool ScreenElementIteratorsDiffer(std.rn* b, std.rn* _Right)
 	{
 		return *(int*)b != *(int*)_Right;
 	}
 
-	internal unsafe static std.rq* dnh(std.ro* b)
+	internal unsafe static std.rq* DereferencePairScoreTableIterator(std.ro* b)
 	{
 		return *(std.rq**)b;
 	}
@@ -417,19 +417,19 @@ internal partial class Module1
 	/// <summary>
 	/// Steps one std.rq, 12 bytes.
 	/// </summary>
-	internal unsafe static std.ro* dni(std.ro* b)
+	internal unsafe static std.ro* AdvancePairScoreTableIterator(std.ro* b)
 	{
 		*(int*)b += 12;
 		return b;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool dnj(std.ro* b, std.ro* _Right)
+	internal unsafe static bool PairScoreTableIteratorsDiffer(std.ro* b, std.ro* _Right)
 	{
 		return *(int*)b != *(int*)_Right;
 	}
 
-	internal unsafe static sPairNumberAndScore* dnk(std.rp* b)
+	internal unsafe static sPairNumberAndScore* DereferencePairScoreIterator(std.rp* b)
 	{
 		return *(sPairNumberAndScore**)b;
 	}
@@ -437,44 +437,44 @@ internal partial class Module1
 	/// <summary>
 	/// Steps one sPairNumberAndScore, 12 bytes.
 	/// </summary>
-	internal unsafe static std.rp* dnl(std.rp* b)
+	internal unsafe static std.rp* AdvancePairScoreIterator(std.rp* b)
 	{
 		*(int*)b += 12;
 		return b;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool dnm(std.rp* b, std.rp* _Right)
+	internal unsafe static bool PairScoreIteratorsDiffer(std.rp* b, std.rp* _Right)
 	{
 		return *(int*)b != *(int*)_Right;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool dnn(std.rl* b, std.rl* _Right)
+	internal unsafe static bool CMeaningIteratorsEqual(std.rl* b, std.rl* _Right)
 	{
 		return *(int*)b == *(int*)_Right;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool dno(std.rm* b, std.rm* _Right)
+	internal unsafe static bool StringIteratorsEqual(std.rm* b, std.rm* _Right)
 	{
 		return *(int*)b == *(int*)_Right;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool dnp(std.rn* b, std.rn* _Right)
+	internal unsafe static bool ScreenElementIteratorsEqual(std.rn* b, std.rn* _Right)
 	{
 		return *(int*)b == *(int*)_Right;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool dnq(std.ro* b, std.ro* _Right)
+	internal unsafe static bool PairScoreTableIteratorsEqual(std.ro* b, std.ro* _Right)
 	{
 		return *(int*)b == *(int*)_Right;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool dnr(std.rp* b, std.rp* _Right)
+	internal unsafe static bool PairScoreIteratorsEqual(std.rp* b, std.rp* _Right)
 	{
 		return *(int*)b == *(int*)_Right;
 	}
@@ -499,14 +499,14 @@ internal partial class Module1
 	{
 	}
 
-	internal unsafe static void dnx(std.lx* b, CMeaning* _Ptr, CMeaning* _V0)
+	internal unsafe static void AllocatorConstructCMeaning(std.lx* b, CMeaning* _Ptr, CMeaning* _V0)
 	{
 		bool constructed = false;
 		try
 		{
 			if (_Ptr != null)
 			{
-				Module1.bll(_Ptr, _V0);
+				Module1.CopyConstructCMeaning(_Ptr, _V0);
 			}
 			constructed = true;
 		}
@@ -520,22 +520,22 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Copy-construct of std.bo is forwarded to dpd, which has its own guard for a failed
+	/// Copy-construct of std.bo is forwarded to ConstructStringBase, which has its own guard for a failed
 	/// construction.
 	/// </summary>
-	internal unsafe static void dny(std.rz* b, std.bo* _Ptr, std.bo* _V0)
+	internal unsafe static void AllocatorConstructString(std.rz* b, std.bo* _Ptr, std.bo* _V0)
 	{
-		Module1.dpd((std.ry*)b, _Ptr, _V0);
+		Module1.ConstructStringBase((std.ry*)b, _Ptr, _V0);
 	}
 
-	internal unsafe static void dnz(std.se* b, sScreenElement* _Ptr, sScreenElement* _V0)
+	internal unsafe static void AllocatorConstructScreenElement(std.se* b, sScreenElement* _Ptr, sScreenElement* _V0)
 	{
 		bool constructed = false;
 		try
 		{
 			if (_Ptr != null)
 			{
-				Module1.dbi(_Ptr, _V0);
+				Module1.CopyConstructScreenElement(_Ptr, _V0);
 			}
 			constructed = true;
 		}
@@ -548,14 +548,14 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void doa(std.sj* b, std.rq* _Ptr, std.rq* _V0)
+	internal unsafe static void AllocatorConstructPairScoreRow(std.sj* b, std.rq* _Ptr, std.rq* _V0)
 	{
 		bool constructed = false;
 		try
 		{
 			if (_Ptr != null)
 			{
-				Module1.def(_Ptr, _V0);
+				Module1.CopyConstructPairScoreRow(_Ptr, _V0);
 			}
 			constructed = true;
 		}
@@ -568,47 +568,47 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void doc(std.mr* _Al, CMeaning* _Ptr)
+	internal unsafe static void DestroyCMeaningWithAllocator(std.mr* _Al, CMeaning* _Ptr)
 	{
-		Module1.dbc(_Ptr);
+		Module1.DestroyCMeaning(_Ptr);
 	}
 
-	internal unsafe static void dod(std.ry* _Al, std.bo* _Ptr)
+	internal unsafe static void DestroyStringWithAllocator(std.ry* _Al, std.bo* _Ptr)
 	{
-		Module1.bhu(_Ptr, true, default(uint));
+		Module1.TidyString(_Ptr, true, default(uint));
 	}
 
-	internal unsafe static void doe(std.sd* _Al, sScreenElement* _Ptr)
+	internal unsafe static void DestroyScreenElementWithAllocator(std.sd* _Al, sScreenElement* _Ptr)
 	{
-		Module1.dbj(_Ptr);
+		Module1.DestroyScreenElement(_Ptr);
 	}
 
-	internal unsafe static void dof(std.si* _Al, std.rq* _Ptr)
+	internal unsafe static void DestroyPairScoreRowWithAllocator(std.si* _Al, std.rq* _Ptr)
 	{
-		Module1.dgf(_Ptr);
+		Module1.DestroyPairScoreRow(_Ptr);
 	}
 
-	internal unsafe static void dog(std.sn* _Al, sPairNumberAndScore* _Ptr)
-	{
-	}
-
-	internal unsafe static void doh(std.sr* _Al, sExpertPlay* _Ptr)
+	internal unsafe static void DestroyPairScoreWithAllocator(std.sn* _Al, sPairNumberAndScore* _Ptr)
 	{
 	}
 
-	internal unsafe static CMeaning* doi(CMeaning* _Arg)
+	internal unsafe static void DestroyExpertPlayWithAllocator(std.sr* _Al, sExpertPlay* _Ptr)
+	{
+	}
+
+	internal unsafe static CMeaning* CMeaningAddress(CMeaning* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal unsafe static void doj(std.mr* _Al, CMeaning* _Ptr, CMeaning* _V0)
+	internal unsafe static void ConstructCMeaningWithAllocator(std.mr* _Al, CMeaning* _Ptr, CMeaning* _V0)
 	{
 		bool constructed = false;
 		try
 		{
 			if (_Ptr != null)
 			{
-				Module1.bll(_Ptr, _V0);
+				Module1.CopyConstructCMeaning(_Ptr, _V0);
 			}
 			constructed = true;
 		}
@@ -621,29 +621,29 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static std.bo* dok(std.bo* _Arg)
+	internal unsafe static std.bo* StringAddress(std.bo* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal unsafe static void dol(std.ry* _Al, std.bo* _Ptr, std.bo* _V0)
+	internal unsafe static void ConstructStringWithAllocator(std.ry* _Al, std.bo* _Ptr, std.bo* _V0)
 	{
-		Module1.dpd(_Al, _Ptr, _V0);
+		Module1.ConstructStringBase(_Al, _Ptr, _V0);
 	}
 
-	internal unsafe static sScreenElement* dom(sScreenElement* _Arg)
+	internal unsafe static sScreenElement* ScreenElementAddress(sScreenElement* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal unsafe static void don(std.sd* _Al, sScreenElement* _Ptr, sScreenElement* _V0)
+	internal unsafe static void ConstructScreenElementWithAllocator(std.sd* _Al, sScreenElement* _Ptr, sScreenElement* _V0)
 	{
 		bool constructed = false;
 		try
 		{
 			if (_Ptr != null)
 			{
-				Module1.dbi(_Ptr, _V0);
+				Module1.CopyConstructScreenElement(_Ptr, _V0);
 			}
 			constructed = true;
 		}
@@ -656,19 +656,19 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static std.rq* doo(std.rq* _Arg)
+	internal unsafe static std.rq* PairScoreRowAddress(std.rq* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal unsafe static void dop(std.si* _Al, std.rq* _Ptr, std.rq* _V0)
+	internal unsafe static void ConstructPairScoreRowWithAllocator(std.si* _Al, std.rq* _Ptr, std.rq* _V0)
 	{
 		bool constructed = false;
 		try
 		{
 			if (_Ptr != null)
 			{
-				Module1.def(_Ptr, _V0);
+				Module1.CopyConstructPairScoreRow(_Ptr, _V0);
 			}
 			constructed = true;
 		}
@@ -681,36 +681,36 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static sPairNumberAndScore* doq(sPairNumberAndScore* _Arg)
+	internal unsafe static sPairNumberAndScore* PairScoreAddress(sPairNumberAndScore* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal unsafe static void dos(std.mr* b, CMeaning* _Ptr)
+	internal unsafe static void DestroyCMeaningBase(std.mr* b, CMeaning* _Ptr)
 	{
-		Module1.dbc(_Ptr);
+		Module1.DestroyCMeaning(_Ptr);
 	}
 
-	internal unsafe static void dot(std.ry* b, std.bo* _Ptr)
+	internal unsafe static void DestroyStringBase(std.ry* b, std.bo* _Ptr)
 	{
-		Module1.bhu(_Ptr, true, default(uint));
+		Module1.TidyString(_Ptr, true, default(uint));
 	}
 
-	internal unsafe static void dou(std.sd* b, sScreenElement* _Ptr)
+	internal unsafe static void DestroyScreenElementBase(std.sd* b, sScreenElement* _Ptr)
 	{
-		Module1.dbj(_Ptr);
+		Module1.DestroyScreenElement(_Ptr);
 	}
 
-	internal unsafe static void dov(std.si* b, std.rq* _Ptr)
+	internal unsafe static void DestroyPairScoreRowBase(std.si* b, std.rq* _Ptr)
 	{
-		Module1.dgf(_Ptr);
+		Module1.DestroyPairScoreRow(_Ptr);
 	}
 
-	internal unsafe static void dow(std.sn* b, sPairNumberAndScore* _Ptr)
+	internal unsafe static void DestroyPairScoreBase(std.sn* b, sPairNumberAndScore* _Ptr)
 	{
 	}
 
-	internal unsafe static void dox(std.sr* b, sExpertPlay* _Ptr)
+	internal unsafe static void DestroyExpertPlayBase(std.sr* b, sExpertPlay* _Ptr)
 	{
 	}
 
@@ -718,9 +718,9 @@ internal partial class Module1
 	/// Destructor helper. It always destroys the object, then frees its memory only when bit 0 of
 	/// A_0 is set. It returns b either way.
 	/// </summary>
-	internal unsafe static void* doy(CMeaning* b, uint A_0)
+	internal unsafe static void* ScalarDeleteCMeaning(CMeaning* b, uint A_0)
 	{
-		Module1.dbc(b);
+		Module1.DestroyCMeaning(b);
 		if ((A_0 & 1u) != 0u)
 		{
 			Module1.delete(b);
@@ -728,9 +728,9 @@ internal partial class Module1
 		return b;
 	}
 
-	internal unsafe static void* doz(std.bo* b, uint A_0)
+	internal unsafe static void* ScalarDeleteString(std.bo* b, uint A_0)
 	{
-		Module1.bhu(b, true, default(uint));
+		Module1.TidyString(b, true, default(uint));
 		if ((A_0 & 1u) != 0u)
 		{
 			Module1.delete(b);
@@ -738,9 +738,9 @@ internal partial class Module1
 		return b;
 	}
 
-	internal unsafe static void* dpa(sScreenElement* b, uint A_0)
+	internal unsafe static void* ScalarDeleteScreenElement(sScreenElement* b, uint A_0)
 	{
-		Module1.dbj(b);
+		Module1.DestroyScreenElement(b);
 		if ((A_0 & 1u) != 0u)
 		{
 			Module1.delete(b);
@@ -748,9 +748,9 @@ internal partial class Module1
 		return b;
 	}
 
-	internal unsafe static void* dpb(std.rq* b, uint A_0)
+	internal unsafe static void* ScalarDeletePairScoreVector(std.rq* b, uint A_0)
 	{
-		Module1.dgf(b);
+		Module1.DestroyPairScoreRow(b);
 		if ((A_0 & 1u) != 0u)
 		{
 			Module1.delete(b);
@@ -758,14 +758,14 @@ internal partial class Module1
 		return b;
 	}
 
-	internal unsafe static void dpc(std.mr* b, CMeaning* _Ptr, CMeaning* _Val)
+	internal unsafe static void ConstructCMeaningBase(std.mr* b, CMeaning* _Ptr, CMeaning* _Val)
 	{
 		bool constructed = false;
 		try
 		{
 			if (_Ptr != null)
 			{
-				Module1.bll(_Ptr, _Val);
+				Module1.CopyConstructCMeaning(_Ptr, _Val);
 			}
 			constructed = true;
 		}
@@ -781,7 +781,7 @@ internal partial class Module1
 	/// <summary>
 	/// Copy-constructs a std.bo in place at _Ptr from _Val.
 	/// </summary>
-	internal unsafe static void dpd(std.ry* b, std.bo* _Ptr, std.bo* _Val)
+	internal unsafe static void ConstructStringBase(std.ry* b, std.bo* _Ptr, std.bo* _Val)
 	{
 		bool constructed = false;
 		try
@@ -790,11 +790,11 @@ internal partial class Module1
 			{
 				*(int*)((byte*)_Ptr + 16) = 0;
 				*(int*)((byte*)_Ptr + 20) = 0;
-				// The two words at offsets 16 and 20 are zeroed first so bhu(false) starts from an
-				// empty state. bhs then copies from _Val starting at position 0, where
+				// The two words at offsets 16 and 20 are zeroed first so TidyString(false) starts from an
+				// empty state. AssignToString then copies from _Val starting at position 0, where
 				// uint.MaxValue means the whole length.
-				Module1.bhu(_Ptr, false, 0u);
-				Module1.bhs(_Ptr, _Val, 0u, uint.MaxValue);
+				Module1.TidyString(_Ptr, false, 0u);
+				Module1.AssignToString(_Ptr, _Val, 0u, uint.MaxValue);
 			}
 			constructed = true;
 		}
@@ -807,14 +807,14 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void dpe(std.sd* b, sScreenElement* _Ptr, sScreenElement* _Val)
+	internal unsafe static void ConstructScreenElementBase(std.sd* b, sScreenElement* _Ptr, sScreenElement* _Val)
 	{
 		bool constructed = false;
 		try
 		{
 			if (_Ptr != null)
 			{
-				Module1.dbi(_Ptr, _Val);
+				Module1.CopyConstructScreenElement(_Ptr, _Val);
 			}
 			constructed = true;
 		}
@@ -827,14 +827,14 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void dpf(std.si* b, std.rq* _Ptr, std.rq* _Val)
+	internal unsafe static void ConstructPairScoreRowBase(std.si* b, std.rq* _Ptr, std.rq* _Val)
 	{
 		bool constructed = false;
 		try
 		{
 			if (_Ptr != null)
 			{
-				Module1.def(_Ptr, _Val);
+				Module1.CopyConstructPairScoreRow(_Ptr, _Val);
 			}
 			constructed = true;
 		}
@@ -850,9 +850,9 @@ internal partial class Module1
 	/// <summary>
 	/// Default-constructs an sExpertPlay. Every int pair from offset 12 onward is set to 0 and 99.
 	/// The first 14 pairs are written out explicitly, and two loops of 16 pairs each cover 124..251
-	/// and 252..379, ending exactly at the 380-byte record size used by dli.
+	/// and 252..379, ending exactly at the 380-byte record size used by AllocateExpertPlayBuffer.
 	/// </summary>
-	internal unsafe static sExpertPlay* dbr(sExpertPlay* b)
+	internal unsafe static sExpertPlay* ConstructExpertPlayRecord(sExpertPlay* b)
 	{
 		*(int*)((byte*)b + 12) = default(int);
 		*(int*)((byte*)b + 16) = 99;
@@ -899,9 +899,9 @@ internal partial class Module1
 		return b;
 	}
 
-	internal unsafe static void* dre(sHandEvaluationData* b, uint A_0)
+	internal unsafe static void* ScalarDeleteHandEvaluationData(sHandEvaluationData* b, uint A_0)
 	{
-		Module1.dbs(b);
+		Module1.DestroyHandEvaluation(b);
 		if ((A_0 & 1u) != 0u)
 		{
 			Module1.delete(b);
@@ -913,14 +913,14 @@ internal partial class Module1
 	/// Postfix increment: returns the old value and stores the old value plus one. There is no wrap
 	/// or range check, so stepping past the last enumerator leaves an out-of-range value.
 	/// </summary>
-	internal unsafe static ePlayer cex(ePlayer* operand, int __unnamed001)
+	internal unsafe static ePlayer PostIncrement(ePlayer* operand, int __unnamed001)
 	{
 		int result = *(int*)operand;
 		*(int*)operand = result + 1;
 		return (ePlayer)result;
 	}
 
-	internal unsafe static eSuit cex(eSuit* operand, int __unnamed001)
+	internal unsafe static eSuit PostIncrement(eSuit* operand, int __unnamed001)
 	{
 		int result = *(int*)operand;
 		*(int*)operand = result + 1;
@@ -930,7 +930,7 @@ internal partial class Module1
 	/// <summary>
 	/// Byte 25 is set before byte 24; another thread may poll these flags.
 	/// </summary>
-	internal unsafe static void dsi(CThreadCommunicator* b)
+	internal unsafe static void SignalStopAndExit(CThreadCommunicator* b)
 	{
 		*(sbyte*)((byte*)b + 25) = 1;
 		*(sbyte*)((byte*)b + 24) = 1;
@@ -940,9 +940,9 @@ internal partial class Module1
 	/// Only the pointer member at offset 136 needs construction; the first 136 bytes are left
 	/// unset.
 	/// </summary>
-	internal unsafe static sParContractAnalysis* dsj(sParContractAnalysis* b)
+	internal unsafe static sParContractAnalysis* ConstructParContractAnalysis(sParContractAnalysis* b)
 	{
-		Module1.dsr((tz*)((byte*)b + 136));
+		Module1.ConstructOwnedBlockPointer((tz*)((byte*)b + 136));
 		return b;
 	}
 
@@ -950,20 +950,20 @@ internal partial class Module1
 	/// Frees the owned ks object at offset 136 if present. Flag 3 destroys it and frees its memory,
 	/// and null is skipped.
 	/// </summary>
-	internal unsafe static void dsk(sParContractAnalysis* b)
+	internal unsafe static void DestroyParContractAnalysis(sParContractAnalysis* b)
 	{
 		ks* ptr = *(ks**)((byte*)b + 136);
 		if (ptr != null)
 		{
-			Module1.dsv(ptr, 3u);
+			Module1.DeleteOwnedBlock(ptr, 3u);
 		}
 	}
 
 	/// <summary>
 	/// Copy-constructs the analysis record. The 34 plain ints at offsets 0..132 are copied by
-	/// value, then dss copies the owned member at 136 so the two records do not share it.
+	/// value, then DeepCopyOwnedBlockPointer copies the owned member at 136 so the two records do not share it.
 	/// </summary>
-	internal unsafe static sParContractAnalysis* dsl(sParContractAnalysis* b, sParContractAnalysis* A_0)
+	internal unsafe static sParContractAnalysis* CopyParContractAnalysis(sParContractAnalysis* b, sParContractAnalysis* A_0)
 	{
 		*(int*)b = *(int*)A_0;
 		*(int*)((byte*)b + 4) = *(int*)((byte*)A_0 + 4);
@@ -999,37 +999,37 @@ internal partial class Module1
 		*(int*)((byte*)b + 124) = *(int*)((byte*)A_0 + 124);
 		*(int*)((byte*)b + 128) = *(int*)((byte*)A_0 + 128);
 		*(int*)((byte*)b + 132) = *(int*)((byte*)A_0 + 132);
-		Module1.dss((tz*)((byte*)b + 136), (tz*)((byte*)A_0 + 136));
+		Module1.DeepCopyOwnedBlockPointer((tz*)((byte*)b + 136), (tz*)((byte*)A_0 + 136));
 		return b;
 	}
 
-	internal unsafe static void dst(tz* b)
+	internal unsafe static void DestroyOwnedBlockPointer(tz* b)
 	{
 		ks* ptr = *(ks**)b;
 		if (ptr != null)
 		{
-			Module1.dsv(ptr, 3u);
+			Module1.DeleteOwnedBlock(ptr, 3u);
 		}
 	}
 
 	/// <summary>
-	/// Allocates 20 bytes through elg and stores the pointer in the first word; dsy releases it
-	/// through eji.
+	/// Allocates 20 bytes through AllocateMemory and stores the pointer in the first word; DestroyOwnedBlock releases it
+	/// through FreeMemory.
 	/// </summary>
-	internal unsafe static ks* dsw(ks* b)
+	internal unsafe static ks* ConstructOwnedBlock(ks* b)
 	{
-		*(void**)b = Module1.elg(20u);
+		*(void**)b = Module1.AllocateMemory(20u);
 		return b;
 	}
 
-	internal unsafe static void dsy(ks* b)
+	internal unsafe static void DestroyOwnedBlock(ks* b)
 	{
-		Module1.eji(*(void**)b);
+		Module1.FreeMemory(*(void**)b);
 	}
 
-	internal unsafe static void* dtz(std.rs* b, uint A_0)
+	internal unsafe static void* ScalarDeleteStringVector(std.rs* b, uint A_0)
 	{
-		Module1.dfi(b);
+		Module1.DisposeStringVector(b);
 		if ((A_0 & 1u) != 0u)
 		{
 			Module1.delete(b);
@@ -1040,7 +1040,7 @@ internal partial class Module1
 	/// <summary>
 	/// Zeroes the three words of an std.rs, 12 bytes in total.
 	/// </summary>
-	internal unsafe static std.rs* deb(std.rs* b)
+	internal unsafe static std.rs* ConstructStringVector(std.rs* b)
 	{
 		*(int*)b = 0;
 		*(int*)((byte*)b + 4) = 0;
@@ -1053,15 +1053,15 @@ internal partial class Module1
 	/// at 1048, duplicate at 2500, matchpoint at 6276, a second base block at 8684, and two IMP
 	/// blocks at 9732 and 12480. These offsets must change together with the layout.
 	/// </summary>
-	internal unsafe static CSetOfStatistics* dvc(CSetOfStatistics* b, CSetOfStatistics* A_0)
+	internal unsafe static CSetOfStatistics* CopySetOfStatistics(CSetOfStatistics* b, CSetOfStatistics* A_0)
 	{
-		Module1.dvd((CScoreTypeSetOfStatistics*)b, (CScoreTypeSetOfStatistics*)A_0);
-		Module1.dve((CRubberScoreTypeSetOfStatistics*)((byte*)b + 1048), (CRubberScoreTypeSetOfStatistics*)((byte*)A_0 + 1048));
-		Module1.dvf((CDuplicateScoreTypeSetOfStatistics*)((byte*)b + 2500), (CDuplicateScoreTypeSetOfStatistics*)((byte*)A_0 + 2500));
-		Module1.dvg((CMatchpointScoreTypeSetOfStatistics*)((byte*)b + 6276), (CMatchpointScoreTypeSetOfStatistics*)((byte*)A_0 + 6276));
-		Module1.dvd((CScoreTypeSetOfStatistics*)((byte*)b + 8684), (CScoreTypeSetOfStatistics*)((byte*)A_0 + 8684));
-		Module1.dvh((CAnyIMPScoreTypeSetOfStatistics*)((byte*)b + 9732), (CAnyIMPScoreTypeSetOfStatistics*)((byte*)A_0 + 9732));
-		Module1.dvh((CAnyIMPScoreTypeSetOfStatistics*)((byte*)b + 12480), (CAnyIMPScoreTypeSetOfStatistics*)((byte*)A_0 + 12480));
+		Module1.CopyScoreTypeStatistics((CScoreTypeSetOfStatistics*)b, (CScoreTypeSetOfStatistics*)A_0);
+		Module1.CopyRubberScoreTypeStatistics((CRubberScoreTypeSetOfStatistics*)((byte*)b + 1048), (CRubberScoreTypeSetOfStatistics*)((byte*)A_0 + 1048));
+		Module1.CopyDuplicateStatistics((CDuplicateScoreTypeSetOfStatistics*)((byte*)b + 2500), (CDuplicateScoreTypeSetOfStatistics*)((byte*)A_0 + 2500));
+		Module1.CopyMatchpointStatistics((CMatchpointScoreTypeSetOfStatistics*)((byte*)b + 6276), (CMatchpointScoreTypeSetOfStatistics*)((byte*)A_0 + 6276));
+		Module1.CopyScoreTypeStatistics((CScoreTypeSetOfStatistics*)((byte*)b + 8684), (CScoreTypeSetOfStatistics*)((byte*)A_0 + 8684));
+		Module1.CopyAnyIMPStatistics((CAnyIMPScoreTypeSetOfStatistics*)((byte*)b + 9732), (CAnyIMPScoreTypeSetOfStatistics*)((byte*)A_0 + 9732));
+		Module1.CopyAnyIMPStatistics((CAnyIMPScoreTypeSetOfStatistics*)((byte*)b + 12480), (CAnyIMPScoreTypeSetOfStatistics*)((byte*)A_0 + 12480));
 		return b;
 	}
 
@@ -1069,9 +1069,9 @@ internal partial class Module1
 	/// Copies the base statistics, then the 17 ints at offsets 1048..1112, then the
 	/// contract-and-result block at 1116.
 	/// </summary>
-	internal unsafe static CRubberScoreTypeSetOfStatistics* dve(CRubberScoreTypeSetOfStatistics* b, CRubberScoreTypeSetOfStatistics* A_0)
+	internal unsafe static CRubberScoreTypeSetOfStatistics* CopyRubberScoreTypeStatistics(CRubberScoreTypeSetOfStatistics* b, CRubberScoreTypeSetOfStatistics* A_0)
 	{
-		Module1.dvd((CScoreTypeSetOfStatistics*)b, (CScoreTypeSetOfStatistics*)A_0);
+		Module1.CopyScoreTypeStatistics((CScoreTypeSetOfStatistics*)b, (CScoreTypeSetOfStatistics*)A_0);
 		*(int*)((byte*)b + 1048) = *(int*)((byte*)A_0 + 1048);
 		*(int*)((byte*)b + 1052) = *(int*)((byte*)A_0 + 1052);
 		*(int*)((byte*)b + 1056) = *(int*)((byte*)A_0 + 1056);
@@ -1089,7 +1089,7 @@ internal partial class Module1
 		*(int*)((byte*)b + 1104) = *(int*)((byte*)A_0 + 1104);
 		*(int*)((byte*)b + 1108) = *(int*)((byte*)A_0 + 1108);
 		*(int*)((byte*)b + 1112) = *(int*)((byte*)A_0 + 1112);
-		Module1.dvi((CContractAndResultSetOfStatistics*)((byte*)b + 1116), (CContractAndResultSetOfStatistics*)((byte*)A_0 + 1116));
+		Module1.CopyContractAndResultStatistics((CContractAndResultSetOfStatistics*)((byte*)b + 1116), (CContractAndResultSetOfStatistics*)((byte*)A_0 + 1116));
 		return b;
 	}
 }

@@ -187,28 +187,28 @@ internal static unsafe partial class NativeEngine {
 
 /// <summary>One lead style is chosen against suits and one against notrump: a setter chooses its style.</summary>
 internal partial class Module1 {
-    internal static unsafe bool enq(sPairProfile* p) { return p->LeadsVsSuit == eOpeningLeadStyle.Journalist; }
-    internal static unsafe void enr(sPairProfile* p) { p->LeadsVsSuit = eOpeningLeadStyle.Journalist; }
-    internal static unsafe bool ens(sPairProfile* p) { return p->LeadsVsNT == eOpeningLeadStyle.Journalist; }
-    internal static unsafe void ent(sPairProfile* p) { p->LeadsVsNT = eOpeningLeadStyle.Journalist; }
-    internal static unsafe bool enu(sPairProfile* p) { return p->LeadsVsSuit == eOpeningLeadStyle.Rusinow; }
-    internal static unsafe void env(sPairProfile* p) { p->LeadsVsSuit = eOpeningLeadStyle.Rusinow; }
-    internal static unsafe bool enw(sPairProfile* p) { return p->LeadsVsSuit == eOpeningLeadStyle.ZeroOrTwoHigher; }
-    internal static unsafe bool enx(sPairProfile* p) { return p->LeadsVsNT == eOpeningLeadStyle.ZeroOrTwoHigher; }
-    internal static unsafe void ZeroOrTwoHigherLeadsVsSuit(sPairProfile* p) { p->LeadsVsSuit = eOpeningLeadStyle.ZeroOrTwoHigher; }
-    internal static unsafe void ZeroOrTwoHigherLeadsVsNT(sPairProfile* p) { p->LeadsVsNT = eOpeningLeadStyle.ZeroOrTwoHigher; }
-    internal static unsafe bool eny(sPairProfile* p) { return p->LeadsVsSuit == eOpeningLeadStyle.Mud; }
-    internal static unsafe void enz(sPairProfile* p) { p->LeadsVsSuit = eOpeningLeadStyle.Mud; }
-    internal static unsafe bool eoa(sPairProfile* p) { return p->LeadsVsNT == eOpeningLeadStyle.Mud; }
-    internal static unsafe void eob(sPairProfile* p) { p->LeadsVsNT = eOpeningLeadStyle.Mud; }
-    internal static unsafe bool eoc(sPairProfile* p) { return p->LeadsVsSuit == eOpeningLeadStyle.ThirdFifth; }
-    internal static unsafe void eod(sPairProfile* p) { p->LeadsVsSuit = eOpeningLeadStyle.ThirdFifth; }
-    internal static unsafe bool eoe(sPairProfile* p) { return p->LeadsVsNT == eOpeningLeadStyle.ThirdFifth; }
-    internal static unsafe void eof(sPairProfile* p) { p->LeadsVsNT = eOpeningLeadStyle.ThirdFifth; }
-    internal static unsafe bool eog(sPairProfile* p) { return p->LeadsVsSuit == eOpeningLeadStyle.FourthBest; }
-    internal static unsafe void eoh(sPairProfile* p) { p->LeadsVsSuit = eOpeningLeadStyle.FourthBest; }
-    internal static unsafe bool eoi(sPairProfile* p) { return p->LeadsVsNT == eOpeningLeadStyle.FourthBest; }
-    internal static unsafe void eoj(sPairProfile* p) { p->LeadsVsNT = eOpeningLeadStyle.FourthBest; }
-    internal static unsafe bool eok(sPairProfile* p) { return p->LeadsVsNT == eOpeningLeadStyle.Lowest; }
-    internal static unsafe void eol(sPairProfile* p) { p->LeadsVsNT = eOpeningLeadStyle.Lowest; }
+    internal static unsafe bool AreJournalistLeadsVsSuitOn(sPairProfile* p) { return p->LeadsVsSuit == eOpeningLeadStyle.Journalist; }
+    internal static unsafe void SetJournalistLeadsVsSuit(sPairProfile* p) { p->LeadsVsSuit = eOpeningLeadStyle.Journalist; }
+    internal static unsafe bool AreJournalistLeadsVsNTOn(sPairProfile* p) { return p->LeadsVsNT == eOpeningLeadStyle.Journalist; }
+    internal static unsafe void SetJournalistLeadsVsNT(sPairProfile* p) { p->LeadsVsNT = eOpeningLeadStyle.Journalist; }
+    internal static unsafe bool AreRusinowLeadsVsSuitOn(sPairProfile* p) { return p->LeadsVsSuit == eOpeningLeadStyle.Rusinow; }
+    internal static unsafe void SetRusinowLeadsVsSuit(sPairProfile* p) { p->LeadsVsSuit = eOpeningLeadStyle.Rusinow; }
+    internal static unsafe bool AreZeroOrTwoHigherLeadsVsSuitOn(sPairProfile* p) { return p->LeadsVsSuit == eOpeningLeadStyle.ZeroOrTwoHigher; }
+    internal static unsafe bool AreZeroOrTwoHigherLeadsVsNTOn(sPairProfile* p) { return p->LeadsVsNT == eOpeningLeadStyle.ZeroOrTwoHigher; }
+    internal static unsafe void SetZeroOrTwoHigherLeadsVsSuit(sPairProfile* p) { p->LeadsVsSuit = eOpeningLeadStyle.ZeroOrTwoHigher; }
+    internal static unsafe void SetZeroOrTwoHigherLeadsVsNT(sPairProfile* p) { p->LeadsVsNT = eOpeningLeadStyle.ZeroOrTwoHigher; }
+    internal static unsafe bool AreMudLeadsVsSuitOn(sPairProfile* p) { return p->LeadsVsSuit == eOpeningLeadStyle.Mud; }
+    internal static unsafe void SetMudLeadsVsSuit(sPairProfile* p) { p->LeadsVsSuit = eOpeningLeadStyle.Mud; }
+    internal static unsafe bool AreMudLeadsVsNTOn(sPairProfile* p) { return p->LeadsVsNT == eOpeningLeadStyle.Mud; }
+    internal static unsafe void SetMudLeadsVsNT(sPairProfile* p) { p->LeadsVsNT = eOpeningLeadStyle.Mud; }
+    internal static unsafe bool AreThirdFifthLeadsVsSuitOn(sPairProfile* p) { return p->LeadsVsSuit == eOpeningLeadStyle.ThirdFifth; }
+    internal static unsafe void SetThirdFifthLeadsVsSuit(sPairProfile* p) { p->LeadsVsSuit = eOpeningLeadStyle.ThirdFifth; }
+    internal static unsafe bool AreThirdFifthLeadsVsNTOn(sPairProfile* p) { return p->LeadsVsNT == eOpeningLeadStyle.ThirdFifth; }
+    internal static unsafe void SetThirdFifthLeadsVsNT(sPairProfile* p) { p->LeadsVsNT = eOpeningLeadStyle.ThirdFifth; }
+    internal static unsafe bool AreFourthBestLeadsVsSuitOn(sPairProfile* p) { return p->LeadsVsSuit == eOpeningLeadStyle.FourthBest; }
+    internal static unsafe void SetFourthBestLeadsVsSuit(sPairProfile* p) { p->LeadsVsSuit = eOpeningLeadStyle.FourthBest; }
+    internal static unsafe bool AreFourthBestLeadsVsNTOn(sPairProfile* p) { return p->LeadsVsNT == eOpeningLeadStyle.FourthBest; }
+    internal static unsafe void SetFourthBestLeadsVsNT(sPairProfile* p) { p->LeadsVsNT = eOpeningLeadStyle.FourthBest; }
+    internal static unsafe bool AreLowestLeadsVsNTOn(sPairProfile* p) { return p->LeadsVsNT == eOpeningLeadStyle.Lowest; }
+    internal static unsafe void SetLowestLeadsVsNT(sPairProfile* p) { p->LeadsVsNT = eOpeningLeadStyle.Lowest; }
 }

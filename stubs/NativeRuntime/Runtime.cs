@@ -7,14 +7,14 @@ using System;
 internal partial class Module1 {
     internal static int agx;
 
-    // Allocation. elg/eji take or give the address as an int where the caller stores it in one.
+    // Allocation. AllocateMemory/FreeMemory take or give the address as an int where the caller stores it in one.
     internal static unsafe void* @new(uint size) { return NativeRuntime.@new(size); }
     internal static unsafe void delete(void* pointer) { NativeRuntime.delete(pointer); }
     internal static unsafe void delete(int pointer) { delete((void*)pointer); }
-    internal static unsafe void* elg(uint size) { return @new(size); }
-    internal static unsafe int elg(int size) { return (int)elg((uint)size); }
-    internal static unsafe void eji(void* pointer) { delete(pointer); }
-    internal static unsafe void eji(int pointer) { delete((void*)pointer); }
+    internal static unsafe void* AllocateMemory(uint size) { return @new(size); }
+    internal static unsafe int AllocateMemory(int size) { return (int)AllocateMemory((uint)size); }
+    internal static unsafe void FreeMemory(void* pointer) { delete(pointer); }
+    internal static unsafe void FreeMemory(int pointer) { delete((void*)pointer); }
 
     internal static unsafe void* memmove(void* dest, void* src, uint count) {
         Buffer.MemoryCopy(src, dest, count, count);
@@ -22,23 +22,23 @@ internal partial class Module1 {
     }
 
     // Exceptions.
-    internal static void ejp() { throw new OutOfMemoryException(); }
-    internal static unsafe void ejo(std.exception* self) { }
+    internal static void ThrowOutOfMemory() { throw new OutOfMemoryException(); }
+    internal static unsafe void DestroyException(std.exception* self) { }
     internal static unsafe void __ExceptionPtrCopy(void* target, void* source) {
         *(std.exception_ptr*)target = *(std.exception_ptr*)source;
     }
 
     // Containers and iterators without checks.
-    internal static unsafe void ejs(std._Container_base0* self) { }
-    internal static unsafe void bfm(std._Iterator_base12* self, std._Iterator_base12* _Right) { self->proxy = _Right->proxy; }
+    internal static unsafe void OrphanAllIterators(std._Container_base0* self) { }
+    internal static unsafe void CopyIteratorProxy(std._Iterator_base12* self, std._Iterator_base12* _Right) { self->proxy = _Right->proxy; }
 
     // std::string: assign a count of characters, assign part of another string, tidy.
-    internal static unsafe std.bo* bhs(std.bo* self, sbyte* _Ptr, uint _Count) {
+    internal static unsafe std.bo* AssignToString(std.bo* self, sbyte* _Ptr, uint _Count) {
         if (_Count > (uint)self->cap) {
             uint cap = _Count | 15;
             sbyte* buffer = (sbyte*)@new(cap + 1);
             memmove(buffer, _Ptr, _Count);
-            bhu(self, true, 0);
+            TidyString(self, true, 0);
             self->ptr = (int)buffer;
             self->cap = (int)cap;
         } else {
@@ -49,14 +49,14 @@ internal partial class Module1 {
         return self;
     }
 
-    internal static unsafe std.bo* bhs(std.bo* self, std.bo* _Right, uint _Roff, uint _Count) {
+    internal static unsafe std.bo* AssignToString(std.bo* self, std.bo* _Right, uint _Roff, uint _Count) {
         uint size = (uint)_Right->size;
         if (_Roff > size) { throw new ArgumentOutOfRangeException(nameof(_Roff)); }
         sbyte* data = _Right->cap >= 16 ? (sbyte*)_Right->ptr : (sbyte*)_Right;
-        return bhs(self, data + _Roff, Math.Min(_Count, size - _Roff));
+        return AssignToString(self, data + _Roff, Math.Min(_Count, size - _Roff));
     }
 
-    internal static unsafe void bhu(std.bo* self, bool _Built, uint _Newsize) {
+    internal static unsafe void TidyString(std.bo* self, bool _Built, uint _Newsize) {
         if (_Built && self->cap >= 16) {
             sbyte* heap = (sbyte*)self->ptr;
             if (_Newsize != 0) { memmove(self, heap, _Newsize); }
@@ -67,7 +67,7 @@ internal partial class Module1 {
         ((sbyte*)self)[_Newsize] = 0;
     }
 
-    internal static unsafe void bso(std.ca* self, bool _Built, uint _Newsize) {
+    internal static unsafe void TidyWideString(std.ca* self, bool _Built, uint _Newsize) {
         if (_Built && self->cap >= 8) {
             char* heap = (char*)self->ptr;
             if (_Newsize != 0) { memmove(self, heap, _Newsize * 2); }
@@ -93,14 +93,14 @@ internal partial class Module1 {
         if (self[0] != 0) { delete(self[0]); self[0] = self[1] = self[2] = 0; }
     }
 
-    internal static unsafe void bnr(std.jd* self, std.jd* _Right) { CopyVector((int*)self, (int*)_Right); }
-    internal static unsafe void def(std.rq* self, std.rq* _Right) { CopyVector((int*)self, (int*)_Right); }
-    internal static unsafe void bsz(std.jd* self) { FreeVector((int*)self); }
+    internal static unsafe void CopyConstructIntVector(std.jd* self, std.jd* _Right) { CopyVector((int*)self, (int*)_Right); }
+    internal static unsafe void CopyConstructPairScoreRow(std.rq* self, std.rq* _Right) { CopyVector((int*)self, (int*)_Right); }
+    internal static unsafe void TidyIntVector(std.jd* self) { FreeVector((int*)self); }
     internal static unsafe void btt(std.lo* self) { FreeVector((int*)self); }
-    internal static unsafe void dgf(std.rq* self) { FreeVector((int*)self); }
-    internal static unsafe void dfi(std.rs* self) { self->Dispose(); }
+    internal static unsafe void DestroyPairScoreRow(std.rq* self) { FreeVector((int*)self); }
+    internal static unsafe void DisposeStringVector(std.rs* self) { self->Dispose(); }
 
-    internal static unsafe void dgl(std.rw* self, uint _Count) {
+    internal static unsafe void ExpertPlayVectorReserve(std.rw* self, uint _Count) {
         uint size = (uint)(self->last - self->first) / 380, capacity = (uint)(self->end - self->first) / 380;
         if (capacity - size >= _Count) { return; }
         uint grown = Math.Max(capacity + capacity / 2, size + _Count);
@@ -113,41 +113,41 @@ internal partial class Module1 {
     }
 
     // Uninitialized copies of a range into raw storage; each returns the end of the copies.
-    internal static unsafe CMeaning* dmg(std.rl _First, std.rl _Last, CMeaning* _Dest, std.lx* _Al, std._Nonscalar_ptr_iterator_tag tag) {
-        for (; _First.at != _Last.at; _First.at += 112, _Dest++) { bll(_Dest, (CMeaning*)_First.at); }
+    internal static unsafe CMeaning* CopyConstructCMeaningRange(std.rl _First, std.rl _Last, CMeaning* _Dest, std.lx* _Al, std._Nonscalar_ptr_iterator_tag tag) {
+        for (; _First.at != _Last.at; _First.at += 112, _Dest++) { CopyConstructCMeaning(_Dest, (CMeaning*)_First.at); }
         return _Dest;
     }
 
-    internal static unsafe std.bo* dmi(std.rm _First, std.rm _Last, std.bo* _Dest, std.rz* _Al, std._Nonscalar_ptr_iterator_tag tag) {
+    internal static unsafe std.bo* CopyConstructStringRange(std.rm _First, std.rm _Last, std.bo* _Dest, std.rz* _Al, std._Nonscalar_ptr_iterator_tag tag) {
         for (; _First.at != _Last.at; _First.at += 24, _Dest++) {
-            bhu(_Dest, false, 0);
-            bhs(_Dest, (std.bo*)_First.at, 0, uint.MaxValue);
+            TidyString(_Dest, false, 0);
+            AssignToString(_Dest, (std.bo*)_First.at, 0, uint.MaxValue);
         }
         return _Dest;
     }
 
-    internal static unsafe sScreenElement* dmk(std.rn _First, std.rn _Last, sScreenElement* _Dest, std.se* _Al, std._Nonscalar_ptr_iterator_tag tag) {
-        for (; _First.at != _Last.at; _First.at += 84, _Dest++) { dbi(_Dest, (sScreenElement*)_First.at); }
+    internal static unsafe sScreenElement* CopyConstructScreenElementRange(std.rn _First, std.rn _Last, sScreenElement* _Dest, std.se* _Al, std._Nonscalar_ptr_iterator_tag tag) {
+        for (; _First.at != _Last.at; _First.at += 84, _Dest++) { CopyConstructScreenElement(_Dest, (sScreenElement*)_First.at); }
         return _Dest;
     }
 
-    internal static unsafe std.rq* dmm(std.ro _First, std.ro _Last, std.rq* _Dest, std.sj* _Al, std._Nonscalar_ptr_iterator_tag tag) {
-        for (; _First.at != _Last.at; _First.at += 12, _Dest++) { def(_Dest, (std.rq*)_First.at); }
+    internal static unsafe std.rq* CopyConstructPairScoreRowRange(std.ro _First, std.ro _Last, std.rq* _Dest, std.sj* _Al, std._Nonscalar_ptr_iterator_tag tag) {
+        for (; _First.at != _Last.at; _First.at += 12, _Dest++) { CopyConstructPairScoreRow(_Dest, (std.rq*)_First.at); }
         return _Dest;
     }
 
-    internal static unsafe sPairNumberAndScore* dmo(std.rp _First, std.rp _Last, sPairNumberAndScore* _Dest, std.so* _Al, std._Nonscalar_ptr_iterator_tag tag) {
+    internal static unsafe sPairNumberAndScore* CopyConstructPairScoreRange(std.rp _First, std.rp _Last, sPairNumberAndScore* _Dest, std.so* _Al, std._Nonscalar_ptr_iterator_tag tag) {
         for (; _First.at != _Last.at; _First.at += 12, _Dest++) { *_Dest = *(sPairNumberAndScore*)_First.at; }
         return _Dest;
     }
 
-    internal static unsafe sExpertPlay* dmx(sExpertPlay* _First, sExpertPlay* _Last, sExpertPlay* _Dest, std.su* _Al, int unused, std._Nonscalar_ptr_iterator_tag tag) {
-        for (; _First != _Last; _First++, _Dest++) { dbr(_Dest, _First); }
+    internal static unsafe sExpertPlay* CopyConstructExpertPlayRange(sExpertPlay* _First, sExpertPlay* _Last, sExpertPlay* _Dest, std.su* _Al, int unused, std._Nonscalar_ptr_iterator_tag tag) {
+        for (; _First != _Last; _First++, _Dest++) { ConstructExpertPlayRecord(_Dest, _First); }
         return _Dest;
     }
 
     // A singly linked list: pop the head node.
-    internal static unsafe void bto(li* self) {
+    internal static unsafe void PopListFront(li* self) {
         mh* node = (mh*)self->head;
         self->head = node->next;
         if (self->head == 0) { self->tail = 0; }
@@ -157,72 +157,72 @@ internal partial class Module1 {
 
     // Vector-deleting destructors: the elements hold nothing, so only the block is freed.
     internal static unsafe void brz(std.de* self, uint flags) { if ((flags & 1) != 0) { delete(self); } }
-    internal static unsafe void bsc(tHand* self, uint flags) { if ((flags & 1) != 0) { delete(self); } }
+    internal static unsafe void DeleteHandArray(tHand* self, uint flags) { if ((flags & 1) != 0) { delete(self); } }
     internal static unsafe void bsi(kz* self, uint flags) { if ((flags & 1) != 0) { delete(self); } }
     internal static unsafe void bsj(lb* self, uint flags) { if ((flags & 1) != 0) { delete(self); } }
 
     // Copy constructors and destructors of records that own nothing: bytes are copied.
-    internal static unsafe void bll(CMeaning* self, CMeaning* other) { *self = *other; }
-    internal static unsafe void dbc(CMeaning* self) { }
-    internal static unsafe void dbi(sScreenElement* self, sScreenElement* other) { *self = *other; }
-    internal static unsafe void dbj(sScreenElement* self) { }
-    internal static unsafe sExpertPlay* dbr(sExpertPlay* self, sExpertPlay* other) { return NativeEngine.ConstructExpertPlay(self, other); }
-    internal static unsafe void dbs(sHandEvaluationData* self) { NativeEngine.DestroyHandEvaluationData(self); }
-    internal static unsafe void eky(CBridgeMatch* self) { NativeEngine.DestroyBridgeMatch(self); }
-    internal static unsafe void bog(jg* self, jg* other) { self->block = other->block; }
-    internal static unsafe void dvd(CScoreTypeSetOfStatistics* self, CScoreTypeSetOfStatistics* other) { *self = *other; }
-    internal static unsafe void dvf(CDuplicateScoreTypeSetOfStatistics* self, CDuplicateScoreTypeSetOfStatistics* other) { *self = *other; }
-    internal static unsafe void dvg(CMatchpointScoreTypeSetOfStatistics* self, CMatchpointScoreTypeSetOfStatistics* other) { *self = *other; }
-    internal static unsafe void dvh(CAnyIMPScoreTypeSetOfStatistics* self, CAnyIMPScoreTypeSetOfStatistics* other) { *self = *other; }
-    internal static unsafe void dvi(CContractAndResultSetOfStatistics* self, CContractAndResultSetOfStatistics* other) { *self = *other; }
+    internal static unsafe void CopyConstructCMeaning(CMeaning* self, CMeaning* other) { *self = *other; }
+    internal static unsafe void DestroyCMeaning(CMeaning* self) { }
+    internal static unsafe void CopyConstructScreenElement(sScreenElement* self, sScreenElement* other) { *self = *other; }
+    internal static unsafe void DestroyScreenElement(sScreenElement* self) { }
+    internal static unsafe sExpertPlay* ConstructExpertPlayRecord(sExpertPlay* self, sExpertPlay* other) { return NativeEngine.ConstructExpertPlay(self, other); }
+    internal static unsafe void DestroyHandEvaluation(sHandEvaluationData* self) { NativeEngine.DestroyHandEvaluationData(self); }
+    internal static unsafe void DestroyMatch(CBridgeMatch* self) { NativeEngine.DestroyBridgeMatch(self); }
+    internal static unsafe void AssignBlockAddress(jg* self, jg* other) { self->block = other->block; }
+    internal static unsafe void CopyScoreTypeStatistics(CScoreTypeSetOfStatistics* self, CScoreTypeSetOfStatistics* other) { *self = *other; }
+    internal static unsafe void CopyDuplicateStatistics(CDuplicateScoreTypeSetOfStatistics* self, CDuplicateScoreTypeSetOfStatistics* other) { *self = *other; }
+    internal static unsafe void CopyMatchpointStatistics(CMatchpointScoreTypeSetOfStatistics* self, CMatchpointScoreTypeSetOfStatistics* other) { *self = *other; }
+    internal static unsafe void CopyAnyIMPStatistics(CAnyIMPScoreTypeSetOfStatistics* self, CAnyIMPScoreTypeSetOfStatistics* other) { *self = *other; }
+    internal static unsafe void CopyContractAndResultStatistics(CContractAndResultSetOfStatistics* self, CContractAndResultSetOfStatistics* other) { *self = *other; }
 
-    // The owner of a 20-byte block (ks, built by dsw): empty, copied with its own block, deleted.
-    internal static unsafe void dsr(tz* self) { self->owned = null; }
+    // The owner of a 20-byte block (ks, built by ConstructOwnedBlock): empty, copied with its own block, deleted.
+    internal static unsafe void ConstructOwnedBlockPointer(tz* self) { self->owned = null; }
 
-    internal static unsafe void dss(tz* self, tz* other) {
+    internal static unsafe void DeepCopyOwnedBlockPointer(tz* self, tz* other) {
         self->owned = null;
         if (other->owned != null) {
             self->owned = (ks*)@new((uint)sizeof(ks));
-            self->owned->block = elg(20u);
+            self->owned->block = AllocateMemory(20u);
             memmove(self->owned->block, other->owned->block, 20);
         }
     }
 
-    internal static unsafe void dsv(ks* self, uint flags) {
-        eji(self->block);
+    internal static unsafe void DeleteOwnedBlock(ks* self, uint flags) {
+        FreeMemory(self->block);
         if ((flags & 1) != 0) { delete(self); }
     }
 
     // Streams: the ios parts hold nothing; the stream buffer's get area and the string buffer.
-    internal static unsafe void bnw(std.hu* self) { }
-    internal static unsafe void ejx(std.cr* self) { }
-    internal static unsafe sbyte* ekg(std.ci* self) { return self->gfirst; }
-    internal static unsafe sbyte* ekh(std.ci* self) { return self->gnext; }
-    internal static unsafe sbyte* ekk(std.ci* self) { return self->gend; }
-    internal static unsafe sbyte* ekj(std.ci* self) { return self->pnext; }
-    internal static unsafe void ekl(std.ci* self, int count) { self->gnext += count; }
+    internal static unsafe void DestroyStream(std.hu* self) { }
+    internal static unsafe void DestroyIos(std.cr* self) { }
+    internal static unsafe sbyte* StreamBufferReadStart(std.ci* self) { return self->gfirst; }
+    internal static unsafe sbyte* StreamBufferReadPosition(std.ci* self) { return self->gnext; }
+    internal static unsafe sbyte* StreamBufferReadEnd(std.ci* self) { return self->gend; }
+    internal static unsafe sbyte* StreamBufferWritePosition(std.ci* self) { return self->pnext; }
+    internal static unsafe void StreamBufferMoveReadPosition(std.ci* self, int count) { self->gnext += count; }
 
-    internal static unsafe void ekm(std.ci* self, sbyte* first, sbyte* next, int end) {
+    internal static unsafe void StreamBufferSetReadArea(std.ci* self, sbyte* first, sbyte* next, int end) {
         self->gfirst = first;
         self->gnext = next;
         self->gend = (sbyte*)end;
     }
 
-    internal static unsafe void btg(std.je* self) {
+    internal static unsafe void TidyStringBuffer(std.je* self) {
         if ((self->mode & 1) != 0) { delete(self->buf.gfirst != null ? self->buf.gfirst : self->buf.pfirst); }
         self->buf = default(std.ci);
         self->seekhigh = 0;
         self->mode &= ~1;
     }
 
-    internal static unsafe void bvj(std.je* self, sbyte* text, uint count, int mode) {
+    internal static unsafe void InitializeStringBuffer(std.je* self, sbyte* text, uint count, int mode) {
         self->seekhigh = 0;
         self->mode = mode;
         if (count == 0 || (mode & 6) == 6) { return; }
         sbyte* buffer = (sbyte*)@new(count);
         memmove(buffer, text, count);
         self->seekhigh = (int)(buffer + count);
-        if ((mode & 4) == 0) { ekm(&self->buf, buffer, buffer, self->seekhigh); }
+        if ((mode & 4) == 0) { StreamBufferSetReadArea(&self->buf, buffer, buffer, self->seekhigh); }
         if ((mode & 2) == 0) {
             self->buf.pfirst = buffer;
             self->buf.pnext = (mode & 16) != 0 ? buffer + count : buffer;
@@ -232,7 +232,7 @@ internal partial class Module1 {
     }
 
     // The score of a played contract for the declaring side.
-    internal static unsafe int eli(ePlayer* declarer, int* contractLevel, eSuit* trumpSuit, int* tricksTaken, eContractDoubling* contractDoubling, bool* NSVul, bool* EWVul) {
+    internal static unsafe int DeclarerScore(ePlayer* declarer, int* contractLevel, eSuit* trumpSuit, int* tricksTaken, eContractDoubling* contractDoubling, bool* NSVul, bool* EWVul) {
         bool vulnerable = *(int*)declarer % 2 == 0 ? *NSVul : *EWVul;
         return Scoring.Duplicate(*contractLevel * 16 + *(int*)trumpSuit, *(int*)contractDoubling, vulnerable, *tricksTaken);
     }

@@ -102,7 +102,7 @@ namespace std {
     [StructLayout(LayoutKind.Sequential, Size = 84)] public struct hu { }
 
     // streambuf: get area (eback, gptr, egptr) and put area (pbase, pptr, epptr), read only
-    // through ekg..ekm, so they are full-width pointers.
+    // through StreamBufferReadStart..ekm, so they are full-width pointers.
     [StructLayout(LayoutKind.Explicit, Size = 56)]
     public unsafe struct ci {
         [FieldOffset(8)] public sbyte* gfirst;

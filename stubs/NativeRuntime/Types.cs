@@ -2,7 +2,7 @@
 // blocks, enums), at the sizes their strides and offsets imply (x86: pointers in 32-bit slots).
 using System.Runtime.InteropServices;
 
-// Owners of one block, its address @0 (from elg where they have a constructor).
+// Owners of one block, its address @0 (from AllocateMemory where they have a constructor).
 [StructLayout(LayoutKind.Sequential, Size = 4)] public struct dc { }
 [StructLayout(LayoutKind.Sequential, Size = 4)] public struct io { }
 [StructLayout(LayoutKind.Sequential, Size = 4)] public struct ip { }

@@ -81,56 +81,56 @@ namespace BridgeBaronEngine
         /// keeps no state of its own.
         /// </summary>
         public unsafe bool JournalistLeadsVsSuitAreOn {
-            get { return Module1.enq(pairProfile); }
+            get { return Module1.AreJournalistLeadsVsSuitOn(pairProfile); }
             // Assigning false does nothing here, so a convention that is on cannot be switched off
             // through this property. Only true reaches the native profile.
-            set { if (value) Module1.enr(pairProfile); }
+            set { if (value) Module1.SetJournalistLeadsVsSuit(pairProfile); }
         }
         public unsafe bool RusinowLeadsAreOnVsSuit {
-            get { return Module1.enu(pairProfile); }
-            set { if (value) Module1.env(pairProfile); }
+            get { return Module1.AreRusinowLeadsVsSuitOn(pairProfile); }
+            set { if (value) Module1.SetRusinowLeadsVsSuit(pairProfile); }
         }
         public unsafe bool ZeroOrTwoHigherLeadsVsSuitAreOn {
-            get { return Module1.enw(pairProfile); }
-            set { if (value) Module1.ZeroOrTwoHigherLeadsVsSuit(pairProfile); }
+            get { return Module1.AreZeroOrTwoHigherLeadsVsSuitOn(pairProfile); }
+            set { if (value) Module1.SetZeroOrTwoHigherLeadsVsSuit(pairProfile); }
         }
         public unsafe bool MudLeadsVsSuitAreOn {
-            get { return Module1.eny(pairProfile); }
-            set { if (value) Module1.enz(pairProfile); }
+            get { return Module1.AreMudLeadsVsSuitOn(pairProfile); }
+            set { if (value) Module1.SetMudLeadsVsSuit(pairProfile); }
         }
         public unsafe bool ThirdFifthLeadsVsSuitAreOn {
-            get { return Module1.eoc(pairProfile); }
-            set { if (value) Module1.eod(pairProfile); }
+            get { return Module1.AreThirdFifthLeadsVsSuitOn(pairProfile); }
+            set { if (value) Module1.SetThirdFifthLeadsVsSuit(pairProfile); }
         }
         public unsafe bool FourthBestLeadsVsSuitAreOn {
-            get { return Module1.eog(pairProfile); }
-            set { if (value) Module1.eoh(pairProfile); }
+            get { return Module1.AreFourthBestLeadsVsSuitOn(pairProfile); }
+            set { if (value) Module1.SetFourthBestLeadsVsSuit(pairProfile); }
         }
         public unsafe bool JournalistLeadsAreOnVsNt {
-            get { return Module1.ens(pairProfile); }
+            get { return Module1.AreJournalistLeadsVsNTOn(pairProfile); }
             // As with the other lead flags, only true is passed on, and false is ignored without
             // any error.
-            set { if (value) Module1.ent(pairProfile); }
+            set { if (value) Module1.SetJournalistLeadsVsNT(pairProfile); }
         }
         public unsafe bool ZeroOrTwoHigherLeadsAreOnVsNT {
-            get { return Module1.enx(pairProfile); }
-            set { if (value) Module1.ZeroOrTwoHigherLeadsVsNT(pairProfile); }
+            get { return Module1.AreZeroOrTwoHigherLeadsVsNTOn(pairProfile); }
+            set { if (value) Module1.SetZeroOrTwoHigherLeadsVsNT(pairProfile); }
         }
         public unsafe bool MudLeadsAreOnVsNt {
-            get { return Module1.eoa(pairProfile); }
-            set { if (value) Module1.eob(pairProfile); }
+            get { return Module1.AreMudLeadsVsNTOn(pairProfile); }
+            set { if (value) Module1.SetMudLeadsVsNT(pairProfile); }
         }
         public unsafe bool ThirdFifthLeadsAreOnVsNt {
-            get { return Module1.eoe(pairProfile); }
-            set { if (value) Module1.eof(pairProfile); }
+            get { return Module1.AreThirdFifthLeadsVsNTOn(pairProfile); }
+            set { if (value) Module1.SetThirdFifthLeadsVsNT(pairProfile); }
         }
         public unsafe bool FourthBestLeadsAreOnVsNt {
-            get { return Module1.eoi(pairProfile); }
-            set { if (value) Module1.eoj(pairProfile); }
+            get { return Module1.AreFourthBestLeadsVsNTOn(pairProfile); }
+            set { if (value) Module1.SetFourthBestLeadsVsNT(pairProfile); }
         }
         public unsafe bool LowestLeadsAreOnVsNt {
-            get { return Module1.eok(pairProfile); }
-            set { if (value) Module1.eol(pairProfile); }
+            get { return Module1.AreLowestLeadsVsNTOn(pairProfile); }
+            set { if (value) Module1.SetLowestLeadsVsNT(pairProfile); }
         }
         /// <summary>
         /// The integer agreements are written straight into the profile field. No range or
