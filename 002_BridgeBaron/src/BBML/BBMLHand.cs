@@ -526,7 +526,7 @@ namespace BridgeBaron.BBML
 				// are grouped by suit in the order the tags arrive.
 				foreach(double t in HandCardTags)
 				{
-					card = (double) t;
+					card = t;
 					c = BridgeBaron.Models.CardDeck.Instance.getCardByTag( (int) Math.Truncate(card) );
 					
 					// The first character of cardName is dropped and the rest is appended to that

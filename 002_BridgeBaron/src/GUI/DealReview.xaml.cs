@@ -46,7 +46,7 @@ namespace BridgeBaron.GUI
 		// Using a DependencyProperty as the backing store for Rotate.  This enables animation, styling, binding, etc...
 		public static DependencyProperty RotateProperty =
 				DependencyProperty.Register("Rotate", typeof(int), typeof(DealReview),
-				new FrameworkPropertyMetadata((int)(-1), new PropertyChangedCallback(OnRotateChanged)));
+				new FrameworkPropertyMetadata(-1, new PropertyChangedCallback(OnRotateChanged)));
 
 		protected static void OnRotateChanged(DependencyObject source, DependencyPropertyChangedEventArgs e)
 		{

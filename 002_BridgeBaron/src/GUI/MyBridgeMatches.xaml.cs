@@ -314,8 +314,8 @@ namespace BridgeBaron.GUI
             StackPanel_NewMatch.Visibility = Visibility.Hidden;
 
             GameManager.gameData.BridgeMatch.AddPlayer(playerName);
-            int dealnumber = (GameManager.gameData.BridgeMatch as BridgeMatchFile).engineBM.ShortDealNumber;
-            int numberofboards = (GameManager.gameData.BridgeMatch as BridgeMatchFile).engineBM.NumberOfBoards;
+            int dealnumber = GameManager.gameData.BridgeMatch.engineBM.ShortDealNumber;
+            int numberofboards = GameManager.gameData.BridgeMatch.engineBM.NumberOfBoards;
             GameManager.gameData.dealNumbers.Clear();
             // Boards use consecutive deal numbers from the match's short deal number. For example,
             // 1000 with 4 boards gives 1000, 1001, 1002 and 1003.

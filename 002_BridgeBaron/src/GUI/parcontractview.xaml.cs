@@ -109,7 +109,7 @@ namespace BridgeBaron.GUI
                     // The trick count comes from the par declarer's row and the call's strain
                     // column, so the Strain values must follow the same 0 to 4 column order as the
                     // table below.
-                    ParContract.HMtricks.Content = t2ParContract.TricksAvailable[t2ParContract.parContractDeclarer][(int)t2Call.Strain].ToString();
+                    ParContract.HMtricks.Content = t2ParContract.TricksAvailable[t2ParContract.parContractDeclarer][t2Call.Strain].ToString();
                     // Only a doubling value of 1 adds " X"; the side rows never show doubling.
                     if (t2ParContract.parContractDoubling == 1)
                         ParContract.HMcontract.Document = HTMLtoXAML.FlowDocumentFromString(t2Call.getShortHTMLTitle() + " X", System.Windows.TextAlignment.Center);
@@ -136,7 +136,7 @@ namespace BridgeBaron.GUI
                 } else {
                     t2Call = Calls.Instance.getCall(t2ParContract.NorthSouthHighestMakingContract);
                     NSParContract.HMscore.Content = t2ParContract.NorthSouthHighestMakingContractScore.ToString();
-                    NSParContract.HMtricks.Content = t2ParContract.TricksAvailable[t2ParContract.NorthSouthHighestMakingContractDeclarer][(int)t2Call.Strain].ToString();
+                    NSParContract.HMtricks.Content = t2ParContract.TricksAvailable[t2ParContract.NorthSouthHighestMakingContractDeclarer][t2Call.Strain].ToString();
                     NSParContract.HMcontract.Document = HTMLtoXAML.FlowDocumentFromString(t2Call.getShortHTMLTitle(), System.Windows.TextAlignment.Center);
                 }
 
@@ -147,7 +147,7 @@ namespace BridgeBaron.GUI
                 } else {
                     t2Call = Calls.Instance.getCall(t2ParContract.NorthSouthBestScoringContract);
                     NSParContract.BSscore.Content = t2ParContract.NorthSouthBestScoringContractScore.ToString();
-                    NSParContract.BStricks.Content = t2ParContract.TricksAvailable[t2ParContract.NorthSouthBestScoringContractDeclarer][(int)t2Call.Strain].ToString();
+                    NSParContract.BStricks.Content = t2ParContract.TricksAvailable[t2ParContract.NorthSouthBestScoringContractDeclarer][t2Call.Strain].ToString();
                     NSParContract.BScontract.Document = HTMLtoXAML.FlowDocumentFromString(t2Call.getShortHTMLTitle(), System.Windows.TextAlignment.Center);
                 }
 
@@ -158,7 +158,7 @@ namespace BridgeBaron.GUI
                 } else {
                     t2Call = Calls.Instance.getCall(t2ParContract.EastWestHighestMakingContract);
                     EWParContract.HMscore.Content = t2ParContract.EastWestHighestMakingContractScore.ToString();
-                    EWParContract.HMtricks.Content = t2ParContract.TricksAvailable[t2ParContract.EastWestHighestMakingContractDeclarer][(int)t2Call.Strain].ToString();
+                    EWParContract.HMtricks.Content = t2ParContract.TricksAvailable[t2ParContract.EastWestHighestMakingContractDeclarer][t2Call.Strain].ToString();
                     EWParContract.HMcontract.Document = HTMLtoXAML.FlowDocumentFromString(t2Call.getShortHTMLTitle(), System.Windows.TextAlignment.Center);
                 }
 
@@ -169,7 +169,7 @@ namespace BridgeBaron.GUI
                 } else {
                     t2Call = Calls.Instance.getCall(t2ParContract.EastWestBestScoringContract);
                     EWParContract.BSscore.Content = t2ParContract.EastWestBestScoringContractScore.ToString();
-                    EWParContract.BStricks.Content = t2ParContract.TricksAvailable[t2ParContract.EastWestBestScoringContractDeclarer][(int)t2Call.Strain].ToString();
+                    EWParContract.BStricks.Content = t2ParContract.TricksAvailable[t2ParContract.EastWestBestScoringContractDeclarer][t2Call.Strain].ToString();
                     EWParContract.BScontract.Document = HTMLtoXAML.FlowDocumentFromString(t2Call.getShortHTMLTitle(), System.Windows.TextAlignment.Center);
                 }
 
