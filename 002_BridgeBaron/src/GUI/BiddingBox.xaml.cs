@@ -330,7 +330,7 @@ namespace BridgeBaron.GUI
             ExpanderWindow.Show();
             if (SettingsSingletonModel.Instance.AnnounceHints)
             {
-                // BBONLINE-1580 - play hint message before the hint verification call message
+                // Play the hint message before the hint verification call message.
                 try
                 {
                     Dispatcher.Invoke(
