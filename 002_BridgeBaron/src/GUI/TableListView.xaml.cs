@@ -87,8 +87,8 @@ namespace BridgeBaron.GUI
                 if (popupResult == true) 
                 {
                     CreateTableViewModel vm = window.DataContext as CreateTableViewModel;
-                    TableListViewModel tmp_Var = DataContext as TableListViewModel;
-                    tmp_Var.CreateTableFromModel(vm);
+                    TableListViewModel tableListModel = DataContext as TableListViewModel;
+                    tableListModel.CreateTableFromModel(vm);
                 }
             }
         }

@@ -66,15 +66,15 @@ namespace BridgeBaron.Models {
 			if (!gameData.ExtraHint) {
 				return base.makePlay(suit, rank);
 			} else {
-				bool flag = false;
+				bool wasCloseTrick = false;
 				// A pending trick is closed first. If the computer is then on play, the clicked
 				// card is not played and play continues.
 				if (CloseTrickSemaphor) {
 					CloseTrickAction();
-					flag = true;
+					wasCloseTrick = true;
 				}
 				tc.RequestStop();
-				if (flag && !ts.IsHumanTurn) {
+				if (wasCloseTrick && !ts.IsHumanTurn) {
 					this.Dispatcher.BeginInvoke(new Action(() => playOutDeal()));
 					return true;
 				}
