@@ -489,10 +489,9 @@ namespace BridgeBaron.Network
 
             // Only the three listed game types set this text. TOURNAMENTS and any other value give
             // an empty string. Example: DUPLICATE sends "Duplicate Score".
-            var xscoringmode = model.GameType;
             string strxscoringmode = string.Empty;
 
-            switch (xscoringmode)
+            switch (model.GameType)
             {
                 case eGameType.TOURNAMENTS: strxscoringmode = "";           break;
                 case eGameType.DUPLICATE: strxscoringmode = "Duplicate Score";  break;
