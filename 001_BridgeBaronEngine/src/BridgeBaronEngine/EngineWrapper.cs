@@ -191,7 +191,7 @@ namespace BridgeBaronEngine {
         /// </summary>
         public unsafe int ErrorCode{
               get{
-                  return (int)this.result->resultErrorCode;
+                  return this.result->resultErrorCode;
               }
         }
 

@@ -111,7 +111,7 @@ namespace Engine {
         /// Dispose.
         /// </summary>
         public unsafe BridgeBaronEngine.RelativePosition DealerPosition {
-            get { return (BridgeBaronEngine.RelativePosition)stat -> DealerPosition; }
+            get { return stat -> DealerPosition; }
             set { stat -> DealerPosition = value; }
         }
 
@@ -126,7 +126,7 @@ namespace Engine {
         }
 
         public unsafe BridgeBaronEngine.RelativePosition DeclarerPosition {
-            get { return (BridgeBaronEngine.RelativePosition)stat -> DeclarerPosition; }
+            get { return stat -> DeclarerPosition; }
             set { stat -> DeclarerPosition = value; }
         }
 
@@ -186,7 +186,7 @@ namespace Engine {
         }
 
         public unsafe BridgeBaronEngine.RelativePosition SecondTableDeclarerPosition {
-            get { return (BridgeBaronEngine.RelativePosition)stat -> SecondTableDeclarerPosition; }
+            get { return stat -> SecondTableDeclarerPosition; }
             set { stat -> SecondTableDeclarerPosition = value; }
         }
 
