@@ -213,25 +213,20 @@ namespace BridgeBaronEngine {
                   if (totaltricks == 0 && totalplaysintrick == 0) { return null; }
                   // in the first trick, the last card played is the last play of that trick
                   if (totaltricks == 0) {
-                      int j = m_pTStemp->numberOfPlaysToTrick;
                       // During the first trick, the last card sits at position plays - 1. For
                       // example, 2 plays give position 1.
-                      return this.GetPlayArray(0, j - 1);
+                      return this.GetPlayArray(0, m_pTStemp->numberOfPlaysToTrick - 1);
                   } else {
                       // if no card has been played to the current trick, the last card played is the last play of the previous trick
                       totalplaysintrick = m_pTStemp->numberOfPlaysToTrick;
                       if (totalplaysintrick == 0 && totaltricks > 0) {
-                          int i = totaltricks;
                           // A trick has just been completed. Its fourth card, at position 3, is in
                           // trick totaltricks - 1. For example, 5 completed tricks give (4, 3).
-                          return this.GetPlayArray(i - 1, 3);
+                          return this.GetPlayArray(totaltricks - 1, 3);
                       } else {
-                          int plays, mytrick;
-                          plays = totalplaysintrick;
-                          mytrick = totaltricks;
                           // numberOfTricks counts completed tricks, so it is also the index of the
                           // trick in progress. For example, 5 tricks done and 2 plays give (5, 1).
-                          return this.GetPlayArray(mytrick, plays - 1);
+                          return this.GetPlayArray(totaltricks, totalplaysintrick - 1);
                       }                    
                   }
               }
