@@ -124,7 +124,7 @@ namespace BridgeBaronEngine {
         /// <summary>Makes the next computer call or play; with force, also for a human seat.</summary>
         public unsafe bool stepForward(bool force) {
             command->force = force ? 1 : 0;
-            return Execute(eCommandVariety.cv_Step) == 0;
+            return Execute(eCommandVariety.cv_Step) == TableSupervisor.ErrorNone;
         }
 
         public unsafe void forceCall(int call, bool alert) {
@@ -136,7 +136,7 @@ namespace BridgeBaronEngine {
         public unsafe bool forcePlay(int suit, int rank, bool fromHint) {
             command->suit = suit;
             command->rank = rank;
-            return Execute(eCommandVariety.cv_Play) == 0;
+            return Execute(eCommandVariety.cv_Play) == TableSupervisor.ErrorNone;
         }
 
         public bool IsHumanTurn {
