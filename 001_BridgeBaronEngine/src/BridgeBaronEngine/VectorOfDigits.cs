@@ -55,7 +55,7 @@ namespace BridgeBaronEngine {
         /// <summary>
         /// Nulling vec makes repeated Dispose calls harmless.
         /// </summary>
-        private unsafe void epu () {
+        private unsafe void ReleaseResources () {
             CVectorOfDigits* v = vec;
             if (v != null) {
                 v -> Destroy();
@@ -85,7 +85,7 @@ namespace BridgeBaronEngine {
 
         protected virtual void Dispose ([MarshalAs(UnmanagedType.U1)] bool disposing) {
             if (disposing) {
-                epu();
+                ReleaseResources();
             }
         }
 

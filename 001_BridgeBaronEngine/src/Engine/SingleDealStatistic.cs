@@ -247,7 +247,7 @@ namespace Engine {
         /// Reading into a local and nulling stat afterwards makes a second call a no-op, so Dispose
         /// may be called twice. Destroy runs before the memory is released.
         /// </summary>
-        private unsafe void ept () {
+        private unsafe void ReleaseResources () {
             sSingleDealStatistic* v = stat;
             if (v != null) {
                 v -> Destroy();
@@ -261,7 +261,7 @@ namespace Engine {
         /// </summary>
         protected virtual void Dispose ([MarshalAs(UnmanagedType.U1)] bool disposing) {
             if (disposing) {
-                ept();
+                ReleaseResources();
             }
         }
 
