@@ -119,22 +119,22 @@ namespace BridgeBaronEngine
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool PrepareToScoreCurrentBoard()
         {
-            CTournamentSession* practPtr;
+            CTournamentSession* snapshot;
             // The old snapshot is freed first, so repeated calls keep at most one copy.
             if (reload_m_pBTS != null)
             {
-                practPtr = reload_m_pBTS;
-                NativeEngine.DestroyTournamentSession(practPtr);
-                NativeEngine.delete(practPtr);
+                snapshot = reload_m_pBTS;
+                NativeEngine.DestroyTournamentSession(snapshot);
+                NativeEngine.delete(snapshot);
                 reload_m_pBTS = null;
             }
-            practPtr = (CTournamentSession*)NativeEngine.@new(148u);
+            snapshot = (CTournamentSession*)NativeEngine.@new(148u);
             CTournamentSession* result;
             try
             {
-                if (practPtr != null)
+                if (snapshot != null)
                 {
-                    result = NativeEngine.CopyTournamentSession(practPtr, m_pBTS);
+                    result = NativeEngine.CopyTournamentSession(snapshot, m_pBTS);
                 }
                 else
                 {
@@ -145,7 +145,7 @@ namespace BridgeBaronEngine
             {
                 // At this point reload_m_pBTS is already null, so a failed copy leaves no stale
                 // snapshot behind.
-                NativeEngine.delete(practPtr);
+                NativeEngine.delete(snapshot);
 
                 throw;
             }
@@ -162,14 +162,14 @@ namespace BridgeBaronEngine
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool PrepareToLoadBoard([MarshalAs(UnmanagedType.U1)] bool nextboard)
         {
-            CTournamentSession* practPtr;
+            CTournamentSession* buffer;
             if (nextboard)
             {
-                CTournamentSession* pRealPlayList = reload_m_pBTS;
-                if (pRealPlayList != null)
+                CTournamentSession* snapshot = reload_m_pBTS;
+                if (snapshot != null)
                 {
-                    NativeEngine.DestroyTournamentSession(pRealPlayList);
-                    NativeEngine.delete(pRealPlayList);
+                    NativeEngine.DestroyTournamentSession(snapshot);
+                    NativeEngine.delete(snapshot);
                 }
                 reload_m_pBTS = null;
             }
@@ -184,13 +184,13 @@ namespace BridgeBaronEngine
                     NativeEngine.delete(loadedtsession);
                 }
                 m_pBTS = null;
-                practPtr = (CTournamentSession*)NativeEngine.@new(148u);
+                buffer = (CTournamentSession*)NativeEngine.@new(148u);
                 CTournamentSession* result;
                 try
                 {
-                    if (practPtr != null)
+                    if (buffer != null)
                     {
-                        result = NativeEngine.CopyTournamentSession(practPtr, reload_m_pBTS);
+                        result = NativeEngine.CopyTournamentSession(buffer, reload_m_pBTS);
                     }
                     else
                     {
@@ -199,18 +199,18 @@ namespace BridgeBaronEngine
                 }
                 catch (Exception)
                 {
-                    NativeEngine.delete(practPtr);
+                    NativeEngine.delete(buffer);
 
                     throw;
                 }
                 m_pBTS = result;
                 // Once restored, the snapshot is gone. A second restore call does nothing until
                 // PrepareToScoreCurrentBoard runs again.
-                CTournamentSession* pRealPlayList2 = reload_m_pBTS;
-                if (pRealPlayList2 != null)
+                CTournamentSession* snapshot = reload_m_pBTS;
+                if (snapshot != null)
                 {
-                    NativeEngine.DestroyTournamentSession(pRealPlayList2);
-                    NativeEngine.delete(pRealPlayList2);
+                    NativeEngine.DestroyTournamentSession(snapshot);
+                    NativeEngine.delete(snapshot);
                 }
                 reload_m_pBTS = null;
             }
