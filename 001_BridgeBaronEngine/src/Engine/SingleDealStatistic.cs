@@ -111,7 +111,7 @@ namespace Engine {
         /// Dispose.
         /// </summary>
         public unsafe BridgeBaronEngine.RelativePosition DealerPosition {
-            get { return (BridgeBaronEngine.RelativePosition)stat -> DealerPosition; }
+            get { return stat -> DealerPosition; }
             set { stat -> DealerPosition = value; }
         }
 
@@ -126,7 +126,7 @@ namespace Engine {
         }
 
         public unsafe BridgeBaronEngine.RelativePosition DeclarerPosition {
-            get { return (BridgeBaronEngine.RelativePosition)stat -> DeclarerPosition; }
+            get { return stat -> DeclarerPosition; }
             set { stat -> DeclarerPosition = value; }
         }
 
@@ -186,7 +186,7 @@ namespace Engine {
         }
 
         public unsafe BridgeBaronEngine.RelativePosition SecondTableDeclarerPosition {
-            get { return (BridgeBaronEngine.RelativePosition)stat -> SecondTableDeclarerPosition; }
+            get { return stat -> SecondTableDeclarerPosition; }
             set { stat -> SecondTableDeclarerPosition = value; }
         }
 
@@ -247,7 +247,7 @@ namespace Engine {
         /// Reading into a local and nulling stat afterwards makes a second call a no-op, so Dispose
         /// may be called twice. Destroy runs before the memory is released.
         /// </summary>
-        private unsafe void ept () {
+        private unsafe void ReleaseResources () {
             sSingleDealStatistic* v = stat;
             if (v != null) {
                 v -> Destroy();
@@ -261,7 +261,7 @@ namespace Engine {
         /// </summary>
         protected virtual void Dispose ([MarshalAs(UnmanagedType.U1)] bool disposing) {
             if (disposing) {
-                ept();
+                ReleaseResources();
             }
         }
 
