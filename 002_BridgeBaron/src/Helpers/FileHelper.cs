@@ -130,6 +130,15 @@ namespace BridgeBaron.Helpers
         public static string getConventionCardFilePath(string name) { return CardFile(name + ".bbp"); }
         public static string getSignalingAgreementFilePath(string name) { return CardFile(name + ".bbs"); }
 
+        /// <summary>
+        /// A custom card's name is its file name, so each character that a file name cannot hold
+        /// becomes "_".
+        /// </summary>
+        public static string CardFileName(string name)
+        {
+            return String.Join("_", name.Split(Path.GetInvalidFileNameChars()));
+        }
+
         private static string CardFile(string fileName)
         {
             string custom = Path.Combine(CustomConventionPath, fileName);

@@ -171,7 +171,7 @@ namespace BridgeBaron.ViewModels
             // The stored name uses the raw bidding system and the title uses its localized string.
             // For example, system "X" with name "Custom" gives Name "X - Custom". The name is also
             // the file name, so a character that a file name cannot hold becomes "_".
-            CurrentCard.Name = String.Join("_", (BiddingSystem + " - " + CardName).Split(Path.GetInvalidFileNameChars()));
+            CurrentCard.Name = FileHelper.CardFileName(BiddingSystem + " - " + CardName);
             CurrentCard.DisplayTitle = BBStrings.GetString(BiddingSystem) + " - " + CardName;
             CurrentCard.saveConventionCard();
             // The card list is refreshed before OnSaved fires, so handlers see the new card.

@@ -231,7 +231,7 @@ namespace BridgeBaron.ViewModels
             string path = Name;
             if (String.IsNullOrEmpty(Name))
                 path = SelectedTemplate.Name;
-            path = String.Join("_", path.Split(System.IO.Path.GetInvalidFileNameChars()));
+            path = FileHelper.CardFileName(path);
             // For example, Name "Mine" gives CustomConventionPath + "/Mine.bbs".
             path = FileHelper.CustomConventionPath + "/" + path + ".bbs"; 
             bool isnewFile = SelectedTemplate.isCustom;
