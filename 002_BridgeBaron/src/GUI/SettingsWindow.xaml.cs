@@ -47,14 +47,19 @@ namespace BridgeBaron.GUI
 
         }
 
+        /// <summary>
+        /// The available signaling card with this name, or the first available card when none has
+        /// it.
+        /// </summary>
+        private static SignalingCard SignalingCardNamed(string name)
+        {
+            return SettingsSingletonModel.Instance.AvailableSignalingCards.FirstOrDefault(it => it.Name == name)
+                ?? SettingsSingletonModel.Instance.AvailableSignalingCards.First();
+        }
+
         private void SettingsWindow_Loaded(object sender, RoutedEventArgs e)
         {
-            // Falls back to the first available card if no card is named after
-            // NSSignalingAgreement.
-            SignalingCard signalingCardForNS =
-                SettingsSingletonModel.Instance.AvailableSignalingCards.FirstOrDefault(
-                    it => it.Name == SettingsSingletonModel.Instance.NSSignalingAgreement)
-                    ?? SettingsSingletonModel.Instance.AvailableSignalingCards.First();
+            SignalingCard signalingCardForNS = SignalingCardNamed(SettingsSingletonModel.Instance.NSSignalingAgreement);
             SignalingVersionViewModel svvm = new SignalingVersionViewModel(signalingCardForNS);
             svvm.LoadValues();
             SignalingVersionPreviewWindow svpw = new SignalingVersionPreviewWindow(svvm.DisplayName) { DataContext = svvm };
@@ -119,9 +124,9 @@ namespace BridgeBaron.GUI
                 {
                     SignalingCard SC = null;
                     if (this.Tabs.SelectedIndex == 4)
-                        SC = SettingsSingletonModel.Instance.AvailableSignalingCards.FirstOrDefault(it => it.Name == SettingsSingletonModel.Instance.NSSignalingAgreement) ?? SettingsSingletonModel.Instance.AvailableSignalingCards.First();
+                        SC = SignalingCardNamed(SettingsSingletonModel.Instance.NSSignalingAgreement);
                     else
-                        SC = SettingsSingletonModel.Instance.AvailableSignalingCards.FirstOrDefault(it => it.Name == SettingsSingletonModel.Instance.EWSignalingAgreement) ?? SettingsSingletonModel.Instance.AvailableSignalingCards.First();
+                        SC = SignalingCardNamed(SettingsSingletonModel.Instance.EWSignalingAgreement);
 
                     SignalingVersionViewModel signalingCardViewModel = new SignalingVersionViewModel(SC);
                     signalingCardViewModel.LoadValues();
