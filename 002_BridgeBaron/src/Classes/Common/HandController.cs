@@ -468,8 +468,9 @@ namespace BridgeBaron.Classes.Common
             try
             {
                 if (hand == null) return;
-                RemoveAll();
+                // Clearing the dummy flag first lets its reload run before the hand is emptied.
                 IsDummy = false; 
+                RemoveAll();
                 for (int i = 0; i < 4; i++)
                 {
                     for (int j = 12; j >=0 ; j--)
