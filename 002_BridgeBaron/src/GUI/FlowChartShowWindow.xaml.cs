@@ -997,7 +997,7 @@ namespace BridgeBaron.GUI
                     Selector.SetIsSelected(SelectedItem, false);
                     Selector.SetIsSelected(nextstep, true);
 
-                    string[] xytemp1 = nextposition.Split('&');
+                    string[] xytemp1 = nextstep.Tag.ToString().Split('&');
                     SetCurrentComment(int.Parse(xytemp1[0]), int.Parse(xytemp1[1]));
                     SelectedItem = nextstep;
                 }
