@@ -295,13 +295,14 @@ namespace BridgeBaron.GUI
             WebClient webDownload = new WebClient();
             try
             {
-                // A failed download is ignored. Any copy left at this path from an earlier
-                // download is still registered and shown below.
+                // A failed download is ignored when a copy is left at this path from an earlier
+                // download: that copy is registered and shown below. With no file, nothing is.
                 webDownload.DownloadFile(new Uri(dealpplurl), dealFilePath);
             }
             catch (Exception)
             {
-
+                if (!System.IO.File.Exists(dealFilePath))
+                    return;
             }
 
             try
