@@ -99,6 +99,7 @@ namespace BridgeBaron.Models
                 GameManager.gameData.dealNumbers.Add(dealNumber + i);
             GameManager.gameData.dealNumbersPosition = -1;
             GameManager.gameData.dealnumber = dealNumber;
+            playerInfo.Clear();
             for (int row = 0; row < playerCount; row++)
             {
                 PlayerScoreInfo info = new PlayerScoreInfo(engineBM.getPlayerName(row), row);
@@ -226,6 +227,19 @@ namespace BridgeBaron.Models
             CurrentPlayer.Score = Convert.ToInt32(BBStrings.GetStringValue(score, "ys"));
             CurrentPlayer.Contract = BBStrings.GetStringURLDecodedValue(score, "contract");
 
+            // Decided before dr is added, which happens after the loop. A board already
+            // recorded first has its old contribution taken out of the totals, using the
+            // per-board values, which hold that board only if it was the last one scored. The
+            // current player's side and record are taken out once, not once per opponent.
+            bool overWrite = board < CurrentPlayer.dealRecord.Count;
+            if (overWrite)
+            {
+                CurrentPlayer.CummulativeImps -= CurrentPlayer.Imps;
+                CurrentPlayer.CummulativeBoards -= CurrentPlayer.Boards;
+                CurrentPlayer.CummulativeRaw -= CurrentPlayer.Raw;
+                CurrentPlayer.dealRecord.RemoveAt(board);
+            }
+
             for (int row = 0; row < engineBM.NumberOfPlayers; row++)
             {
                 PlayerScoreInfo opponent = null;
@@ -263,21 +277,14 @@ namespace BridgeBaron.Models
                     opponent.Bonus = Convert.ToInt32(BBStrings.GetStringValue(scorep, "t1b"));
                     opponent.Score = Convert.ToInt32(BBStrings.GetStringValue(scorep, "ys"));
                 }
-                // Decided before dr is added, which happens after the loop. A board already
-                // recorded first has its old contribution taken out of the totals, using the
-                // per-board values, which hold that board only if it was the last one scored.
-                bool overWrite = board < CurrentPlayer.dealRecord.Count;
-
                 if (overWrite)
                 {                        
                     opponent.CummulativeImps -= opponent.Imps;
                     opponent.CummulativeBoards -= opponent.Boards;
                     opponent.CummulativeRaw -= opponent.Raw;
-                    CurrentPlayer.CummulativeImps -= CurrentPlayer.Imps;
-                    CurrentPlayer.CummulativeBoards -= CurrentPlayer.Boards;
-                    CurrentPlayer.CummulativeRaw -= CurrentPlayer.Raw;
-                    CurrentPlayer.dealRecord.RemoveAt(board);
-                    
+                    opponent.MyCummulativeImps -= opponent.MyImps;
+                    opponent.MyCummulativeBoards -= opponent.MyBoards;
+                    opponent.MyCummulativeRaw -= opponent.MyRaw;
                 }
                 int r_score = 0, c_score = 0;
                 try
@@ -389,7 +396,7 @@ namespace BridgeBaron.Models
                                       0, SettingsSingletonModel.Instance.NSPointCount,
                                       SettingsSingletonModel.Instance.NSOvercallRisk, SettingsSingletonModel.Instance.NSPreemptRisk,
                                       SettingsSingletonModel.Instance.NSOpeningRisk, false);
-            _engine.setPairProfile(1, FileHelper.getConventionCardFilePath(SettingsSingletonModel.Instance.NSConventionCard),
+            _engine.setPairProfile(1, FileHelper.getConventionCardFilePath(SettingsSingletonModel.Instance.EWConventionCard),
                                       FileHelper.getSignalingAgreementFilePath(SettingsSingletonModel.Instance.EWSignalingAgreement), 0,
                                       SettingsSingletonModel.Instance.EWPointCount, SettingsSingletonModel.Instance.EWOvercallRisk,
                                       SettingsSingletonModel.Instance.EWPreemptRisk, SettingsSingletonModel.Instance.EWOpeningRisk, false);
