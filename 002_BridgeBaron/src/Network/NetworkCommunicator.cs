@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Forms;
 using BridgeBaron.Enum;
@@ -1689,20 +1690,29 @@ namespace BridgeBaron.Network
             var handler = _buddyVariableUpdated;
             if (handler != null) handler(buddy);
         }
+        /// <summary>
+        /// The object messages still waiting for a handler, each after the one before it.
+        /// </summary>
+        Task _objectMessageDelivery = Task.FromResult(0);
         void RaiseObjectMessage(SFSObjectMessage message)
         {
             // Object messages are held until at least one ObjectMessage handler is subscribed,
             // with a check every 100 ms. This method runs on the connection thread inside
-            // ProcessEvents, so no other server event is pumped while it waits. Once a handler
-            // exists, delivery goes to the UI thread like the other dispatched events.
-            while ((_objectMessage == null) || (_objectMessage.GetInvocationList().Length == 0))
+            // ProcessEvents, so the wait runs on a pool thread after the earlier messages': the
+            // connection thread goes on pumping server events and keepalives, and the messages
+            // keep their order. Once a handler exists, delivery goes to the UI thread like the
+            // other dispatched events.
+            _objectMessageDelivery = _objectMessageDelivery.ContinueWith(delegate
             {
-                Thread.Sleep(100);
-            }
-            var handler = _objectMessage;
-            if (handler != null)
-                Application.Current.Dispatcher.BeginInvoke(
-                    new Action(() => handler(message)));
+                while ((_objectMessage == null) || (_objectMessage.GetInvocationList().Length == 0))
+                {
+                    Thread.Sleep(100);
+                }
+                var handler = _objectMessage;
+                if (handler != null)
+                    Application.Current.Dispatcher.BeginInvoke(
+                        new Action(() => handler(message)));
+            });
         }
 
         void RaiseAdminMessage(SFSAdminMessage message)
