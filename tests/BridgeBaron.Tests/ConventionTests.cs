@@ -74,6 +74,11 @@ namespace BridgeBaron.Tests {
             Assert.Equal(0, loaded.getChosenUnbidOpeningLeadsAgainstSuit(8));
             Assert.True(loaded.getChosenThirdHandAgreements(19));
             Assert.True(loaded.getChosenSuitPreferenceAgreements(0));
+
+            loaded.ZeroOrTwoHigherLeadsVsSuitAreOn = true;
+            loaded.ZeroOrTwoHigherLeadsAreOnVsNT = true;
+            Assert.True(loaded.ZeroOrTwoHigherLeadsVsSuitAreOn);
+            Assert.True(loaded.ZeroOrTwoHigherLeadsAreOnVsNT);
         }
 
         [Fact]
